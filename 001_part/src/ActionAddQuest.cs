@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ACTION_TYPE = ActionBase.ACTION_TYPE;
 
 /// <summary>
 /// Fires only the quests whose field is not left at TOTAL; with both left at TOTAL the action never

@@ -3,25 +3,6 @@ using UnityEngine;
 public class ActionBase : MonoBehaviour
 {
 #region Public Member Variables
-    public enum ACTION_TYPE
-    {
-        NONE,
-
-        PLAYER_ENTER,
-        PLAYER_EXIT,
-
-        FACE_ACTION1,
-        FACE_ACTION2,
-        STAND_ACTION1,
-        STAND_ACTION2,
-
-        OBJECT_GAME_ENTER,
-        OBJECT_GAME_EXIT,
-        
-        LOAD,
-        RESET,
-        NEXT_ACTION
-    }
     /// <summary>
     /// Trigger calls are matched against these types, so the default NONE reacts only to calls
     /// passing NONE.

@@ -43,7 +43,7 @@ public class ActionBatterySlotEnter : ActionBase
             ObjectGame objectGame = triggerObject.GetComponent<ObjectGame>();
             // Only BATTERY objects are accepted; the battery is locked in place so it cannot be
             // pushed or pulled out while charging.
-            if (objectGame && objectGame.objectGameType == ObjectGame.OBJECTGAME_TYPE.BATTERY)
+            if (objectGame && objectGame.objectGameType == OBJECT_GAME_TYPE.BATTERY)
             {
                 StartAction();
                 battery = triggerObject.GetComponent<ObjectGameBattery>();

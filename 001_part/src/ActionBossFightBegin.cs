@@ -15,9 +15,9 @@ public class ActionBossFightBegin : ActionBase
         {
             // The player is released to interactive IDLE only from the begin or resume bossfight
             // states; other states are left as they are.
-            if (player.GetCurrentState() == (int)ObjectPlayer.STATE.BOSSFIGHT_BEGIN || player.GetCurrentState() == (int)ObjectPlayer.STATE.BOSSFIGHT_RESUME)
+            if (player.GetCurrentState() == (int)PLAYER_STATE.BOSSFIGHT_BEGIN || player.GetCurrentState() == (int)PLAYER_STATE.BOSSFIGHT_RESUME)
             {
-                player.ChangeState((int)ObjectPlayer.STATE.IDLE);
+                player.ChangeState((int)PLAYER_STATE.IDLE);
                 player.SetMode(ObjectPlayer.MODE.INTERACTIVE);
             }
         }

@@ -45,9 +45,9 @@ public class ActionBreakObject : ActionBase
     {
         if (ActionRunning())
         {
-            // Removal waits until the player has left ATTACK_SPECIAL, so the objects vanish only
+            // Removal waits until the player has left SWIPE_BEGIN, so the objects vanish only
             // after the swipe.
-            if (destroyingObject && destroyingObject && player.GetCurrentState() != (int)ObjectPlayer.STATE.ATTACK_SPECIAL)
+            if (destroyingObject && destroyingObject && player.GetCurrentState() != (int)PLAYER_STATE.SWIPE_BEGIN)
             {
                 foreach (GameObject go in breakObjects)
                 {

@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using ACTION_TYPE = ActionBase.ACTION_TYPE;
 
 public class ActionCompleteQuest : ActionBase
 {

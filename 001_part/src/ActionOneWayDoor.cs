@@ -31,17 +31,17 @@ public class ActionOneWayDoor : ActionConversation
 		if (triggeringDoor)
 		{
 			// Once the player has finished unlocking or interacting with the door then trigger the door
-			if(player.GetCurrentState() != PLAYER_STATE.UNLOCK && 
-				player.GetCurrentState() != PLAYER_STATE.INTERACT)
+			if(player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_BEGIN && 
+				player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_SHORT_BEGIN)
 			{
 				// openingDoor was set at trigger time, so the door's direction is decided by its
 				// state then, not now.
 				if (openingDoor)
-					oneWayDoor.ChangeState (ObjectGameOneWayDoor.STATE.OPENING);
+					oneWayDoor.ChangeState ((int)ObjectGameOneWayDoor.STATE.UNLOCK);
 				else
 				{
 					ScriptMain.instance.managerAudio.PlaySFX("sfx_door_close");
-					oneWayDoor.ChangeState (ObjectGameOneWayDoor.STATE.CLOSING);
+					oneWayDoor.ChangeState ((int)ObjectGameOneWayDoor.STATE.CLOSED);
 				}
 				// Both flags are cleared before FinishAction so the next step does not act on the
 				// door again.
@@ -60,8 +60,8 @@ public class ActionOneWayDoor : ActionConversation
 			if(player.GetForm() == PLAYER_FORM.HUMAN)
 			{				
 				// Once the player has recovered from hitting the door then display the fail text
-				if(player.GetCurrentState() != PLAYER_STATE.HIT_WALL && 
-					player.GetCurrentState() != PLAYER_STATE.HIT_WALL_RECOVER)
+				if(player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL_BEGIN && 
+					player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL_END)
 				{
 					if (failClosedTriggering)	// closed door
 					{
@@ -96,8 +96,8 @@ public class ActionOneWayDoor : ActionConversation
 			{
 				// Once the player has recovered from hitting the door
 				// then display the fail text
-				if(player.GetCurrentState() != PLAYER_STATE.HIT_WALL && 
-					player.GetCurrentState() != PLAYER_STATE.HIT_WALL_RECOVER)
+				if(player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL_BEGIN && 
+					player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL_END)
 				{
 					string counted = ScriptMain.instance.Get("FirstTimeUsedDoorWolf");
 						
@@ -124,7 +124,7 @@ public class ActionOneWayDoor : ActionConversation
 		if (oneWayDoor)
 		{
 			// Only CLOSED and OPEN respond; a door mid-swing ignores the trigger.
-			switch(oneWayDoor.GetCurrentState())
+			switch((ObjectGameOneWayDoor.STATE)oneWayDoor.GetCurrentState())
 			{
 				// A closed door opens only if it swings LEFT with room DOWN and RIGHT, or swings
 				// RIGHT with room DOWN and LEFT.
@@ -149,23 +149,23 @@ public class ActionOneWayDoor : ActionConversation
 							// Player then interacts with door depending whether it's locked or not
 							if (oneWayDoor.IsLocked())
 							{
-								player.ChangeState(PLAYER_STATE.UNLOCK);
+								player.ChangeState((int)PLAYER_STATE.INTERACT_BEGIN);
 							}
 							else
 							{
-								player.ChangeState(PLAYER_STATE.INTERACT);
+								player.ChangeState((int)PLAYER_STATE.INTERACT_SHORT_BEGIN);
 							}
 						}
 						else	// player cannot move away, displays error 
 						{
 							failClosedTriggering = true;
-							player.ChangeState(PLAYER_STATE.HIT_WALL);
+							player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 						}
 					}
 					else	// player is not human, which makes the door considered as impassible so it displays error
 					{
 						failClosedTriggering = true;
-						player.ChangeState(PLAYER_STATE.HIT_WALL);
+						player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 					}
 					break;
 				}
@@ -187,18 +187,18 @@ public class ActionOneWayDoor : ActionConversation
 							triggeringDoor = true;
 							
 							// Player then interacts with the door
-							player.ChangeState(PLAYER_STATE.INTERACT);
+							player.ChangeState((int)PLAYER_STATE.INTERACT_SHORT_BEGIN);
 						}
 						else	// player cannot move away, display error
 						{
 							failOpenTriggering = true;
-							player.ChangeState(PLAYER_STATE.HIT_WALL);
+							player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 						}
 					}
 					else	// player is not human, which makes the door considered as impassible so it displays error
 					{
 						failOpenTriggering = true;
-						player.ChangeState(PLAYER_STATE.HIT_WALL);
+						player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 					}
 					break;
 				}

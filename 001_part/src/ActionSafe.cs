@@ -28,14 +28,14 @@ public class ActionSafe : ActionConversation
 		if(ActionRunning() && triggering)	{
 			if(openingSafe)	{
 				// Waits until player is done opening safe and waits 
-				if(player.GetCurrentState() != PLAYER_STATE.UNLOCK)	{
+				if(player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_BEGIN)	{
 					openingSafe = false;
 					openedSafe = true;
 					ScriptMain.instance.managerAudio.PlaySFX("sfx_safe_dial");
 				}
 			}
 			else if(openedSafe)	{// Waits until player finishes pulling lever and opens safe door
-				if(player.GetCurrentState() != PLAYER_STATE.SAFE_OPEN)	{
+				if(player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_MID)	{
 					openedSafe = false;
 					lootingSafe = true;
 					safe.Open();
@@ -43,7 +43,7 @@ public class ActionSafe : ActionConversation
 				}
 			}
 			else if(lootingSafe)	{// Loots safe and waits until player finish reaching for the candy
-				if(player.GetCurrentState() != PLAYER_STATE.SAFE_LOOT)	{
+				if(player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_END)	{
 					safe.Loot();
 					
 					// Ignores the DeferredActionBase check 
@@ -96,7 +96,7 @@ public class ActionSafe : ActionConversation
 			// a chained action skips the player checks.
 			if(player && !player.swimming && !player.pushing || type == ACTION_TYPE.NEXT_ACTION)
 			{
-				switch(safe.GetCurrentState())
+				switch((ObjectGameSafe.STATE)safe.GetCurrentState())
 				{
 					case ObjectGameSafe.STATE.CLOSED:
 					{
@@ -138,7 +138,7 @@ public class ActionSafe : ActionConversation
 									StartAction();
 									openingSafe = true;
 									triggering = true;
-									player.ChangeState(PLAYER_STATE.UNLOCK);
+									player.ChangeState((int)PLAYER_STATE.INTERACT_BEGIN);
 								}
 								else	
 								{
@@ -163,7 +163,7 @@ public class ActionSafe : ActionConversation
 							// if player is Human then hit the wall!!
 							if(player.GetForm() == PLAYER_FORM.HUMAN)
 							{
-								player.ChangeState(PLAYER_STATE.HIT_WALL);
+								player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 							}
 						}
 						
@@ -182,11 +182,11 @@ public class ActionSafe : ActionConversation
 								StartAction();
 								openingSafe = false;
 								triggering = true;
-								player.ChangeState(PLAYER_STATE.INTERACT);
+								player.ChangeState((int)PLAYER_STATE.INTERACT_SHORT_BEGIN);
 							}
 							else	
 							{
-								player.ChangeState(PLAYER_STATE.HIT_WALL);
+								player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 							}
 						}
 						else	
@@ -202,16 +202,16 @@ public class ActionSafe : ActionConversation
 								// otherwise the player interacts with the safe
 								if(safe.type == ObjectGameSafe.TYPE.NORMAL)
 								{
-									player.ChangeState(PLAYER_STATE.HIT_WALL);
+									player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 								}
 								else	
 								{
-									player.ChangeState(PLAYER_STATE.INTERACT);
+									player.ChangeState((int)PLAYER_STATE.INTERACT_SHORT_BEGIN);
 								}
 							}
 							else	// warns player that the safe is looted
 							{
-								player.ChangeState(PLAYER_STATE.HIT_WALL);
+								player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 							}
 						}
 						break;
@@ -232,7 +232,7 @@ public class ActionSafe : ActionConversation
 			// only when faced from the front.
 			if(safe.type == ObjectGameSafe.TYPE.VAULT)
 			{
-				if(safe.GetCurrentState() == ObjectGameSafe.STATE.CLOSED)
+				if(safe.GetCurrentState() == (int)ObjectGameSafe.STATE.CLOSED)
 				{
 					ScriptMenuGame.instance.ShowContextIcon(ScriptMenuGame.CONTEXT_ICONS.LOOK);	
 				}

@@ -38,7 +38,7 @@ public class ActionSplitMirror : ActionConversation
 		
 		if(mirror)
 		{
-			switch(mirror.GetCurrentState())
+			switch((ObjectGameSplitMirror.STATE)mirror.GetCurrentState())
 			{
 				// A mirror that is gone or changing state ignores the trigger.
 				case ObjectGameSplitMirror.STATE.DISAPPEARED:

@@ -47,14 +47,14 @@ public class ActionTimer : ActionBase
 				}
 				case TIMER_TYPE.PLAYER_PUSHPULL:
 				{
-					if(player.GetCurrentState() == PLAYER_STATE.PULL ||
-						player.GetCurrentState() == PLAYER_STATE.PUSH)		cancelled = true;
+					if(player.GetCurrentState() == (int)PLAYER_STATE.PULL ||
+						player.GetCurrentState() == (int)PLAYER_STATE.PUSH)		cancelled = true;
 					break;
 				}
 				case TIMER_TYPE.PLAYER_TRANSFORM:
 				{
-					if(player.GetCurrentState() == PLAYER_STATE.CHANGE_TO_HUMAN ||
-						player.GetCurrentState() == PLAYER_STATE.CHANGE_TO_WOLF)		cancelled = true;
+					if(player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_HUMAN ||
+						player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_WOLF)		cancelled = true;
 					break;
 				}
 				case TIMER_TYPE.INPUT_BUTTONS:

@@ -16,7 +16,7 @@ public class ActionTransform : ActionBase {
 		if (ActionRunning()) {
 			// Both transform states count as still running; the player reference is cleared
 			// afterwards so this check runs once.
-			if (player && player.GetCurrentState() != (int)PLAYER_STATE.TRANSFORM && player.GetCurrentState() != (int)PLAYER_STATE.TRANSFORM_GHOST) {
+			if (player && player.GetCurrentState() != (int)PLAYER_STATE.TRANSFORM_WOLF && player.GetCurrentState() != (int)PLAYER_STATE.TRANSFORM_HUMAN) {
 				// With waitFinish false, the action was already finished when the form changed.
 				if (waitFinish) {
 					FinishAction();

@@ -16,8 +16,8 @@ public class ActionWalkTo : ActionBase {
 	
 	void FixedUpdate() {
 		if (ActionRunning()) {
-			// Player mode returning to DEFAULT marks the end of the walk.
-			if (playerWalkTo && player && player.GetMode() == ObjectPlayer.MODE.DEFAULT) {
+			// Player mode dropping from WALKTO_CUTSCENE to CUTSCENE marks the end of the walk.
+			if (playerWalkTo && player && player.GetMode() == ObjectPlayer.MODE.CUTSCENE) {
 				player.SetMode(ObjectPlayer.MODE.INTERACTIVE);
 				FinishAction();
 			}

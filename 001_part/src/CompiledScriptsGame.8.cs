@@ -119,7 +119,7 @@ public partial class CompiledScriptsGame : CompiledScriptsBase
 	}
 	public IEnumerator conv_06_bikerA_intro_1()  
 	{
-		if (ManagerGame.instance.player.GetForm() == ObjectPlayer.FORM.HUMAN)
+		if (ManagerGame.instance.player.GetForm() == PLAYER_FORM.HUMAN)
 		{
 			if (Get("06_01_TalkedBiker") != "1")
 			{

@@ -23,7 +23,8 @@ public enum PLAYER_FORM
 	/// <summary>
 	/// NONE in a trigger filter means any form.
 	/// </summary>
-	NONE		= 2
+	NONE		= 2,
+	LUCAS		= HUMAN
 }
 
 public enum PLAYER_STATE
@@ -63,7 +64,17 @@ public enum PLAYER_STATE
 	MIRROR_IN				= 32,
 	MIRROR_OUT				= 33,
 	MIRROR_TRAPPED			= 34,
-	NONE					= 35
+	NONE					= 35,
+	// Tested by scene code but never entered by ObjectPlayer.
+	BOSSFIGHT_BEGIN			= 36,
+	BOSSFIGHT_RESUME		= 37,
+	THAW					= 38,
+	FALL					= 39,
+	CAGED_ENTER				= 40,
+	CAGED_LEAVE				= 41,
+	// Using a control panel (TRANSFORM) and a wolf's refusal (INTERACT_FAIL).
+	TRANSFORM				= INTERACT_CONTROL_BEGIN,
+	INTERACT_FAIL			= HEADSHAKE
 }
 
 public enum RELEASE_NUMBER
@@ -126,4 +137,5 @@ public enum ACTION_TYPE
 	NEXT_ACTION			= 10,
 	PLAYER_FACE			= 11,
 	NONE				= 12,
+	TRIGGER_ENTER		= PLAYER_ENTER,
 }

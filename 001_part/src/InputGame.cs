@@ -346,7 +346,7 @@ public class InputGame : MonoBehaviour {
 		int currentSelection,
 		int rows,
 		int cols,
-		bool wrap) {
+		bool wrap = true) {
 		if(inputSelection != SELECTION.NONE) {
 			if(inputSelection == SELECTION.LEFT) {
 				if(cols > 0) {

@@ -145,7 +145,7 @@ public class ObjectGame : ObjectMovable
 					ObjectGame inner = objectGame.GetComponent<ObjectGame>();
 					if (inner && inner.objectGameType == OBJECT_GAME_TYPE.BRIDGE)
 					{
-						if (inner.GetCurrentState() == (int) BRIDGE_STATE.CLOSED)//for bridge
+						if (inner.GetCurrentState() == (int) ObjectGameBridge.STATE.OFF)//for bridge
 						{
 							return(false);
 						}

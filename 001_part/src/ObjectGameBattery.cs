@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class ObjectGameBattery : ObjectGame
 {
-	public enum STATE{ OFF, ACTIVATE, ON, NONE };
+	public enum STATE{ OFF, ACTIVATE, ON, NONE, CHARGED = ON };
 	
 	public STATE currentState;
 	private STATE lastState = STATE.NONE;

@@ -131,8 +131,8 @@ public class ObjectGameLaserBar : ObjectGame
 				ObjectGame go = pushable.GetComponent<ObjectGame>();
 
 				if(!ScriptMain.instance.NonInteractive() || 
-                    player.GetCurrentState() == (int)ObjectPlayer.STATE.THAW ||
-                   player.GetCurrentState() == (int)ObjectPlayer.STATE.FALL){
+                    player.GetCurrentState() == (int)PLAYER_STATE.THAW ||
+                   player.GetCurrentState() == (int)PLAYER_STATE.FALL){
 					if(go) go.DestroyWithLasers();
 				}
 			}

@@ -7,6 +7,7 @@ public class ObjectGameMoonlight : ObjectGame
         ACTIVE = 0,
         INACTIVE,
         NONE,
+        ON = ACTIVE,
     }
 
     

@@ -104,7 +104,7 @@ public class ObjectGameOneWayDoor : ObjectGame
         currentState = (STATE)newState;
         // Saves every change, including the OPEN that the unlock step sets itself.
         if (saveState)
-            SaveState();
+            SaveState(true);
     }
 
     void UpdateStateOpen()

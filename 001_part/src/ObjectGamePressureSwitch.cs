@@ -176,5 +176,7 @@ public class ObjectGamePressureSwitch : ObjectGame
 		/// a sprite always plays an animation.
 		/// </summary>
 		NONE,
+		ACTIVE = DOWN,
+		INACTIVE = UP,
 	};
 }

@@ -507,5 +507,6 @@ public class ObjectGameSafe : ObjectGame
 	{
 		SAFE,
 		VAULT,
+		NORMAL = SAFE,
 	};
 }

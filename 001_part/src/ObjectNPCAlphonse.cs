@@ -13,6 +13,7 @@ public class ObjectNPCAlphonse : ObjectNPC {
 		BOSS_FIGHT1,
 		BOSS_FIGHT2,
 		BOSS_FIGHT3,
+		ANGRY = BOSS_FIGHT2,
 	}
 
 	public const float		humanSpeed = 4.0f;

@@ -1,11 +1,6 @@
 using UnityEngine;
 using System.Collections;
 
-using MisaRex;
-using MisaRex.Actions;
-using MisaRex.Actions.Modifications;
-using MisaRex.Operations;
-
 public class ObjectNPCGrim : ObjectNPC
 {
 	public enum MINDSET

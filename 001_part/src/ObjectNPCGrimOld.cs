@@ -289,8 +289,8 @@ public class ObjectNPCGrimOld : ObjectNPC
                 {
                     WalkTo(player.gameObject, true);
                 }
-                else if (player.GetCurrentState() != (int)ObjectPlayer.STATE.CAGED_ENTER &&
-                         player.GetCurrentState() != (int)ObjectPlayer.STATE.CAGED_LEAVE)
+                else if (player.GetCurrentState() != (int)PLAYER_STATE.CAGED_ENTER &&
+                         player.GetCurrentState() != (int)PLAYER_STATE.CAGED_LEAVE)
                 {
                     if (currentDirection != playerDir)
                     {
@@ -416,8 +416,8 @@ public class ObjectNPCGrimOld : ObjectNPC
                             {
                                 WalkTo(player.gameObject, true);
                             }
-                            else if (player.GetCurrentState() != (int)ObjectPlayer.STATE.CAGED_ENTER &&
-                                     player.GetCurrentState() != (int)ObjectPlayer.STATE.CAGED_LEAVE)
+                            else if (player.GetCurrentState() != (int)PLAYER_STATE.CAGED_ENTER &&
+                                     player.GetCurrentState() != (int)PLAYER_STATE.CAGED_LEAVE)
                             {
                                 if (currentDirection != playerDir)
                                 {
@@ -808,8 +808,8 @@ public class ObjectNPCGrimOld : ObjectNPC
     {
         if (!sprite.IsAnimating())
         {
-            if (player.GetCurrentState() == (int)ObjectPlayer.STATE.CAGED_ENTER ||
-                player.GetCurrentState() == (int)ObjectPlayer.STATE.CAGED_LEAVE)
+            if (player.GetCurrentState() == (int)PLAYER_STATE.CAGED_ENTER ||
+                player.GetCurrentState() == (int)PLAYER_STATE.CAGED_LEAVE)
             {
                 ChangeState((int)STATE.EXIT_POSE);
             }

@@ -889,7 +889,7 @@ public class ObjectPlayer : ObjectMovable
 		return false;
 	}
 
-	public void EnterWindow(Vector3 endLocation, bool reverse)
+	public void EnterWindow(Vector3 endLocation, bool reverse = false)
 	{
 		walkToPoint = endLocation;
 		this.reverseWindow = reverse;
@@ -1906,7 +1906,7 @@ public class ObjectPlayer : ObjectMovable
 			ObjectGameDirtMound actionObjectComponent = actionObject.GetComponent<ObjectGameDirtMound>();
 			if(actionObjectComponent)
 			{
-				actionObjectComponent.ChangeState((int)OBJECT_GAME_DIRT_MOUND_STATE.END);
+				actionObjectComponent.ChangeState((int)ObjectGameDirtMound.STATE.DIGGING);
 			}
 		}
 	}

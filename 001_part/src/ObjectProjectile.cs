@@ -12,6 +12,9 @@ public class ObjectProjectile : ObjectMovable
         MOVING,
         DESTROYING,
         DESTROYED,
+        DROP = MOVING,
+        HIDDEN = NONE,
+        DONE = DESTROYED,
     }
 
     public float speed = 0;

@@ -125,7 +125,7 @@ public class SceneBase : MonoBehaviour
 
         ObjectPlayer player = ManagerGame.instance.player;
 		
-        if(player.GetForm() == ObjectPlayer.FORM.HUMAN)
+        if(player.GetForm() == PLAYER_FORM.HUMAN)
         {
 			
             string noAmulet = ScriptMain.instance.Get("NoAmulet");

@@ -170,14 +170,13 @@ public class SceneLevel : SceneBase {
 	}
 
 	/// <summary>
-	/// Drops the player out of the wolf interactive walk states so the fight starts from state 0;
+	/// Drops the player out of the walk state so the fight starts from state 0;
 	/// interactive mode is only restored if no scripted walk is in progress.
 	/// </summary>
 	protected void BossFightBegin(){
 		ObjectPlayer player = ManagerGame.instance.player;
 		if(player){
-			if(player.GetCurrentState() == ObjectPlayer.STATE_WOLF_INTERACTIVE_WALK_UP ||
-			   player.GetCurrentState() == ObjectPlayer.STATE_WOLF_INTERACTIVE_WALK_DOWN){
+			if(player.GetCurrentState() == (int)PLAYER_STATE.WALK){
 				player.ChangeState(0);
 				if(!player.WalkingToPoint()){
 					player.SetMode(ObjectPlayer.MODE.INTERACTIVE);
@@ -190,22 +189,22 @@ public class SceneLevel : SceneBase {
 	}
 
 	/// <summary>
-	/// Waits through the pickup animation, then puts the item in its reading state and waits while
-	/// the player is in the reading state. A null inventory skips the reading step, and the player
+	/// Waits through the pickup animation, then turns the item OFF (taken) and waits while
+	/// the player finishes the pickup. A null inventory skips the OFF step, and the player
 	/// is assumed to exist.
 	/// </summary>
 	public IEnumerator PlayerGetInventory(ObjectGameInventory inventory){
 		ObjectPlayer player = ManagerGame.instance.player;
-		player.ChangeState(ObjectPlayer.STATE_LADY_GETINVENTORY);
-		while(player.GetCurrentState() == ObjectPlayer.STATE_LADY_GETINVENTORY){
+		player.ChangeState((int)PLAYER_STATE.INTERACT_SHORT_BEGIN);
+		while(player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_SHORT_BEGIN){
 			yield return true;
 		}
 
 		if(inventory){
-			inventory.ChangeState(ObjectGameInventory.STATE_READING);
+			inventory.ChangeState((int)ObjectGameInventory.STATE.OFF);
 		}
 		
-		while(player.GetCurrentState() == ObjectPlayer.STATE_LADY_GETINVENTORYREADING){
+		while(player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_SHORT_END){
 			yield return true;
 		}
 	}

@@ -121,7 +121,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 		ObjectGame handScannerDoorStreets = GetObjectGame("ObjectGameHandScannerDoorStreets");
 		// The street door is blocked before the transition ends so the player cannot leave during
 		// the intro.
-		handScannerDoorStreets.ChangeState(ObjectGame.STATE_HANDSCANNER_BLOCKED);
+		handScannerDoorStreets.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 
 		yield return StartCoroutine(WaitTransition());
 
@@ -136,12 +136,12 @@ public class SceneLevel_01_breakin : SceneLevel {
 		grim.WalkTo(grimWaypointIntro.gameObject, true);
 		yield return StartCoroutine(WaitWalkTo(grim));
 		
-		handScannerDoorStreets.ChangeState(ObjectGame.STATE_HANDSCANNER_ACTIVE);
-		// Waits for the scanner animation to leave its active state before sealing the inner door.
-		while(handScannerDoorStreets.GetCurrentState() == ObjectGame.STATE_HANDSCANNER_ACTIVE){
+		handScannerDoorStreets.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSE);
+		// Waits for the street door to finish closing before sealing the inner door.
+		while(handScannerDoorStreets.GetCurrentState() == (int)ObjectGameHandScannerDoor.STATE.CLOSE){
 			yield return true;
 		}
-		handScannerDoor.ChangeState(ObjectGame.STATE_HANDSCANNER_BLOCKED);
+		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 		// The moonlight trigger stays off during the fight and is turned back on in the outro.
 		if(moonlight){
 			TriggerObjectPlayer moonlightTrigger = moonlight.GetComponentInChildren<TriggerObjectPlayer>();
@@ -163,7 +163,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 		ObjectGame handScannerDoor = GetObjectGame("ObjectGameHandScannerDoor");
 		ObjectNPC grim = GetObjectNPC("ObjectNPCGrim");
 
-		handScannerDoor.ChangeState(ObjectGame.STATE_HANDSCANNER_BLOCKED);
+		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 		grim.SetMindset(ObjectNPC.MINDSET.WOLF_FIGHT);
 		grim.FaceDirection(DIRECTION.DOWN);
 		BossFightBegin();
@@ -246,7 +246,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 
 		yield return StartCoroutine(WaitTransition());
 
-		handScannerDoor.ChangeState(ObjectGame.STATE_HANDSCANNER_BLOCKED);
+		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 		grim.SetMindset(ObjectNPC.MINDSET.WOLF_FIGHT);
 		if(moonlight){
 			TriggerObjectPlayer moonlightTrigger = moonlight.GetComponentInChildren<TriggerObjectPlayer>();
@@ -291,7 +291,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 			yield return StartCoroutine(RunConversation("conv_grim_01_15_moonlightC", true));
 			
 			player.ChangeForm();
-			while(player.GetCurrentState() == ObjectPlayer.STATE_LADY_WOLF_TRANSFORM){
+			while(player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_WOLF || player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_HUMAN){
 				yield return true;
 			}
 			
@@ -315,7 +315,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 		if(ManagerGame.instance.GetMode() != ManagerGame.MODE.IDLE){
 			if(ScriptInventory.HasInventory(ScriptInventory.INVENTORY.CHAINSAW) == false){
 				ManagerGame.instance.CutsceneStart();
-				ManagerGame.instance.player.ChangeState(ObjectPlayer.STATE_LADY_INTERACTIVE_USE_DOWN);
+				ManagerGame.instance.player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 				if(Get("conv_01_look_archivesdoorA") != "1"){
 					Set("conv_01_look_archivesdoorA", "1");
 					yield return StartCoroutine(RunConversation("conv_01_look_archivesdoorA"));
@@ -330,15 +330,15 @@ public class SceneLevel_01_breakin : SceneLevel {
 				ObjectGame lockpickDoor = GetObjectGame("ObjectGameLockPickDoor");
 				ActionBase archivesTransition = GetAction("ActionLevelTransition");
 				
-				if(player.GetForm() == PLAYER_FORM.MAIN){
+				if(player.GetForm() == PLAYER_FORM.HUMAN){
 					ManagerGame.instance.CutsceneStart();
 					// The first-time flag is written only after the door opens, so an interrupted
 					// attempt repeats the intro lines.
 					if(Get("01_ArchivesFirst") != "1"){
 						yield return StartCoroutine(RunConversation("conv_01_use_archivesdoor_Lucas"));
 					}
-					player.ChangeState(ObjectPlayer.STATE_LADY_INTERACTIVE_USE_DOWN_TINY);
-					while(player.GetCurrentState() == ObjectPlayer.STATE_LADY_INTERACTIVE_USE_DOWN_TINY){
+					player.ChangeState((int)PLAYER_STATE.INTERACT_BEGIN);
+					while(player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_BEGIN){
 						yield return true;
 					}
 					ScriptMain.instance.managerAudio.PlaySFX("sfx_safe_dial");
@@ -347,11 +347,11 @@ public class SceneLevel_01_breakin : SceneLevel {
 					while(player.GetCurrentState() != 0){
 						yield return true;
 					}
-					lockpickDoor.ChangeState(ObjectGame.STATE_LOCKPICK_OPEN);
+					lockpickDoor.ChangeState((int)ObjectGameLockPickDoor.STATE.OPEN);
 					if(Get("01_ArchivesFirst") != "1"){
 						yield return new WaitForSeconds(0.5f);
-						player.ChangeState(ObjectPlayer.STATE_LADY_INTERACTIVE_WALKUP_IMMEDIATE);
-						while(player.GetCurrentState() == ObjectPlayer.STATE_LADY_INTERACTIVE_WALKUP_IMMEDIATE){
+						player.ChangeState((int)PLAYER_STATE.WALK);
+						while(player.GetCurrentState() == (int)PLAYER_STATE.WALK){
 							yield return true;
 						}
 						yield return new WaitForSeconds(0.5f);
@@ -377,11 +377,11 @@ public class SceneLevel_01_breakin : SceneLevel {
 			// Reopens the door only when arriving from level 8 or resetting, then waits until the
 			// player is back in control before the walking state.
 			if(ScriptMain.instance.GetLastLevel() == 8){
-				lockpickDoor.ChangeState(ObjectGame.STATE_LOCKPICK_OPEN);
+				lockpickDoor.ChangeState((int)ObjectGameLockPickDoor.STATE.OPEN);
 				while(ManagerGame.instance.IsTransitioning() || player.GetMode() != ObjectPlayer.MODE.INTERACTIVE){
 					yield return true;
 				}
-				lockpickDoor.ChangeState(ObjectGame.STATE_LOCKPICK_WALKING);
+				lockpickDoor.ChangeState((int)ObjectGameLockPickDoor.STATE.UNLOCKED);
 			}
 		}
 	}
@@ -413,10 +413,10 @@ public class SceneLevel_01_breakin : SceneLevel {
 			// The marker is shown only while the main quest is active and the battle dialog has
 			// not begun.
 			if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.DEFEAT_GRIM) && !runningGrimBattle){
-				bubble.ChangeState(ObjectGameBubble.STATE_QUESTMAIN);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else{
-				bubble.ChangeState(ObjectGameBubble.STATE_NONE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 		yield return false;

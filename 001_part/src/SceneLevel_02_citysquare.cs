@@ -50,7 +50,7 @@ public class SceneLevel_02_citysquare : SceneLevel
 
 				ActionBase tutorialAction = GetAction("TutorialActionLeaveRoomTimer");
 				if(tutorialAction)
-					tutorialAction.Trigger();
+					tutorialAction.Trigger(null, null, ACTION_TYPE.NONE);
 
 			}
 		}
@@ -133,15 +133,15 @@ public class SceneLevel_02_citysquare : SceneLevel
 			ManagerGame.instance.CutsceneStart();
 			
 			ObjectPlayer player = ManagerGame.instance.player;
-			player.ChangeState(ObjectPlayer.STATE.UNLOCK_GATE_STATIC);
+			player.ChangeState((int)PLAYER_STATE.INTERACT_BEGIN);
 			// The player animation goes static, then loop; each wait holds until the state machine
 			// advances, and the dial sound plays between the two phases.
-			while(player.GetCurrentState() == ObjectPlayer.STATE.UNLOCK_GATE_STATIC)
+			while(player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_BEGIN)
 				yield return true;
 			
 			ScriptMain.instance.managerAudio.PlaySFX("sfx_safe_dial");
 			
-			while(player.GetCurrentState() == ObjectPlayer.STATE.UNLOCK_GATE_LOOP)
+			while(player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_MID)
 				yield return true;
 			
 			yield return StartCoroutine(UnlockMansionGate());
@@ -152,8 +152,8 @@ public class SceneLevel_02_citysquare : SceneLevel
 			ScriptQuestlog.CompleteQuest(ScriptQuestlog.QUESTMAIN.UNLOCK_MANSION_GATES);
 			ScriptQuestlog.AddQuest(ScriptQuestlog.QUESTMAIN.ENTER_CONNELLS_MANSION);
 			
-			player.ChangeState(ObjectPlayer.STATE.UNLOCK_GATE_FINISH);
-			while(player.GetCurrentState() == ObjectPlayer.STATE.UNLOCK_GATE_FINISH)
+			player.ChangeState((int)PLAYER_STATE.INTERACT_SHORT_BEGIN);
+			while(player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_SHORT_BEGIN)
 				yield return true;
 			
 			// A short pause after the finish animation before Judy speaks.
@@ -278,7 +278,7 @@ public class SceneLevel_02_citysquare : SceneLevel
 		ObjectGame handscannerdoorw = GetObjectGame("ObjectGameHandScannerDoorLibrary");
 		if(handscannerdoorw)		
 		{
-			handscannerdoorw.ChangeState(ObjectGame.STATE.OPEN_END);
+			handscannerdoorw.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPENED);
 		}
 	}
 	
@@ -336,7 +336,7 @@ public class SceneLevel_02_citysquare : SceneLevel
 		ObjectGame handscannerdoor = GetObjectGame("ObjectGameHandScannerDoorStreets");
 		if(handscannerdoor)
 		{
-			handscannerdoor.ChangeState(ObjectGame.STATE.OPEN_END);
+			handscannerdoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPENED);
 		}
 		yield return new WaitForSeconds(1.0f);
 
@@ -407,23 +407,23 @@ public class SceneLevel_02_citysquare : SceneLevel
 			{
 				if(!ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTMAIN.TALK_TO_WOMAN_AT_GATE))
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.BIG_EXCLAMATION);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 				}
 				else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.EARLY_EDITION))
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.REGULAR_EXCLAMATION);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 				}
 				else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.ERRAND_BOY))
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.REGULAR_EXCLAMATION);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 				}
 				else if(ScriptInventory.HasInventory(ScriptInventory.INVENTORY.FILM))
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.REGULAR_EXCLAMATION);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 				}
 				else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CENSUS_TAKER) && Get("CensusSigned_Judy") == "0")
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.REGULAR_EXCLAMATION);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 				}
 				else if(!ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTMAIN.SEARCH_EVIDENCE_JUDY))
 				{
@@ -433,24 +433,24 @@ public class SceneLevel_02_citysquare : SceneLevel
 						|| ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.RETURN_LIBRARY_EVIDENCE)
 						|| ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.RETURN_MUSEUM_EVIDENCE))
 					{
-						bubble.ChangeState(ObjectGameBubble.STATE.REGULAR_EXCLAMATION);
+						bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 					}
 					else
 					{
-						bubble.ChangeState(ObjectGameBubble.STATE.HIDDEN);
+						bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 					}
 				}
 				else if(!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.ARRESTED_DEVELOPMENT))
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.BIG_EXCLAMATION);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 				}
 				else if(!ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTOPTIONAL.ARRESTED_DEVELOPMENT))
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.HIDDEN);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 				}
 				else if(!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.FIND_EXTRA_EVIDENCE))
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.BIG_EXCLAMATION);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 				}
 				else if(!ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTOPTIONAL.FIND_EXTRA_EVIDENCE))
 				{
@@ -460,21 +460,21 @@ public class SceneLevel_02_citysquare : SceneLevel
 						|| ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_EXTRA_EVIDENCE_4)
 						|| ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_EXTRA_EVIDENCE_5))
 					{
-						bubble.ChangeState(ObjectGameBubble.STATE.REGULAR_EXCLAMATION);
+						bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 					}
 					else
 					{
-						bubble.ChangeState(ObjectGameBubble.STATE.HIDDEN);
+						bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 					}
 				}
 				else
 				{
-					bubble.ChangeState(ObjectGameBubble.STATE.HIDDEN);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 				}
 			}
 			else
 			{
-				bubble.ChangeState(ObjectGameBubble.STATE.HIDDEN);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 		yield return false;

@@ -300,7 +300,7 @@ public class SceneLevel_05_citystreets : SceneLevel
 
 		ManagerGame.instance.CutsceneStart();
 		player.SetMode(ObjectPlayer.MODE.CUTSCENE);
-		if (player.GetForm() == ObjectPlayer.FORM.CAT)
+		if (player.GetForm() == PLAYER_FORM.HUMAN)
 		{
 			// Per-biker counter moves 0 to 1 to 2; from 2 on the same repeat conversation plays
 			// each time. In any other form only the "_intro_w" conversation plays and the counter

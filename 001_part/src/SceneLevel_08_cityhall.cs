@@ -315,7 +315,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 			
 			// Waits until the player has finished changing back out of wolf form, so the next
 			// conversation and the dodge walk run in human form.
-			while(player.GetCurrentState() == ObjectPlayer.STATE.FORM_WOLF)
+			while(player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_WOLF || player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_HUMAN)
 			{
 				yield return true;
 			}

@@ -143,7 +143,7 @@ public class SceneLevel_09_museum : SceneLevel
 	
 	/// <summary>
 	/// Order must match TalkMan's non-wolf branches. CHEER_MUSEUM_GUARD has no branch here and
-	/// falls to QUESTION, and wolf form is not checked.
+	/// falls to OFF, and wolf form is not checked.
 	/// </summary>
 	private IEnumerator UpdateBubbleMan()
 	{
@@ -152,23 +152,23 @@ public class SceneLevel_09_museum : SceneLevel
 		{
 			if(Get("09_TalkManFirst") == "0")
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.INTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CHAIN_GANG))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.GUARDS_LUCK))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_BADGE_GUARD))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.QUESTION);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 

@@ -313,43 +313,43 @@ public class SceneLevel_10_library : SceneLevel
 		{
 			if(!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTMAIN.ASK_COMPTON_RESTRICTED))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.QUESTION);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.ASK_COMPTON_RESTRICTED))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.FIND_COMPTON_COFFEE))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.QUESTION);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.GIVE_COMPTON_COFFEE))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.LATE_FEES))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.INTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_LATE_BOOKS))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_EARLY_EDITION))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RUBYS_LIBRARY_BOOK))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.CONSULT_LIBRARY_PROF))
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.NONINTERACTIVE);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else
 			{
-				bubble.ChangeState(ObjectGameBubble.BUBBLE_LABEL.QUESTION);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 

@@ -200,7 +200,7 @@ public class SceneLevel_12_mansion : SceneLevel {
 
 		// The door is closed once Alphonse lands, which keeps the player in the room for the
 		// fight.
-		handScannerDoor1.ChangeState((int)ObjectHandScannerDoor.STATE.CLOSED);
+		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 		
 		yield return StartCoroutine(RunConversation("conv_12_26_alphonse_intro",true));
 
@@ -282,12 +282,12 @@ public class SceneLevel_12_mansion : SceneLevel {
 
 		player.ChangeForm();
 		// Wait for the change back to human to finish before walking to the exit.
-		while(player.GetCurrentState() == (int)ObjectPlayer.STATE.HUMAN_CHANGE){
+		while(player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_HUMAN){
 			yield return true;
 		}
 
 		player.WalkTo(lucasLeave.gameObject,true);
-		handScannerDoor1.ChangeState((int)ObjectHandScannerDoor.STATE.OPENED);
+		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPENED);
 
 		while(player.WalkingToPoint()){
 			yield return true;
@@ -312,7 +312,7 @@ public class SceneLevel_12_mansion : SceneLevel {
 
 		ScriptMain.instance.managerAudio.SwitchMusic("boss");         
 
-		handScannerDoor1.ChangeState((int)ObjectHandScannerDoor.STATE.CLOSED);
+		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 		
 		al.SetMindset((int)ObjectNPCAlphonse.MINDSET.ANGRY);
 
@@ -330,7 +330,7 @@ public class SceneLevel_12_mansion : SceneLevel {
 
 		yield return StartCoroutine(WaitTransition());             
 
-		handScannerDoor1.ChangeState((int)ObjectHandScannerDoor.STATE.CLOSED);
+		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 		
 		al.SetMindset((int)ObjectNPCAlphonse.MINDSET.ANGRY);
 
@@ -485,10 +485,10 @@ public class SceneLevel_12_mansion : SceneLevel {
 			Set("DragonKnightUsedCount", string.Empty + knightUsedCount);
 			Set("DragonKnightPlaced" + knightNumber, "1");
 			
-			player.ChangeState((int)ObjectPlayer.STATE.INTERACTING);
+			player.ChangeState((int)PLAYER_STATE.INTERACT_BEGIN);
 			// Wait out the interacting state first; the statue only appears in its slot after
 			// that.
-			while(player.GetCurrentState() == (int)ObjectPlayer.STATE.INTERACTING){
+			while(player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_BEGIN){
 				yield return true;
 			}
 
@@ -498,7 +498,7 @@ public class SceneLevel_12_mansion : SceneLevel {
 			}
 
 			//loop while it's playing the placing stone animation
-			while(player.GetCurrentState() == (int)ObjectPlayer.STATE.CARRY_IDLE){
+			while(player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_MID){
 				yield return true;
 			}
 
@@ -533,7 +533,7 @@ public class SceneLevel_12_mansion : SceneLevel {
 					yield return new WaitForSeconds(1.0f);
 
 					if(handscannerdoor){
-						handscannerdoor.ChangeState((int)ObjectHandScannerDoor.STATE.OPENED);
+						handscannerdoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPENED);
 					}
 
 					Set("ThroneRoomUnlocked", "1");
@@ -679,7 +679,7 @@ public class SceneLevel_12_mansion : SceneLevel {
 			player.SetMode(ObjectPlayer.MODE.CUTSCENE);
 
 			sapphire.GetComponent<ObjectGameInventory>().ChangeState(
-					(int)ObjectCollectible.STATE.COLLECTED);
+					(int)ObjectGameInventory.STATE.OFF);
 
 			if(ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.LOST_GEMS)) {
 				ScriptQuestlog.CompleteQuest(ScriptQuestlog.QUESTOPTIONAL.LOST_GEMS);

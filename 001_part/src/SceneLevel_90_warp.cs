@@ -123,7 +123,7 @@ public class SceneLevel_90_warp : SceneLevel
 		yield return StartCoroutine(WaitTransition());
 
 		// Activate the door
-		handScannerDoor.ChangeState((int)ObjectGame.STATE.DOOR_ACTIVATE);
+		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 	}
 	#endregion
 

@@ -354,13 +354,13 @@ public class ScriptConversation : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The shop panel is brought in only after the window reports SHOWN, so the panel never
+	/// The shop panel is brought in only after the window reports MAIN (shown), so the panel never
 	/// animates into a window that is not yet there.
 	/// </summary>
 	private IEnumerator ShowMenuShopRoutine() {
 		iconContinue.SetActiveRecursively(false);
 		scriptMenuShop.ShowWindow(panelManagerDialog);
-		while (scriptMenuShop.GetCurrentState() != ScriptUIWindow.STATE.SHOWN) {
+		while (scriptMenuShop.GetCurrentState() != (int)ScriptMenuShop.STATE.MAIN) {
 			yield return true;
 		}
 

@@ -20,7 +20,7 @@ public class ScriptCredits : MonoBehaviour
 	/// Each page runs only when its (location, room) pair matches, and each waits for the previous
 	/// one, so the pages play one after another in code order, not in location order.
 	/// </summary>
-	static public IEnumerator DoCredits(int location, int room, float coordscale) {
+	static public IEnumerator DoCredits(int location, int room = 50, float coordscale = 1f) {
 
 		// The UI handles are cached in statics on every call. If no object has the "LoadScreen"
 		// tag, they keep their values from an earlier call, which may be null.

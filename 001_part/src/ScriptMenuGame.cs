@@ -240,7 +240,7 @@ public class ScriptMenuGame : ScriptBase
 
 			string convName = "conv_commentary_" + ManagerGame.instance.GetSceneName();
 
-			if( ManagerGame.instance.player.GetForm() == ObjectPlayer.PLAYER_FORM.SP_HUMAN )
+			if( ManagerGame.instance.player.GetForm() == PLAYER_FORM.HUMAN )
 			{
 				string noAmulet = ScriptMain.instance.Get( "NoAmulet" );
 				if( noAmulet != null
@@ -348,9 +348,9 @@ public class ScriptMenuGame : ScriptBase
 		bool hasJoystick = false;
 		foreach( string name in Input.GetJoystickNames() )
 		{
-			if( name == InputGame.joystickStrings[(int)InputGame.JOYSTICK_TYPE.PS3]
-			||  name == InputGame.joystickStrings[(int)InputGame.JOYSTICK_TYPE.X360] 
-			||  name == InputGame.joystickStrings[(int)InputGame.JOYSTICK_TYPE.X360_EXTREME] )
+			if( name == InputGame.joystickStrings[(int)InputGame.JOYSTICK.MAC_PS3]
+			||  name == InputGame.joystickStrings[(int)InputGame.JOYSTICK.PC_XBOX] 
+			||  name == InputGame.joystickStrings[(int)InputGame.JOYSTICK.MAC_XBOX] )
 			{
 				hasJoystick = true;
 				break;
@@ -508,7 +508,7 @@ public class ScriptMenuGame : ScriptBase
 				&&  postGame.Length > 0
 				&&  postGame == "1" );
 
-			if( ManagerGame.instance.player.GetForm() == ObjectPlayer.PLAYER_FORM.SP_HUMAN )
+			if( ManagerGame.instance.player.GetForm() == PLAYER_FORM.HUMAN )
 			{
 				string noAmulet = ScriptMain.instance.Get( "NoAmulet" );
 				if( noAmulet != null
@@ -601,7 +601,7 @@ public class ScriptMenuGame : ScriptBase
 			{
 				for( int i = 0; i < handScannerDoorCount; ++i )
 				{
-					if( ((ObjectGameHandScannerDoor)handScannerDoors[i]).currentState == ObjectGameHandScannerDoor.DOOR_STATE.CLOSED )
+					if( ((ObjectGameHandScannerDoor)handScannerDoors[i]).currentState == ObjectGameHandScannerDoor.STATE.CLOSED )
 					{
 						foundHandScannerDoors = true;
 						break;
@@ -733,9 +733,9 @@ public class ScriptMenuGame : ScriptBase
 			for( int i = 0; i < handScannerDoorCount; ++i )
 			{
 				ObjectGameHandScannerDoor doorScript = (ObjectGameHandScannerDoor)handScannerDoors[i];
-				if( doorScript.currentState == ObjectGameHandScannerDoor.DOOR_STATE.CLOSED )
+				if( doorScript.currentState == ObjectGameHandScannerDoor.STATE.CLOSED )
 				{
-					doorScript.ChangeState( ObjectGameHandScannerDoor.DOOR_STATE.SCANNING_FORCED );
+					doorScript.ChangeState( (int)ObjectGameHandScannerDoor.STATE.SCAN_SUCCESS );
 				}
 			}
 		}

@@ -353,7 +353,7 @@ public class ScriptMenuGameMap : ScriptUIWindow
 				bool discover = false;
 				// Unlocked markers get the press delegate; locked ones are disabled and hidden,
 				// which also stops linker navigation onto them.
-				if (InfoMapButton.MapNodeUnlocked(child.name, out discover))
+				if (InfoMapButton.MapNodeUnlocked(child.name, ref discover))
 				{
 					// Add a delegate
 					button.AddInputDelegate(new EZInputDelegate(MapButtonPressed));
@@ -382,7 +382,7 @@ public class ScriptMenuGameMap : ScriptUIWindow
 				bool discover = false;
 				// Overlays cover areas; an unlocked area's overlay is faded out if just
 				// discovered, otherwise turned off at once.
-				bool unlocked = InfoMapButton.MapLevelUnlocked(child.name, out discover);
+				bool unlocked = InfoMapButton.MapLevelUnlocked(child.name, ref discover);
 				
 				// Clear the overlay if the area is unlocked
 				if (unlocked)

@@ -145,7 +145,7 @@ public class ScriptMenuMain : ScriptBase
 		
 		if (isOptional)
 		{
-			if(qmn == (int)ScriptQuestlog.QUESTMAIN.RETURN_OPTIONAL_ARTIFACT)
+			if(qmn == (int)ScriptQuestlog.QUESTOPTIONAL.FIND_EXTRA_EVIDENCE)
 			{
 				bodyNum = 10; // return optional artifact
 			}

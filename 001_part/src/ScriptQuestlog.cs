@@ -68,6 +68,7 @@ public class ScriptQuestlog : MonoBehaviour
 		LOOK_IN_WARDROBE = 48,
 		
         TOTAL,
+		NONE = -1,
     }
 
     /// <summary>

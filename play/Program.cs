@@ -1,0 +1,49 @@
+// The start: does what the engine does when it opens the game's first scene, and no more.
+// It makes the persistent root object and the two table objects, then runs frames until
+// Application.Quit. Each line on standard input names a virtual button held for one frame, or an
+// axis with a value ("Horizontal 1"); when input ends, the program ends.
+using System;
+using UnityEngine;
+
+static class Program
+{
+	static void Main()
+	{
+		GameObject root = new GameObject("ScriptMain");
+		root.tag = "ScriptMain";
+		ScriptMain scriptMain = root.AddComponent<ScriptMain>();
+		scriptMain.dataGlobal = root.AddComponent<DataGlobal>();
+		scriptMain.inputGame = root.AddComponent<InputGame>();
+		scriptMain.managerAudio = root.AddComponent<ManagerAudio>();
+		scriptMain.managerAudio.fadeIn = new AnimationClip();
+		scriptMain.managerAudio.fadeOut = new AnimationClip();
+		root.AddComponent<SaveGameMaster>();
+		root.AddComponent<SaveGameManager>();
+		new GameObject("StringTable").AddComponent<StringTable>();
+		new GameObject("CompiledScriptsGame").AddComponent<CompiledScriptsGame>();
+
+		Run(scriptMain, 10);
+		string line;
+		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
+		{
+			string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			if (words.Length == 1) Engine.Press(words[0]);
+			else if (words.Length == 2) Engine.SetAxis(words[0], float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			Run(scriptMain, 1);
+			if (words.Length == 2) Engine.SetAxis(words[0], 0f);
+			Run(scriptMain, 5);
+		}
+		if (Engine.QuitRequested) Console.WriteLine("Application.Quit");
+	}
+
+	// Steps frames and logs each change of the game's state, as the engine's console would show it.
+	static void Run(ScriptMain scriptMain, int frames)
+	{
+		for (int i = 0; i < frames && !Engine.QuitRequested; i++)
+		{
+			ScriptMain.GAME_STATE state = scriptMain.gameState;
+			Engine.Step();
+			if (state != scriptMain.gameState) Console.WriteLine("Game state: " + scriptMain.gameState);
+		}
+	}
+}
