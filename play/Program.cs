@@ -5,9 +5,13 @@
 using System;
 using UnityEngine;
 
-static class Program
+public static class GameStart
 {
-	static void Main()
+	/// <summary>
+	/// The first scene: the root tagged ScriptMain with its helpers and inspector fields, the
+	/// StringTable object and the CompiledScriptsGame object.
+	/// </summary>
+	public static ScriptMain MakeFirstScene()
 	{
 		GameObject root = new GameObject("ScriptMain");
 		root.tag = "ScriptMain";
@@ -21,7 +25,12 @@ static class Program
 		root.AddComponent<SaveGameManager>();
 		new GameObject("StringTable").AddComponent<StringTable>();
 		new GameObject("CompiledScriptsGame").AddComponent<CompiledScriptsGame>();
+		return scriptMain;
+	}
 
+	static void Main()
+	{
+		ScriptMain scriptMain = MakeFirstScene();
 		Run(scriptMain, 10);
 		string line;
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
