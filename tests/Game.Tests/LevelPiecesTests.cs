@@ -20,7 +20,8 @@ public class LevelPiecesTests : System.IDisposable
 		probe = new GameObject("ColliderObject", typeof(ColliderObject), typeof(BoxCollider), typeof(Rigidbody));
 		probe.transform.position = new Vector3(0, -100, 0);
 		probe.GetComponent<BoxCollider>().size = Vector3.one * 0.1f;
-		new GameObject("MenuGame").AddComponent<ScriptMenuGame>();
+		// The game menu of the level's UI, idle here: the player reads its conversation flag.
+		new GameObject("MenuGame").AddComponent<ScriptMenuGame>().enabled = false;
 		level = new GameObject("Level");
 		level.tag = "Manager";
 		room = TestHost.Inactive("01_01", level.transform);
