@@ -29,21 +29,10 @@ public class ManagerGameTests
 
 	public ManagerGameTests()
 	{
-		Engine.Reset();
-		string temp = Path.Combine(Path.GetTempPath(), "managergame-" + System.Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(temp);
-		Application.persistentDataPath = temp;
+		main = TestHost.NewGame();
 		HookLevel.hooks.Clear();
 
-		// The persistent root as the start makes it, and the in-game menu of the loading scene.
-		GameObject root = new GameObject("ScriptMain");
-		root.tag = "ScriptMain";
-		main = root.AddComponent<ScriptMain>();
-		main.dataGlobal = root.AddComponent<DataGlobal>();
-		main.inputGame = root.AddComponent<InputGame>();
-		main.managerAudio = root.AddComponent<ManagerAudio>();
-		root.AddComponent<SaveGameMaster>();
-		root.AddComponent<SaveGameManager>();
+		// The in-game menu of the loading scene.
 		new GameObject("Loading").AddComponent<ScriptMenuGame>().enabled = false;
 	}
 
@@ -57,29 +46,21 @@ public class ManagerGameTests
 		level.AddComponent<HookLevel>();
 		foreach (string name in rooms)
 		{
-			GameObject room = Inactive(name, level.transform);
-			Inactive("Marker_" + name, room.transform);
+			GameObject room = TestHost.Inactive(name, level.transform);
+			TestHost.Inactive("Marker_" + name, room.transform);
 			if (name == reset)
 			{
-				ActionSetVariable action = Inactive("Action", room.transform).AddComponent<ActionSetVariable>();
+				ActionSetVariable action = TestHost.Inactive("Action", room.transform).AddComponent<ActionSetVariable>();
 				action.actionTypes = new[] { ACTION_TYPE.RESET };
 				action.variable = "ResetFired";
 				action.value = "1";
 				action.nextActions = new ActionBase[0];
-				Inactive("Trigger", room.transform).AddComponent<TriggerOnReset>().actions = new ActionBase[] { action };
+				TestHost.Inactive("Trigger", room.transform).AddComponent<TriggerOnReset>().actions = new ActionBase[] { action };
 			}
 		}
 		ManagerGame manager = level.AddComponent<ManagerGame>();
 		Engine.RunUntil(() => manager.IsInitialised() && !manager.IsTransitioning());
 		return manager;
-	}
-
-	static GameObject Inactive(string name, Transform parent)
-	{
-		GameObject go = new GameObject(name);
-		go.active = false;
-		go.transform.parent = parent;
-		return go;
 	}
 
 	[Fact]

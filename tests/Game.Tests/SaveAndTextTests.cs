@@ -10,7 +10,6 @@ public class SaveAndTextTests : System.IDisposable
 
 	public SaveAndTextTests()
 	{
-		Engine.Reset();
 		temp = Path.Combine(Path.GetTempPath(), "saveandtext-" + System.Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(temp, "save"));
 		Directory.CreateDirectory(Path.Combine(temp, "data", "Resources"));
@@ -25,21 +24,6 @@ public class SaveAndTextTests : System.IDisposable
 		Directory.Delete(temp, true);
 	}
 
-	// The persistent root object as the start builds it, and the global string table.
-	static ScriptMain Start()
-	{
-		GameObject root = new GameObject("ScriptMain");
-		root.tag = "ScriptMain";
-		ScriptMain main = root.AddComponent<ScriptMain>();
-		main.dataGlobal = root.AddComponent<DataGlobal>();
-		main.inputGame = root.AddComponent<InputGame>();
-		main.managerAudio = root.AddComponent<ManagerAudio>();
-		root.AddComponent<SaveGameMaster>();
-		root.AddComponent<SaveGameManager>();
-		new GameObject("StringTable").AddComponent<StringTable>();
-		return main;
-	}
-
 	static void NewProfiles()
 	{
 		for (int i = 1; i <= 3; ++i)
@@ -52,7 +36,7 @@ public class SaveAndTextTests : System.IDisposable
 	[Fact]
 	public void SavedProgressComesBackAfterAFreshStart()
 	{
-		ScriptMain main = Start();
+		ScriptMain main = TestHost.Restart();
 		NewProfiles();
 		SaveGameManager.instance.PrepareList();
 		SaveGameMaster.instance.Load("Profile 2", 0);
@@ -62,8 +46,7 @@ public class SaveAndTextTests : System.IDisposable
 		main.SetCurrentCompletionAmount(40);
 		main.SaveGame();
 
-		Engine.Reset();
-		main = Start();
+		main = TestHost.Restart();
 		Assert.Equal(0, main.GetCurrentCompletionAmount(2));
 		SaveGameManager.instance.PrepareList();
 		SaveGameMaster.instance.Load(SaveGameMaster.GetActiveProfile(), 0);
@@ -79,7 +62,7 @@ public class SaveAndTextTests : System.IDisposable
 	[Fact]
 	public void ACutsceneBlocksSavingUntilItsLastEnd()
 	{
-		ScriptMain main = Start();
+		ScriptMain main = TestHost.Restart();
 		SaveGameMaster.CreateProfile("Profile 1");
 		SaveGameMaster.SetActiveProfile("Profile 1");
 		SaveGameMaster.instance.autoSaveOnExit = true;
@@ -102,7 +85,7 @@ public class SaveAndTextTests : System.IDisposable
 	[Fact]
 	public void QuittingWithAutoSaveOnSavesTheActiveProfile()
 	{
-		Start();
+		TestHost.Restart();
 		SaveGameMaster.SetActiveProfile("Profile 3");
 		SaveGameMaster.instance.autoSaveOnExit = true;
 
@@ -114,7 +97,7 @@ public class SaveAndTextTests : System.IDisposable
 	[Fact]
 	public void AProfileNeverSavedHasNoSave()
 	{
-		ScriptMain main = Start();
+		ScriptMain main = TestHost.Restart();
 		SaveGameMaster.CreateProfile("Profile 1");
 		SaveGameMaster.CreateProfile("Profile 2");
 		SaveGameMaster.SetActiveProfile("Profile 1");
@@ -127,7 +110,7 @@ public class SaveAndTextTests : System.IDisposable
 	[Fact]
 	public void DeletingAProfileRemovesOnlyItsSaves()
 	{
-		Start();
+		TestHost.Restart();
 		NewProfiles();
 
 		SaveGameMaster.DeleteProfile("Profile 2", 10);
@@ -150,7 +133,7 @@ public class SaveAndTextTests : System.IDisposable
 		WriteTable("StringTable", "door\tA door\nkey\tA key\n");
 		WriteTable("GameStringTable", "door\tThe level's door\n");
 		SteamLinkHook.initialised = true;
-		ScriptMain main = Start();
+		ScriptMain main = TestHost.Restart();
 		new GameObject("GameStringTable").AddComponent<StringTable>();
 		Engine.Step();
 		main.ChangeState(ScriptMain.GAME_STATE.GAME);
@@ -164,7 +147,7 @@ public class SaveAndTextTests : System.IDisposable
 	public void SpriteTextExtShowsTheTextOfItsID()
 	{
 		WriteTable("StringTable", "loading_comic\tLoading the comic\n");
-		Start();
+		TestHost.Restart();
 		Engine.Step();
 		SpriteTextExt text = new GameObject("Text").AddComponent<SpriteTextExt>();
 

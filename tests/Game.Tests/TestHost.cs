@@ -10,12 +10,18 @@ public static class TestHost
 {
 	public static ScriptMain NewGame(bool steamRunning = false)
 	{
-		Engine.Reset();
-		FreshStatics();
-		Application.dataPath = null;
 		string temp = Path.Combine(Path.GetTempPath(), "game-tests-" + System.Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(temp);
 		Application.persistentDataPath = temp;
+		Application.dataPath = null;
+		return Restart(steamRunning);
+	}
+
+	// The program started again on the same save folder and data.
+	public static ScriptMain Restart(bool steamRunning = false)
+	{
+		Engine.Reset();
+		FreshStatics();
 		SteamLinkHook.initialised = steamRunning;
 		return GameStart.MakeFirstScene();
 	}
