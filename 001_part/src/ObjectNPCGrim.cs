@@ -266,9 +266,9 @@ public class ObjectNPCGrim : ObjectNPC
 	{
 		playerDir = DIRECTION.TOTAL;
 		
-		// The loop bound is inclusive, so DIRECTION.TOTAL itself is also probed. When several
-		// directions match, the first match wins: the lowest enum value.
-		for (int i = 0; i <= (int)DIRECTION.TOTAL; ++i)
+		// The five probes are LEFT to NONE. When several directions match, the first match wins:
+		// the lowest enum value.
+		for (int i = 0; i < (int)DIRECTION.TOTAL; ++i)
 		{
 			if (GetObjectPlayer((DIRECTION)i))
 			{
@@ -323,7 +323,7 @@ public class ObjectNPCGrim : ObjectNPC
 	{
 		playerDir = DIRECTION.TOTAL;
 		
-		for (int i = 0; i <= (int)DIRECTION.TOTAL; ++i)
+		for (int i = 0; i < (int)DIRECTION.TOTAL; ++i)
 		{
 			if (GetObjectPlayer((DIRECTION)i))
 			{

@@ -1,7 +1,7 @@
 // Stand-in for SteamLinkHook, the game's link to the Steam client (a store and sign-in service,
 // not rebuilt here). Steam does not run here, so the link never comes up: `initialised` stays
-// false (only a test may set it). Achievements and stats are kept in memory; cloud load and save
-// only log.
+// false (only a test may set it). While it is up, achievements and stats are kept in memory;
+// while it is down, the calls reach nothing. Cloud load and save only log.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -20,32 +20,37 @@ public class SteamLinkHook : MonoBehaviour
 
 	public void SetAchievement(string name)
 	{
-		achievements[name] = true;
+		if (initialised)
+			achievements[name] = true;
 	}
 
 	public bool HasAchievement(string name)
 	{
-		return achievements.ContainsKey(name);
+		return initialised && achievements.ContainsKey(name);
 	}
 
 	public void ClearAchievement(string name)
 	{
-		achievements.Remove(name);
+		if (initialised)
+			achievements.Remove(name);
 	}
 
 	public int GetStat(string name)
 	{
 		int v;
-		return stats.TryGetValue(name, out v) ? v : 0;
+		return initialised && stats.TryGetValue(name, out v) ? v : 0;
 	}
 
 	public void SetStat(string name, int value)
 	{
-		stats[name] = value;
+		if (initialised)
+			stats[name] = value;
 	}
 
 	public void ResetStats(bool achievementsToo)
 	{
+		if (!initialised)
+			return;
 		stats.Clear();
 		if (achievementsToo)
 			achievements.Clear();

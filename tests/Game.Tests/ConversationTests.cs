@@ -1,0 +1,301 @@
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// Conversations as the game runs them: the in-game menu with its conversation panels, the level
+// with room 01_03 and the player, and the level's string table with rows written here.
+[Collection("Engine")]
+public class ConversationTests : System.IDisposable
+{
+	ScriptMain main;
+	ScriptMenuGame menu;
+	ScriptConversation conversation;
+	SpriteTextExt text, nameLeft;
+	SpriteTextExt[] choices = new SpriteTextExt[4];
+	GameObject level, room;
+	ObjectPlayer player;
+	string data;
+
+	public ConversationTests()
+	{
+		main = TestHost.NewGame(true);
+		data = Path.Combine(Path.GetTempPath(), "conversation-" + System.Guid.NewGuid().ToString("N"));
+		Directory.CreateDirectory(Path.Combine(data, "Resources"));
+		HookLevel.hooks.Clear();
+		foreach (string sound in new string[] { "sfx_dialogue_enter", "sfx_dialogue_exit", "sfx_dialog_advance1", "sfx_dialog_advance2",
+			"sfx_dialog_advance3", "sfx_select_item_down", "sfx_walkie_talkie_use_hint", "sfx_walkie_talkie_static" })
+			Child(main.gameObject, sound, typeof(AudioSource), typeof(Animation), typeof(ScriptAudio));
+		SaveGameMaster.CreateProfile("Profile 1");
+		SaveGameMaster.SetActiveProfile("Profile 1");
+		Assert.True(Engine.RunUntil(() => main.gameState == ScriptMain.GAME_STATE.INTRO));
+		main.currentLevel = 0;
+		main.currentRoom = 3;
+		main.ChangeState(ScriptMain.GAME_STATE.GAME);
+		level = new GameObject("Level");
+		level.tag = "Manager";
+		level.AddComponent<HookLevel>();
+		room = TestHost.Inactive("01_03", level.transform);
+	}
+
+	public void Dispose()
+	{
+		Application.dataPath = null;
+		SteamLinkHook.initialised = false;
+		Directory.Delete(data, true);
+	}
+
+	static GameObject Child(GameObject parent, string name, params System.Type[] components)
+	{
+		GameObject go = new GameObject(name, components);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	// One row: the ID, the text, no portraits, the left speaker's name ID and the choice icon.
+	static string Row(string id, string line, string name = "", string icon = "")
+	{
+		return id + "\t" + line + "\t\t<NONE>\t<NONE>\t" + name + "\t\t\t" + icon + "\n";
+	}
+
+	// The level scene and its UI scene: the level's string table, the in-game menu with its
+	// buttons and conversation panels, the player, and the manager, which enters room 01_03. With
+	// a conversation ID the room starts that conversation on load, through an ActionConversation.
+	void Enter(string startId, params string[] rows)
+	{
+		File.WriteAllText(Path.Combine(data, "Resources", "GameStringTable.txt"), string.Concat(rows));
+		Application.dataPath = data;
+		new GameObject("GameStringTable").AddComponent<StringTable>();
+
+		GameObject ui = new GameObject("MenuGame");
+		menu = ui.AddComponent<ScriptMenuGame>();
+		menu.panelManager = Child(ui, "PanelManager").AddComponent<UIPanelManager>();
+		menu.panelConversation = Child(menu.panelManager.gameObject, "PanelConversation").AddComponent<UIInteractivePanel>();
+		menu.hintButton = Child(ui, "ButtonHint").AddComponent<UIButton>();
+		menu.resetButton = Child(ui, "ButtonReset").AddComponent<UIButton>();
+		menu.commentaryButton = Child(ui, "ButtonCommentary").AddComponent<UIButton>();
+		menu.questlogButton = Child(ui, "ButtonQuestlog").AddComponent<UIButton>();
+		menu.menuButton = Child(ui, "ButtonMenu").AddComponent<UIButton>();
+
+		GameObject panel = menu.panelConversation.gameObject;
+		conversation = menu.scriptConversation = Child(panel, "Conversation").AddComponent<ScriptConversation>();
+		conversation.panelConversation = menu.panelConversation;
+		conversation.panelManager = Child(panel, "PanelManagerDialog").AddComponent<UIPanelManager>();
+		conversation.panelDialog = Child(conversation.panelManager.gameObject, "PanelDialog").AddComponent<UIPanel>();
+		text = conversation.textDialog = Child(conversation.panelDialog.gameObject, "TextDialog").AddComponent<SpriteTextExt>();
+		conversation.panelNameLeft = Child(panel, "PanelNameLeft").AddComponent<UIInteractivePanel>();
+		nameLeft = Child(conversation.panelNameLeft.gameObject, "Text").AddComponent<SpriteTextExt>();
+		conversation.panelNameRight = Child(panel, "PanelNameRight").AddComponent<UIInteractivePanel>();
+		Child(conversation.panelNameRight.gameObject, "Text").AddComponent<SpriteTextExt>();
+		conversation.panelConversationChoices = new UIInteractivePanel[4];
+		for (int i = 0; i < 4; i++)
+		{
+			conversation.panelConversationChoices[i] = Child(panel, "ConversationChoice" + (i + 1)).AddComponent<UIInteractivePanel>();
+			choices[i] = Child(conversation.panelConversationChoices[i].gameObject, "Text").AddComponent<SpriteTextExt>();
+		}
+		conversation.iconContinue = Child(panel, "IconContinue");
+		conversation.fadeBackground = Child(panel, "FadeBackground").AddComponent<PackedSprite>();
+		conversation.portraitAnimations = new AnimationClip[0];
+
+		// The player, its sprite sheets and the probe its colliders clone, as the level holds them.
+		GameObject sheets = new GameObject("Sprites");
+		sheets.tag = "AssetManagerTemp";
+		Child(sheets, "LucasSprite", typeof(PackedSprite));
+		Child(sheets, "WolfSprite", typeof(PackedSprite));
+		GameObject probe = new GameObject("ColliderObject", typeof(ColliderObject), typeof(BoxCollider), typeof(Rigidbody));
+		probe.transform.position = new Vector3(0, -100, 0);
+		GameObject body = TestHost.Inactive("ObjectPlayer", null);
+		player = body.AddComponent<ObjectPlayer>();
+		player.movement = TestHost.Inactive("Movement", body.transform).AddComponent<MovementTile>();
+		player.colliderObject = probe.GetComponent<ColliderObject>();
+		body.SetActiveRecursively(true);
+		if (startId != null)
+		{
+			GameObject trigger = TestHost.Inactive("TriggerConversation", room.transform);
+			ActionConversation action = TestHost.Inactive("ActionConversation", trigger.transform).AddComponent<ActionConversation>();
+			action.actionTypes = new ACTION_TYPE[] { ACTION_TYPE.LOAD };
+			action.nextActions = new ActionBase[0];
+			action.firstStringID = startId;
+			TriggerOnLoad onLoad = trigger.AddComponent<TriggerOnLoad>();
+			onLoad.alwaysTrigger = true;
+			onLoad.actions = new ActionBase[] { action };
+		}
+		level.AddComponent<ManagerGame>().player = player;
+		Assert.True(Engine.RunUntil(() => ManagerGame.instance.GetMode() == ManagerGame.MODE.INTERACTIVE, 50));
+	}
+
+	// Presses a button for one frame and lets the conversation take it.
+	void Press(string button)
+	{
+		Engine.Press(button);
+		Engine.Run(6);
+	}
+
+	// Runs until the conversation is over and its caller has taken its end.
+	bool Ended()
+	{
+		bool ended = Engine.RunUntil(() => !menu.conversationRunning, 100);
+		Engine.Run(2);
+		return ended;
+	}
+
+	[Fact]
+	public void AConversationWalksItsLinesRunsItsScriptsAndGivesThePlayerBack()
+	{
+		Enter("conv_grim_01_15_moonlightC",
+			Row("name_grim", "Grim"),
+			Row("conv_grim_01_15_moonlightC_1", "The moon hides.", "name_grim"),
+			Row("conv_grim_01_15_moonlightC_2", "Now talk."),
+			Row("conv_grim_01_15_choicesB", "[*]"),
+			Row("choice_grim_01_15_B_2", "Ask about the dark"),
+			Row("choice_grim_01_15_B_3", "Ask about the vault"),
+			Row("choice_grim_01_15_B_5", "Ask about the wolf"),
+			Row("choice_grim_01_15_B_6", "Leave", "", "EXIT"),
+			Row("conv_grim_01_15_B3_1", "The vault is shut."),
+			Row("conv_grim_01_15_B3_2", "Go away."));
+		Assert.True(Engine.RunUntil(() => text.Text == "The moon hides.", 20));
+		Assert.Equal("Grim", nameLeft.Text);
+		Assert.True(menu.conversationRunning);
+		Assert.Equal(ObjectPlayer.MODE.CUTSCENE, player.GetMode());
+
+		Press("Confirm");
+		Assert.Equal("Now talk.", text.Text);
+		Assert.Equal("1", main.Get("01_15_MoonlightOut"));
+
+		// The Goto leads to the choices, which the script picks by the global it has just set.
+		Press("Confirm");
+		Assert.Equal(new[] { "Ask about the dark", "Ask about the vault", "Ask about the wolf", "Leave" }, System.Array.ConvertAll(choices, c => c.Text));
+		Press("SelectDown");
+		Press("Confirm");
+		Assert.Equal("The vault is shut.", text.Text);
+		Press("Confirm");
+		Assert.Equal("Go away.", text.Text);
+		Press("Confirm");
+
+		Assert.True(Ended());
+		Assert.Equal("OFF", main.Get("choice_grim_01_15_B_3"));
+		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, player.GetMode());
+		Assert.False(main.NonInteractive());
+		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+	}
+
+	// The first use of the walkie: its opening lines, then the hint menu.
+	static readonly string HintRows = Row("conv_hint", "[*]") + Row("conv_hint_init_1", "Radio check.")
+		+ Row("conv_hint_init_2", "Loud and clear.") + Row("conv_hint_init_3", "What do you need?")
+		+ Row("choice_hint_1", "Nothing much") + Row("choice_hint_2", "How do I play?")
+		+ Row("choice_hint_6", "Over and out", "", "EXIT") + Row("conv_hint_exit_1", "Out.");
+
+	[Fact]
+	public void TheWalkieHintSavesPlaysTheHintAndCountsItsUseAndBackTakesTheExitChoice()
+	{
+		Enter(null, HintRows);
+		Assert.False(SaveGameMaster.SaveGameExists("Profile 1", 0));
+
+		Press("Hint");
+		Assert.True(SaveGameMaster.SaveGameExists("Profile 1", 0));
+		Assert.True(menu.hintConversationRunning);
+		Assert.True(main.NonInteractive());
+		Assert.True(Engine.RunUntil(() => text.Text == "Radio check.", 20));
+		Assert.Equal("1", main.Get("conv_hint_initial"));
+		Press("Confirm");
+		Assert.Equal("Loud and clear.", text.Text);
+		Press("Confirm");
+		Assert.Equal("What do you need?", text.Text);
+		Press("Confirm");
+		Assert.Equal(new[] { "Nothing much", "Over and out", "" }, new[] { choices[0].Text, choices[1].Text, choices[2].Text });
+
+		// The hint button does nothing while a conversation runs.
+		Press("Hint");
+		Press("Back");
+		Assert.Equal("Out.", text.Text);
+		Press("Confirm");
+
+		Assert.True(Ended());
+		Assert.False(menu.hintConversationRunning);
+		Assert.Equal("1", main.Get("NumTimesUsedWalkie"));
+		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, player.GetMode());
+		Assert.False(main.NonInteractive());
+		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+	}
+
+	// Commentary takes the reset button's place once the room is complete: the end of a cutscene
+	// turns on one or the other.
+	[Fact]
+	public void CommentaryPlaysOnceTheRoomIsComplete()
+	{
+		main.Set("CommentaryButtonEnabled", "1");
+		Enter(null, Row("conv_commentary_01_03_1", "We drew this room twice."));
+		menu.commentaryButton.scriptWithMethodToInvoke = menu;
+		menu.commentaryButton.methodToInvoke = "ShowCommentary";
+		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
+
+		menu.BeginCutscene();
+		menu.EndCutscene();
+		menu.commentaryButton.OnInput(ref tap);
+		Engine.Run(3);
+		Assert.False(menu.conversationRunning);
+
+		main.SetCurrentRoomComplete();
+		menu.BeginCutscene();
+		menu.EndCutscene();
+		menu.commentaryButton.OnInput(ref tap);
+		Assert.True(Engine.RunUntil(() => text.Text == "We drew this room twice.", 20));
+		Assert.Equal(ObjectPlayer.MODE.CUTSCENE, player.GetMode());
+		Press("Confirm");
+
+		Assert.True(Ended());
+		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, player.GetMode());
+		Assert.False(main.NonInteractive());
+	}
+
+	// In a tutorial level the hint also offers the room's tutorial; picked by a press on its
+	// choice panel, it plays the room's first-time tutorial and marks it played.
+	[Fact]
+	public void InATutorialLevelTheHintOffersTheRoomsTutorial()
+	{
+		level.AddComponent<ManagerLevel>().tutorial = true;
+		Enter(null, HintRows + Row("conv_hint_tutorial", "[*]") + Row("conv_tutorial_01_03_init_1", "Push the crate."));
+		Press("Hint");
+		Assert.True(Engine.RunUntil(() => text.Text == "Radio check.", 20));
+		Press("Confirm");
+		Press("Confirm");
+		Press("Confirm");
+		Assert.Equal(new[] { "Nothing much", "How do I play?", "Over and out" }, new[] { choices[0].Text, choices[1].Text, choices[2].Text });
+
+		POINTER_INFO press = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.PRESS, targetObj = conversation.panelConversationChoices[1] };
+		conversation.panelConversationChoices[1].OnInput(ref press);
+		Assert.True(Engine.RunUntil(() => text.Text == "Push the crate.", 20));
+		Assert.Equal("1", main.Get("conv_tutorial_01_03"));
+		Press("Confirm");
+
+		Assert.True(Ended());
+		Assert.Equal("1", main.Get("NumTimesUsedWalkie"));
+		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+	}
+
+	[Fact]
+	public void TheResetButtonRunsTheRoomsReset()
+	{
+		Enter(null);
+		HookLevel.hooks.Clear();
+
+		Press("ResetRoom");
+		Assert.True(Engine.RunUntil(() => !ManagerGame.instance.IsResetting(), 20));
+
+		Assert.Equal(new[] { "reset 01_03" }, HookLevel.hooks);
+	}
+
+	// A conversation whose ID has no string, not even a first numbered line, ends at once.
+	[Fact]
+	public void AConversationWithNoStringEndsAtOnce()
+	{
+		Enter("conv_01_water_tutorial_wolf");
+		Assert.True(menu.conversationRunning);
+
+		Assert.True(Engine.RunUntil(() => !menu.conversationRunning, 40));
+		Engine.Run(2);
+		Assert.Equal("", text.Text);
+		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, player.GetMode());
+		Assert.False(main.NonInteractive());
+		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+	}
+}
