@@ -30,7 +30,7 @@ public class ActionFamilyTests : System.IDisposable
 	void FaceDownAndPress()
 	{
 		g.Enter();
-		GridLevel.Walk("Vertical", -1, 5);
+		TestHost.Walk("Vertical", -1, 5);
 		Assert.Equal(At(0, 0), g.player.transform.position);
 		Engine.Press("Fire1");
 		Engine.Step();
@@ -49,12 +49,12 @@ public class ActionFamilyTests : System.IDisposable
 		g.Next<ActionCompleteQuest>(counter).questMain = ScriptQuestlog.QUESTMAIN.HEAD_HOME;
 		g.Enter();
 
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		Assert.True(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.HEAD_HOME));
-		GridLevel.Walk("Horizontal", -1);
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", -1);
+		TestHost.Walk("Horizontal", 1);
 		Assert.True(ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTMAIN.HEAD_HOME));
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// A human at a closed one-way door: a locked door takes the long interaction and unlocks, an
@@ -82,7 +82,7 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.False(door.IsLocked());
 		Assert.Equal(blocked ? "1" : null, g.main.Get("FirstTimeUsedDoorHumanClosed"));
 		Assert.Equal(blocked, g.menu.conversationRunning);
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// A closed hand scanner door opens after a human's scan, and also on the hint script that
@@ -108,7 +108,7 @@ public class ActionFamilyTests : System.IDisposable
 		}
 		else
 		{
-			GridLevel.Walk("Vertical", -1, 5);
+			TestHost.Walk("Vertical", -1, 5);
 			GridLevel.Press("Fire1", 1);
 			Assert.Equal(PLAYER_STATE.SCAN_BEGIN, g.player.currentState);
 		}
@@ -116,7 +116,7 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.Equal(ObjectGameHandScannerDoor.STATE.OPENED, door.currentState);
 		Assert.False(door.blocking);
 		Assert.Equal(PLAYER_STATE.STAND, g.player.currentState);
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// A human with the thief kit picks the lock (the long interaction) and the door opens, which
@@ -144,7 +144,7 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.Equal(kit ? "1" : null, g.main.Get("RoomComplete_0_1"));
 		Assert.Equal(kit, ScriptAchievement.HasAchievement(ScriptAchievement.ACHIEVEMENT.ESSENTIAL_UPGRADE));
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// A human facing a safe's front cracks it: the dial, the lever (the safe opens and counts as
@@ -173,7 +173,7 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.Equal("1", g.main.Get("Safe_01_01_LOOTED"));
 		Assert.Equal("20", g.main.Get("TreasureCount"));
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// The wolf's swipe at a junk pile tears it down (the tile opens) and breaks the objects of an
@@ -200,9 +200,9 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.False(pile.gameObject.active);
 		Assert.Equal(At(0, -20), vase.transform.position);
 		Assert.Equal("1", g.main.Get("BREAK_OBJECT_Vase_01"));
-		GridLevel.Walk("Vertical", -1);
+		TestHost.Walk("Vertical", -1);
 		Assert.Equal(At(0, -1), g.player.transform.position);
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// The wolf digs a mound up: the hidden item comes out on the mound's tile and the mound goes.
@@ -221,7 +221,7 @@ public class ActionFamilyTests : System.IDisposable
 		item = GridLevel.Live<ObjectGameInventory>("Keycard");
 		Assert.Equal(At(0, -20), item.transform.position);
 
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		GridLevel.Press("Fire1", 1);
 		Assert.Equal(PLAYER_STATE.DIG, g.player.currentState);
 		Engine.Run(5);
@@ -236,7 +236,7 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.Equal(ObjectGameInventory.STATE.OFF, item.currentState);
 		Assert.Equal("OFF", g.main.Get("INVENTORY_ITEM_STATEKeycard1"));
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Stepping on an up pressure switch presses it and toggles its bridges; stepping off toggles
@@ -263,19 +263,19 @@ public class ActionFamilyTests : System.IDisposable
 		laser = GridLevel.Live<ObjectGameLaserBar>("Laser");
 		Assert.True(laser.blocking);
 
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		Assert.Equal(ObjectGamePressureSwitch.STATE.DOWN, switches[0].currentState);
 		Assert.Equal(ObjectGameBridge.STATE.OFF, bridge.currentState);
 		Assert.False(bridge.gameObject.active);
 
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		Assert.Equal(ObjectGamePressureSwitch.STATE.UP, switches[0].currentState);
 		Assert.Equal(ObjectGameBridge.STATE.ON, bridge.currentState);
 		Assert.True(bridge.gameObject.active);
 		Assert.Equal(ObjectGamePressureSwitch.STATE.DOWN, switches[1].currentState);
 		Assert.Equal(ObjectGameLaserBar.STATE.OFF, laser.currentState);
 		Assert.False(laser.blocking);
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Action1 at an active control panel: the human plays the control animation, then the panel
@@ -320,7 +320,7 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.Equal(human ? ObjectGameControlPanel.STATE.INACTIVE : ObjectGameControlPanel.STATE.ACTIVE, other.currentState);
 		Assert.Equal(human ? null : "1", g.main.Get("FirstTimeWolfControlPanel"));
 		Assert.Equal(!human, g.menu.conversationRunning);
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// The wolf pushes a battery into its slot: the battery charges and stops moving, and the slot
@@ -347,7 +347,7 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.Equal(ObjectGameHandScannerDoor.STATE.INACTIVE, door.currentState);
 
 		Engine.Hold("Fire2", true);
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		Engine.Hold("Fire2", false);
 		Engine.Run(5);
 		Assert.Equal(At(2, 0), battery.transform.position);
@@ -356,7 +356,7 @@ public class ActionFamilyTests : System.IDisposable
 		Assert.Equal(ObjectGameBatterySlot.STATE.BATTERY, slot.currentState);
 		Assert.Equal(ObjectGameHandScannerDoor.STATE.CLOSED, door.currentState);
 		Assert.True(door.GetPowerdByBattery());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Leaving the museum the first time (room 02_03), the level script talks, hands over the
@@ -393,9 +393,9 @@ public class ActionFamilyTests : System.IDisposable
 
 		Engine.Run(60);
 		Assert.True(dialog.ActionRunning());
-		GridLevel.Walk("Horizontal", 1, 5);
+		TestHost.Walk("Horizontal", 1, 5);
 		Assert.False(dialog.ActionRunning());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Entering the jukebox tile switches the music; Action1 there toggles the SID versions of the
@@ -411,7 +411,7 @@ public class ActionFamilyTests : System.IDisposable
 		g.Enter();
 		Assert.Equal("break_in", g.main.managerAudio.GetCurrentMusic());
 
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		Assert.Equal("boss", g.main.managerAudio.GetCurrentMusic());
 		GridLevel.Press("Fire1", 1);
 		Assert.Equal(PLAYER_STATE.INTERACT_CONTROL_BEGIN, g.player.currentState);
@@ -422,6 +422,6 @@ public class ActionFamilyTests : System.IDisposable
 		GridLevel.Press("Fire1", 1);
 		Assert.Equal("0", g.main.Get("UseSidMusic"));
 		Assert.Equal("break_in", g.main.managerAudio.GetCurrentMusic());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 }

@@ -10,16 +10,9 @@ public class BootTests
 	{
 		GameObject screen = new GameObject("AlertScreen");
 		screen.tag = "LoadScreen";
-		header = Child(screen, "Text_Header").AddComponent<SpriteText>();
-		body = Child(screen, "Text_Body").AddComponent<SpriteText>();
-		button = Child(screen, "AlertButton").AddComponent<UIButton>();
-	}
-
-	static GameObject Child(GameObject parent, string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
+		header = TestHost.Child<SpriteText>("Text_Header", screen.transform);
+		body = TestHost.Child<SpriteText>("Text_Body", screen.transform);
+		button = TestHost.Child<UIButton>("AlertButton", screen.transform);
 	}
 
 	[Fact]

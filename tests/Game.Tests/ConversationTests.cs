@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -14,47 +13,34 @@ public class ConversationTests : System.IDisposable
 	SpriteTextExt[] choices = new SpriteTextExt[4];
 	GameObject level, room;
 	ObjectPlayer player;
-	string data;
 
 	public ConversationTests()
 	{
 		main = TestHost.NewGame(true);
-		data = Path.Combine(Path.GetTempPath(), "conversation-" + System.Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(data, "Resources"));
 		HookLevel.hooks.Clear();
-		foreach (string sound in new string[] { "sfx_dialogue_enter", "sfx_dialogue_exit", "sfx_dialog_advance1", "sfx_dialog_advance2",
-			"sfx_dialog_advance3", "sfx_select_item_down", "sfx_walkie_talkie_use_hint", "sfx_walkie_talkie_static" })
-			Child(main.gameObject, sound, typeof(AudioSource), typeof(Animation), typeof(ScriptAudio));
+		TestHost.Sounds("sfx_dialogue_enter", "sfx_dialogue_exit", "sfx_dialog_advance1", "sfx_dialog_advance2",
+			"sfx_dialog_advance3", "sfx_select_item_down", "sfx_walkie_talkie_use_hint", "sfx_walkie_talkie_static");
 		SaveGameMaster.CreateProfile("Profile 1");
 		SaveGameMaster.SetActiveProfile("Profile 1");
 		Assert.True(Engine.RunUntil(() => main.gameState == ScriptMain.GAME_STATE.INTRO));
 		main.currentLevel = 0;
 		main.currentRoom = 3;
 		main.ChangeState(ScriptMain.GAME_STATE.GAME);
-		level = new GameObject("Level");
-		level.tag = "Manager";
+		level = TestHost.Level("01_03");
 		level.AddComponent<HookLevel>();
-		room = TestHost.Inactive("01_03", level.transform);
+		room = level.transform.Find("01_03").gameObject;
 	}
 
 	public void Dispose()
 	{
 		Application.dataPath = null;
 		SteamLinkHook.initialised = false;
-		Directory.Delete(data, true);
-	}
-
-	static GameObject Child(GameObject parent, string name, params System.Type[] components)
-	{
-		GameObject go = new GameObject(name, components);
-		go.transform.parent = parent.transform;
-		return go;
 	}
 
 	// One row: the ID, the text, no portraits, the left speaker's name ID and the choice icon.
 	static string Row(string id, string line, string name = "", string icon = "")
 	{
-		return id + "\t" + line + "\t\t<NONE>\t<NONE>\t" + name + "\t\t\t" + icon + "\n";
+		return id + "\t" + line + "\t\t<NONE>\t<NONE>\t" + name + "\t\t\t" + icon;
 	}
 
 	// The level scene and its UI scene: the level's string table, the in-game menu with its
@@ -62,58 +48,47 @@ public class ConversationTests : System.IDisposable
 	// a conversation ID the room starts that conversation on load, through an ActionConversation.
 	void Enter(string startId, params string[] rows)
 	{
-		File.WriteAllText(Path.Combine(data, "Resources", "GameStringTable.txt"), string.Concat(rows));
-		Application.dataPath = data;
+		TestHost.WriteTable("GameStringTable", rows);
 		new GameObject("GameStringTable").AddComponent<StringTable>();
 
-		GameObject ui = new GameObject("MenuGame");
-		menu = ui.AddComponent<ScriptMenuGame>();
-		menu.panelManager = Child(ui, "PanelManager").AddComponent<UIPanelManager>();
-		menu.panelConversation = Child(menu.panelManager.gameObject, "PanelConversation").AddComponent<UIInteractivePanel>();
-		menu.hintButton = Child(ui, "ButtonHint").AddComponent<UIButton>();
-		menu.resetButton = Child(ui, "ButtonReset").AddComponent<UIButton>();
-		menu.commentaryButton = Child(ui, "ButtonCommentary").AddComponent<UIButton>();
-		menu.questlogButton = Child(ui, "ButtonQuestlog").AddComponent<UIButton>();
-		menu.menuButton = Child(ui, "ButtonMenu").AddComponent<UIButton>();
+		Transform ui = new GameObject("MenuGame").transform;
+		menu = ui.gameObject.AddComponent<ScriptMenuGame>();
+		menu.panelManager = TestHost.Child<UIPanelManager>("PanelManager", ui);
+		menu.panelConversation = TestHost.Child<UIInteractivePanel>("PanelConversation", menu.panelManager);
+		menu.hintButton = TestHost.Child<UIButton>("ButtonHint", ui);
+		menu.resetButton = TestHost.Child<UIButton>("ButtonReset", ui);
+		menu.commentaryButton = TestHost.Child<UIButton>("ButtonCommentary", ui);
+		menu.questlogButton = TestHost.Child<UIButton>("ButtonQuestlog", ui);
+		menu.menuButton = TestHost.Child<UIButton>("ButtonMenu", ui);
 
-		GameObject panel = menu.panelConversation.gameObject;
-		conversation = menu.scriptConversation = Child(panel, "Conversation").AddComponent<ScriptConversation>();
+		UIPanelBase panel = menu.panelConversation;
+		conversation = menu.scriptConversation = TestHost.Child<ScriptConversation>("Conversation", panel);
 		conversation.panelConversation = menu.panelConversation;
-		conversation.panelManager = Child(panel, "PanelManagerDialog").AddComponent<UIPanelManager>();
-		conversation.panelDialog = Child(conversation.panelManager.gameObject, "PanelDialog").AddComponent<UIPanel>();
-		text = conversation.textDialog = Child(conversation.panelDialog.gameObject, "TextDialog").AddComponent<SpriteTextExt>();
-		conversation.panelNameLeft = Child(panel, "PanelNameLeft").AddComponent<UIInteractivePanel>();
-		nameLeft = Child(conversation.panelNameLeft.gameObject, "Text").AddComponent<SpriteTextExt>();
-		conversation.panelNameRight = Child(panel, "PanelNameRight").AddComponent<UIInteractivePanel>();
-		Child(conversation.panelNameRight.gameObject, "Text").AddComponent<SpriteTextExt>();
+		conversation.panelManager = TestHost.Child<UIPanelManager>("PanelManagerDialog", panel);
+		conversation.panelDialog = TestHost.Child<UIPanel>("PanelDialog", conversation.panelManager);
+		text = conversation.textDialog = TestHost.Child<SpriteTextExt>("TextDialog", conversation.panelDialog);
+		conversation.panelNameLeft = TestHost.Child<UIInteractivePanel>("PanelNameLeft", panel);
+		nameLeft = TestHost.Child<SpriteTextExt>("Text", conversation.panelNameLeft);
+		conversation.panelNameRight = TestHost.Child<UIInteractivePanel>("PanelNameRight", panel);
+		TestHost.Child<SpriteTextExt>("Text", conversation.panelNameRight);
 		conversation.panelConversationChoices = new UIInteractivePanel[4];
 		for (int i = 0; i < 4; i++)
 		{
-			conversation.panelConversationChoices[i] = Child(panel, "ConversationChoice" + (i + 1)).AddComponent<UIInteractivePanel>();
-			choices[i] = Child(conversation.panelConversationChoices[i].gameObject, "Text").AddComponent<SpriteTextExt>();
+			conversation.panelConversationChoices[i] = TestHost.Child<UIInteractivePanel>("ConversationChoice" + (i + 1), panel);
+			choices[i] = TestHost.Child<SpriteTextExt>("Text", conversation.panelConversationChoices[i]);
 		}
-		conversation.iconContinue = Child(panel, "IconContinue");
-		conversation.fadeBackground = Child(panel, "FadeBackground").AddComponent<PackedSprite>();
+		conversation.iconContinue = TestHost.Child("IconContinue", panel);
+		conversation.fadeBackground = TestHost.Child<PackedSprite>("FadeBackground", panel);
 		conversation.portraitAnimations = new AnimationClip[0];
 
 		// The player, its sprite sheets and the probe its colliders clone, as the level holds them.
-		GameObject sheets = new GameObject("Sprites");
-		sheets.tag = "AssetManagerTemp";
-		Child(sheets, "LucasSprite", typeof(PackedSprite));
-		Child(sheets, "WolfSprite", typeof(PackedSprite));
-		GameObject probe = new GameObject("ColliderObject", typeof(ColliderObject), typeof(BoxCollider), typeof(Rigidbody));
-		probe.transform.position = new Vector3(0, -100, 0);
-		GameObject body = TestHost.Inactive("ObjectPlayer", null);
-		player = body.AddComponent<ObjectPlayer>();
-		player.movement = TestHost.Inactive("Movement", body.transform).AddComponent<MovementTile>();
-		player.colliderObject = probe.GetComponent<ColliderObject>();
-		body.SetActiveRecursively(true);
+		TestHost.Sprites("LucasSprite", "WolfSprite");
+		player = TestHost.Player(TestHost.Probe(1));
+		player.gameObject.SetActiveRecursively(true);
 		if (startId != null)
 		{
 			GameObject trigger = TestHost.Inactive("TriggerConversation", room.transform);
-			ActionConversation action = TestHost.Inactive("ActionConversation", trigger.transform).AddComponent<ActionConversation>();
-			action.actionTypes = new ACTION_TYPE[] { ACTION_TYPE.LOAD };
-			action.nextActions = new ActionBase[0];
+			ActionConversation action = TestHost.Action<ActionConversation>(trigger.transform, ACTION_TYPE.LOAD);
 			action.firstStringID = startId;
 			TriggerOnLoad onLoad = trigger.AddComponent<TriggerOnLoad>();
 			onLoad.alwaysTrigger = true;
@@ -175,14 +150,14 @@ public class ConversationTests : System.IDisposable
 		Assert.Equal("OFF", main.Get("choice_grim_01_15_B_3"));
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, player.GetMode());
 		Assert.False(main.NonInteractive());
-		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+		TestHost.NoExceptions();
 	}
 
 	// The first use of the walkie: its opening lines, then the hint menu.
-	static readonly string HintRows = Row("conv_hint", "[*]") + Row("conv_hint_init_1", "Radio check.")
-		+ Row("conv_hint_init_2", "Loud and clear.") + Row("conv_hint_init_3", "What do you need?")
-		+ Row("choice_hint_1", "Nothing much") + Row("choice_hint_2", "How do I play?")
-		+ Row("choice_hint_6", "Over and out", "", "EXIT") + Row("conv_hint_exit_1", "Out.");
+	static readonly string HintRows = string.Join("\n", Row("conv_hint", "[*]"), Row("conv_hint_init_1", "Radio check."),
+		Row("conv_hint_init_2", "Loud and clear."), Row("conv_hint_init_3", "What do you need?"),
+		Row("choice_hint_1", "Nothing much"), Row("choice_hint_2", "How do I play?"),
+		Row("choice_hint_6", "Over and out", "", "EXIT"), Row("conv_hint_exit_1", "Out."));
 
 	[Fact]
 	public void TheWalkieHintSavesPlaysTheHintAndCountsItsUseAndBackTakesTheExitChoice()
@@ -214,7 +189,7 @@ public class ConversationTests : System.IDisposable
 		Assert.Equal("1", main.Get("NumTimesUsedWalkie"));
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, player.GetMode());
 		Assert.False(main.NonInteractive());
-		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+		TestHost.NoExceptions();
 	}
 
 	// Commentary takes the reset button's place once the room is complete: the end of a cutscene
@@ -226,18 +201,17 @@ public class ConversationTests : System.IDisposable
 		Enter(null, Row("conv_commentary_01_03_1", "We drew this room twice."));
 		menu.commentaryButton.scriptWithMethodToInvoke = menu;
 		menu.commentaryButton.methodToInvoke = "ShowCommentary";
-		POINTER_INFO tap = new POINTER_INFO { evt = POINTER_INFO.INPUT_EVENT.TAP };
 
 		menu.BeginCutscene();
 		menu.EndCutscene();
-		menu.commentaryButton.OnInput(ref tap);
+		TestHost.Tap(menu.commentaryButton);
 		Engine.Run(3);
 		Assert.False(menu.conversationRunning);
 
 		main.SetCurrentRoomComplete();
 		menu.BeginCutscene();
 		menu.EndCutscene();
-		menu.commentaryButton.OnInput(ref tap);
+		TestHost.Tap(menu.commentaryButton);
 		Assert.True(Engine.RunUntil(() => text.Text == "We drew this room twice.", 20));
 		Assert.Equal(ObjectPlayer.MODE.CUTSCENE, player.GetMode());
 		Press("Confirm");
@@ -253,7 +227,7 @@ public class ConversationTests : System.IDisposable
 	public void InATutorialLevelTheHintOffersTheRoomsTutorial()
 	{
 		level.AddComponent<ManagerLevel>().tutorial = true;
-		Enter(null, HintRows + Row("conv_hint_tutorial", "[*]") + Row("conv_tutorial_01_03_init_1", "Push the crate."));
+		Enter(null, HintRows, Row("conv_hint_tutorial", "[*]"), Row("conv_tutorial_01_03_init_1", "Push the crate."));
 		Press("Hint");
 		Assert.True(Engine.RunUntil(() => text.Text == "Radio check.", 20));
 		Press("Confirm");
@@ -269,7 +243,7 @@ public class ConversationTests : System.IDisposable
 
 		Assert.True(Ended());
 		Assert.Equal("1", main.Get("NumTimesUsedWalkie"));
-		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -296,6 +270,6 @@ public class ConversationTests : System.IDisposable
 		Assert.Equal("", text.Text);
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, player.GetMode());
 		Assert.False(main.NonInteractive());
-		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
+		TestHost.NoExceptions();
 	}
 }

@@ -27,18 +27,18 @@ public class GridTests : System.IDisposable
 		ObjectGame crate = GridLevel.Live<ObjectGame>("Crate");
 
 		Engine.Hold("Fire2", true);
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		Assert.Equal(At(1, 0), g.player.transform.position);
 		Assert.Equal(At(2, 0), crate.transform.position);
 		Assert.Equal("1", g.main.Get("FirstMovedObject"));
 
-		GridLevel.Walk("Horizontal", -1, 40);
+		TestHost.Walk("Horizontal", -1, 40);
 		Engine.Hold("Fire2", false);
 		Engine.Run(5);
 		Assert.Equal(At(0, 0), g.player.transform.position);
 		Assert.Equal(At(1, 0), crate.transform.position);
 		Assert.Equal(PLAYER_STATE.STAND, g.player.currentState);
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// The harmless mistake the code checks: a human holding Action2 into a crate only plays the
@@ -59,7 +59,7 @@ public class GridTests : System.IDisposable
 		Assert.Equal(DIRECTION.RIGHT, g.player.currentDirection);
 		Assert.True(g.player.pushFailing);
 		Assert.Null(g.main.Get("FirstMovedObject"));
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	[Theory]
@@ -74,14 +74,14 @@ public class GridTests : System.IDisposable
 
 		// The wolf turns at the water and level 01 plays its water tutorial once.
 		bool human = form == PLAYER_FORM.HUMAN;
-		GridLevel.Walk("Horizontal", 1, 5);
+		TestHost.Walk("Horizontal", 1, 5);
 		Assert.Equal(!human, g.menu.conversationRunning);
 		Engine.Run(60);
 		Assert.Equal(At(human ? 1 : 0, 0), g.player.transform.position);
 		Assert.Equal(human, g.player.swimming);
 		Assert.Equal(human ? ObjectPlayer.swimSpeed : ObjectPlayer.wolfSpeed, g.player.movement.speed);
 		Assert.Equal(human ? null : "1", g.main.Get("01_WaterTutorialWolf"));
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Standing in moonlight, Action1 changes the form unless the amulet is gone or the moonlight
@@ -112,7 +112,7 @@ public class GridTests : System.IDisposable
 		hint.value = "1";
 		g.Enter();
 
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		GridLevel.Press("Fire1", 100);
 		bool refused = noAmulet || moonlightOff;
 		Assert.Equal(moonlightOff ? ObjectGameMoonlight.STATE.INACTIVE : ObjectGameMoonlight.STATE.ON, GridLevel.Live<ObjectGameMoonlight>("Moonlight").currentState);
@@ -123,7 +123,7 @@ public class GridTests : System.IDisposable
 		Assert.Equal(refused ? "1" : null, g.main.Get("TransformHint"));
 		Assert.Equal(refused ? ObjectPlayer.humanSpeed : ObjectPlayer.wolfSpeed, g.player.movement.speed);
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Through a split mirror from below: the wolf walks in, comes out above as the human (the
@@ -138,7 +138,7 @@ public class GridTests : System.IDisposable
 		g.Enter();
 		mirror = GridLevel.Live<ObjectGameSplitMirror>("Mirror");
 
-		GridLevel.Walk("Vertical", 1, 5);
+		TestHost.Walk("Vertical", 1, 5);
 		Assert.Equal(At(0, 0), g.player.transform.position);
 		GridLevel.Press("Fire1", 1);
 		Assert.Equal(PLAYER_STATE.MIRROR_IN, g.player.currentState);
@@ -150,7 +150,7 @@ public class GridTests : System.IDisposable
 		Assert.Equal(ObjectGameSplitMirror.FORM.HUMAN, mirror.GetForm());
 		Assert.True(mirror.blocking);
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// The human climbs through an open window to the tile beyond it, and dives from a water tile
@@ -169,14 +169,14 @@ public class GridTests : System.IDisposable
 		dive.surfaceWaypoint = g.Put("SurfacePoint", 4, 2).AddComponent<Waypoint>();
 		g.Enter();
 
-		GridLevel.Walk("Vertical", 1, 5);
+		TestHost.Walk("Vertical", 1, 5);
 		GridLevel.Press("Fire1", 1);
 		Assert.Equal(PLAYER_STATE.WINDOW_IN, g.player.currentState);
 		Engine.Run(10);
 		Assert.Equal(At(0, 2), g.player.transform.position);
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
 
-		GridLevel.Walk("Horizontal", 1, 60);
+		TestHost.Walk("Horizontal", 1, 60);
 		Assert.True(g.player.swimming);
 		GridLevel.Press("Fire1", 1);
 		Assert.Equal(PLAYER_STATE.DIVE, g.player.currentState);
@@ -184,7 +184,7 @@ public class GridTests : System.IDisposable
 		Assert.Equal(At(4, 2), g.player.transform.position);
 		Assert.Equal(PLAYER_STATE.STAND, g.player.currentState);
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Walking up to a trigger fires its PLAYER_FACE actions and shows their icon; Action1 then
@@ -217,7 +217,7 @@ public class GridTests : System.IDisposable
 		g.Enter();
 		Assert.Null(GameObject.Find("SpriteIconTalk"));
 
-		GridLevel.Walk("Horizontal", 1);
+		TestHost.Walk("Horizontal", 1);
 		Assert.Equal("1", g.main.Get("Faced"));
 		Assert.Null(g.main.Get("Pressed"));
 		Assert.NotNull(GameObject.Find("SpriteIconTalk"));
@@ -228,9 +228,9 @@ public class GridTests : System.IDisposable
 		Assert.Null(g.main.Get("Stood"));
 		Assert.Contains("SetVariable Faced 1", Engine.Log);
 
-		GridLevel.Walk("Horizontal", -1);
+		TestHost.Walk("Horizontal", -1);
 		Assert.Null(GameObject.Find("SpriteIconTalk"));
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// A scripted walk of the player (an ActionWalkTo on load) ends when the player arrives; then its
@@ -257,7 +257,7 @@ public class GridTests : System.IDisposable
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
 		Assert.Equal(DIRECTION.LEFT, GridLevel.Live<ObjectNPC>("Guard").currentDirection);
 		Assert.False(g.main.NonInteractive());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Room 01_15 during the fight: the level script locks the door and sets Grim's mindset; Grim
@@ -292,7 +292,7 @@ public class GridTests : System.IDisposable
 		Assert.Equal(PLAYER_STATE.STAND, g.player.currentState);
 		Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
 		Assert.Equal(At(4, 1), GridLevel.Live<ObjectNPCGrim>("ObjectNPCGrim").transform.position);
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// A fight (ActionBossFightBegin on load, with Grim's second-fight mindset) shows the hearts
@@ -331,6 +331,6 @@ public class GridTests : System.IDisposable
 		Engine.Run(150);
 		Assert.Equal(totalHealth > 1 ? null : "1", g.main.Get("RoomReset"));
 		if (totalHealth > 1) Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
-		GridLevel.NoExceptions();
+		TestHost.NoExceptions();
 	}
 }

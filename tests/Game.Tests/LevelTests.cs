@@ -10,25 +10,14 @@ public class LevelTests : System.IDisposable
 {
 	ScriptMain main;
 	ObjectPlayer player;
-	GameObject probe;
+	ColliderObject probe;
 
 	public LevelTests()
 	{
 		main = TestHost.NewGame(true);
 		SaveGameMaster.CreateProfile("Profile 1");
 		SaveGameMaster.SetActiveProfile("Profile 1");
-		Sounds("sfx_dialogue_enter", "sfx_dialogue_exit");
-	}
-
-	// The sounds a path plays: children of the root, as the first scene holds them.
-	void Sounds(params string[] names)
-	{
-		foreach (string name in names)
-		{
-			GameObject go = new GameObject(name, typeof(AudioSource), typeof(Animation));
-			go.AddComponent<ScriptAudio>();
-			go.transform.parent = main.transform;
-		}
+		TestHost.Sounds("sfx_dialogue_enter", "sfx_dialogue_exit");
 	}
 
 	public void Dispose()
@@ -65,32 +54,24 @@ public class LevelTests : System.IDisposable
 		return Engine.Log.Contains("LoadLevelAdditiveAsync: " + scene);
 	}
 
-	static T Add<T>(string name, Transform parent) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent;
-		return go.AddComponent<T>();
-	}
-
 	void InGameMenu()
 	{
-		GameObject ui = new GameObject("Loading");
+		Transform ui = new GameObject("Loading").transform;
 		ui.tag = "ManagerUI";
-		ScriptMenuGame menuGame = ui.AddComponent<ScriptMenuGame>();
+		ScriptMenuGame menuGame = ui.gameObject.AddComponent<ScriptMenuGame>();
 		menuGame.enabled = false;
-		menuGame.panelManager = ui.AddComponent<UIPanelManager>();
-		menuGame.panelConversation = Add<UIPanel>("PanelConversation", ui.transform);
-		ScriptConversation conversation = Add<ScriptConversation>("Conversation", ui.transform);
+		menuGame.panelManager = ui.gameObject.AddComponent<UIPanelManager>();
+		menuGame.panelConversation = TestHost.Child<UIPanel>("PanelConversation", ui);
+		ScriptConversation conversation = TestHost.Child<ScriptConversation>("Conversation", ui);
 		conversation.panelManager = menuGame.panelManager;
 		conversation.panelConversation = menuGame.panelConversation;
-		conversation.panelDialog = Add<UIPanel>("PanelDialog", ui.transform);
+		conversation.panelDialog = TestHost.Child<UIPanel>("PanelDialog", ui);
 		conversation.panelConversationChoices = new UIInteractivePanel[0];
-		conversation.panelNameLeft = Add<UIInteractivePanel>("NameLeft", ui.transform);
-		conversation.panelNameRight = Add<UIInteractivePanel>("NameRight", ui.transform);
-		conversation.textDialog = Add<SpriteTextExt>("TextDialog", ui.transform);
-		conversation.iconContinue = new GameObject("IconContinue");
-		conversation.iconContinue.transform.parent = ui.transform;
-		conversation.fadeBackground = Add<PackedSprite>("Fade", ui.transform);
+		conversation.panelNameLeft = TestHost.Child<UIInteractivePanel>("NameLeft", ui);
+		conversation.panelNameRight = TestHost.Child<UIInteractivePanel>("NameRight", ui);
+		conversation.textDialog = TestHost.Child<SpriteTextExt>("TextDialog", ui);
+		conversation.iconContinue = TestHost.Child("IconContinue", ui);
+		conversation.fadeBackground = TestHost.Child<PackedSprite>("Fade", ui);
 		menuGame.scriptConversation = conversation;
 	}
 
@@ -98,22 +79,12 @@ public class LevelTests : System.IDisposable
 	// one inactive child per room and the player (all of it goes on a level change).
 	GameObject Level<T>(params string[] rooms) where T : SceneLevel
 	{
-		GameObject sheets = new GameObject("Sprites");
-		sheets.tag = "AssetManagerTemp";
-		foreach (string name in new[] { "LucasSprite", "WolfSprite", "ObjectSpriteInventory", "ObjectSpriteHandScannerDoor", "Upper_ObjectSpriteHandScannerDoor" })
-			Add<PackedSprite>(name, sheets.transform);
-		GameObject level = new GameObject("Level");
-		level.tag = "Manager";
-		foreach (string room in rooms) TestHost.Inactive(room, level.transform);
-		probe = new GameObject("ColliderObject", typeof(ColliderObject), typeof(BoxCollider), typeof(Rigidbody));
+		TestHost.Sprites("LucasSprite", "WolfSprite", "ObjectSpriteInventory", "ObjectSpriteHandScannerDoor", "Upper_ObjectSpriteHandScannerDoor");
+		GameObject level = TestHost.Level(rooms);
+		probe = TestHost.Probe();
 		probe.transform.parent = level.transform;
-		probe.transform.position = new Vector3(0, -100, 0);
-		probe.GetComponent<BoxCollider>().size = Vector3.one * 0.1f;
-		GameObject go = TestHost.Inactive("ObjectPlayer", level.transform);
-		player = go.AddComponent<ObjectPlayer>();
-		player.movement = TestHost.Inactive("Movement", go.transform).AddComponent<MovementTile>();
-		player.colliderObject = probe.GetComponent<ColliderObject>();
-		go.SetActiveRecursively(true);
+		player = TestHost.Player(probe, level.transform);
+		player.gameObject.SetActiveRecursively(true);
 		level.AddComponent<T>();
 		level.AddComponent<ManagerGame>();
 		return level;
@@ -128,9 +99,7 @@ public class LevelTests : System.IDisposable
 	static T Action<T>(GameObject level, string room, ACTION_TYPE type) where T : ActionBase
 	{
 		Transform parent = level.transform.Find(room);
-		T action = TestHost.Inactive(typeof(T).Name, parent).AddComponent<T>();
-		action.actionTypes = new[] { type };
-		action.nextActions = new ActionBase[0];
+		T action = TestHost.Action<T>(parent, type);
 		TestHost.Inactive("Trigger", parent).AddComponent<TriggerObjectPlayer>().actions = new ActionBase[] { action };
 		return action;
 	}
@@ -168,7 +137,7 @@ public class LevelTests : System.IDisposable
 		Assert.Equal(4, main.GetCurrentCompletionAmount());
 		Assert.Null(Object.FindObjectOfType(typeof(ActionRoomTransition)));
 		Assert.Equal(2, Engine.Log.FindAll(l => l == "EnterScene Global").Count);
-		NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -221,7 +190,7 @@ public class LevelTests : System.IDisposable
 		Assert.Equal("10_03", ManagerGame.instance.GetSceneName());
 		Assert.False(main.levelTransitioning);
 		Assert.Equal("1", main.Get("RoomVisited_9_3"));
-		NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -236,7 +205,7 @@ public class LevelTests : System.IDisposable
 		item.objectGameType = OBJECT_GAME_TYPE.INVENTORY;
 		item.uniqueName = "EvidenceMuseum";
 		ScriptQuestlog.AddQuest(ScriptQuestlog.QUESTMAIN.SEARCH_MUSEUM_EVIDENCE);
-		Sounds("sfx_give_take_swish");
+		TestHost.Sounds("sfx_give_take_swish");
 		WaitInteractive();
 
 		Fire<ActionRunSceneScript>(ACTION_TYPE.STAND_ACTION1);
@@ -276,11 +245,6 @@ public class LevelTests : System.IDisposable
 		return go.AddComponent<T>();
 	}
 
-	static void NoExceptions()
-	{
-		Assert.False(Engine.Log.Exists(l => l.StartsWith("Exception")), string.Join("\n", Engine.Log));
-	}
-
 	[Fact]
 	public void TheApartmentsRunCreditsOpensThePostGameAndLoadsTheCreditsLevelWithSavingOn()
 	{
@@ -301,7 +265,7 @@ public class LevelTests : System.IDisposable
 		Assert.False(main.NonInteractive());
 		main.SaveGame();
 		Assert.True(SaveGameMaster.SaveGameExists("Profile 1", 0));
-		NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	// Every level's GotoWarpLevel, here from the museum, then the warp room with its entrance door,
@@ -321,7 +285,7 @@ public class LevelTests : System.IDisposable
 		ObjectGameHandScannerDoor door = Tagged<ObjectGameHandScannerDoor>(level, "90_01", "ObjectGame", "ObjectGameHandScannerDoorEntrance");
 		door.objectGameType = OBJECT_GAME_TYPE.HAND_SCANNER_DOOR;
 		door.lockVariable = "90_EntranceUnlocked";
-		Sounds("sfx_scanner_door_activate");
+		TestHost.Sounds("sfx_scanner_door_activate");
 		WaitInteractive();
 		Assert.Equal("90_01", ManagerGame.instance.GetSceneName());
 		door = (ObjectGameHandScannerDoor)Object.FindObjectOfType(typeof(ObjectGameHandScannerDoor));
@@ -348,7 +312,7 @@ public class LevelTests : System.IDisposable
 		Assert.Equal(2, main.GetCurrentLevel());
 		Assert.Equal(1, main.GetCurrentRoom());
 
-		NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -361,7 +325,7 @@ public class LevelTests : System.IDisposable
 		{
 			ObjectNPC npc = Tagged<ObjectNPC>(level, "03_01", "ObjectNPC", name);
 			npc.movement = TestHost.Inactive("Movement", npc.transform).AddComponent<MovementTile>();
-			npc.colliderObject = probe.GetComponent<ColliderObject>();
+			npc.colliderObject = probe;
 			npc.spriteName = "LucasSprite";
 		}
 		WaitInteractive();
@@ -373,7 +337,7 @@ public class LevelTests : System.IDisposable
 		Assert.Equal("1", main.Get("FirstTimeWatchedCredits"));
 		Assert.Equal(ManagerGame.MODE.INTERACTIVE, ManagerGame.instance.GetMode());
 		Assert.False(main.NonInteractive());
-		NoExceptions();
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -389,6 +353,6 @@ public class LevelTests : System.IDisposable
 
 		Assert.False(SteamLinkHook.SH.HasAchievement("SNEAKY_THIEF"));
 		Assert.False(((ActionBase)Object.FindObjectOfType(typeof(ActionRunSceneScript))).ActionRunning());
-		NoExceptions();
+		TestHost.NoExceptions();
 	}
 }

@@ -37,25 +37,12 @@ public class MainMenuTests : System.IDisposable
 	public MainMenuTests()
 	{
 		main = TestHost.NewGame(true, rows);
-		foreach (string sfx in new string[] { "sfx_button_click", "sfx_newspaper_pickup", "sfx_newspaper_back", "sfx_newspaper_throwout", "sfx_screen_in", "sfx_screen_out" })
-			Audio(sfx, false);
+		TestHost.Sounds("sfx_button_click", "sfx_newspaper_pickup", "sfx_newspaper_back", "sfx_newspaper_throwout", "sfx_screen_in", "sfx_screen_out");
 	}
 
 	public void Dispose()
 	{
 		SteamLinkHook.initialised = false;
-	}
-
-	// A sound of the root: a child named after it with ScriptAudio, AudioSource and Animation.
-	ScriptAudio Audio(string name, bool music)
-	{
-		GameObject go = TestHost.Inactive(name, main.transform);
-		go.AddComponent<AudioSource>();
-		go.AddComponent<Animation>();
-		ScriptAudio audio = go.AddComponent<ScriptAudio>();
-		audio.isMusic = music;
-		go.active = true;
-		return audio;
 	}
 
 	// A profile's slot as an earlier run saved it; the other profiles are fresh, Profile 1 active.
@@ -76,28 +63,12 @@ public class MainMenuTests : System.IDisposable
 		SaveGameMaster.SetActiveProfile("Profile 1");
 	}
 
-	static GameObject Child(string name, Component parent)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go;
-	}
-
 	void Button(string method)
 	{
-		UIButton button = Child(method, scene.transform).AddComponent<UIButton>();
+		UIButton button = TestHost.Child<UIButton>(method, scene.transform);
 		button.scriptWithMethodToInvoke = menu;
 		button.methodToInvoke = method;
 		buttons[method] = button;
-	}
-
-	// A tap as EZ GUI delivers it to the button.
-	static void Tap(UIButton button)
-	{
-		POINTER_INFO ptr = new POINTER_INFO();
-		ptr.evt = POINTER_INFO.INPUT_EVENT.TAP;
-		ptr.targetObj = button;
-		button.OnInput(ref ptr);
 	}
 
 	void MainMenuScene()
@@ -105,41 +76,41 @@ public class MainMenuTests : System.IDisposable
 		scene = new GameObject("MainMenu");
 		scene.tag = "Manager";
 		menu = scene.AddComponent<ScriptMenuMain>();
-		UIPanelManager manager = Child("PanelManager", scene.transform).AddComponent<UIPanelManager>();
+		UIPanelManager manager = TestHost.Child<UIPanelManager>("PanelManager", scene.transform);
 		menu.panelManager = manager;
 		menu.panels = new UIPanel[4];
-		for (int i = 0; i < 4; ++i) menu.panels[i] = Child("Panel" + i, manager).AddComponent<UIPanel>();
+		for (int i = 0; i < 4; ++i) menu.panels[i] = TestHost.Child<UIPanel>("Panel" + i, manager);
 		menu.panels[3].transform.localPosition = new Vector3(0, 21, 0);
 		menu.profileCompletionText = new SpriteText[6];
-		for (int i = 0; i < 6; ++i) menu.profileCompletionText[i] = Child("TextProfile" + i, menu.panels[0]).AddComponent<SpriteText>();
+		for (int i = 0; i < 6; ++i) menu.profileCompletionText[i] = TestHost.Child<SpriteText>("TextProfile" + i, menu.panels[0]);
 		menu.selectorProfile = new GameObject[3];
-		for (int i = 0; i < 3; ++i) menu.selectorProfile[i] = Child("SelectorProfile" + i, menu.panels[0]);
-		menu.selectorTrash = Child("SelectorTrash", menu.panels[0]);
-		menu.selectorCredits = Child("SelectorCredits", menu.panels[0]);
-		menu.iconsProfile = Child("IconsProfile", menu.panels[0]);
-		menu.iconsTrash = Child("IconsTrash", menu.panels[0]);
-		menu.statusText = Child("StatusText", scene.transform).AddComponent<SpriteText>();
+		for (int i = 0; i < 3; ++i) menu.selectorProfile[i] = TestHost.Child("SelectorProfile" + i, menu.panels[0]);
+		menu.selectorTrash = TestHost.Child("SelectorTrash", menu.panels[0]);
+		menu.selectorCredits = TestHost.Child("SelectorCredits", menu.panels[0]);
+		menu.iconsProfile = TestHost.Child("IconsProfile", menu.panels[0]);
+		menu.iconsTrash = TestHost.Child("IconsTrash", menu.panels[0]);
+		menu.statusText = TestHost.Child<SpriteText>("StatusText", scene.transform);
 		menu.newspaperTitles = new SpriteTextExt[3];
-		for (int i = 0; i < 3; ++i) menu.newspaperTitles[i] = Child("Title" + i, menu.panels[1]).AddComponent<SpriteTextExt>();
+		for (int i = 0; i < 3; ++i) menu.newspaperTitles[i] = TestHost.Child<SpriteTextExt>("Title" + i, menu.panels[1]);
 		menu.newspaperBodies = new GameObject[10];
-		for (int i = 0; i < 10; ++i) menu.newspaperBodies[i] = Child("Body" + i, menu.panels[1]);
-		menu.newspaperDynamicText = Child("DynamicText", menu.panels[1]);
+		for (int i = 0; i < 10; ++i) menu.newspaperBodies[i] = TestHost.Child("Body" + i, menu.panels[1]);
+		menu.newspaperDynamicText = TestHost.Child("DynamicText", menu.panels[1]);
 		foreach (string name in new string[] { "ComicsFound", "OddSpot", "PercentageComplete", "QuestsCompleted", "SafesCracked", "TreasureSwiped" })
-			counts[name] = Child(name, menu.newspaperDynamicText.transform).AddComponent<SpriteText>();
-		GameObject credits = Child("Credits", menu.panels[3]);
+			counts[name] = TestHost.Child<SpriteText>(name, menu.newspaperDynamicText.transform);
+		GameObject credits = TestHost.Child("Credits", menu.panels[3]);
 		credits.tag = "LoadScreen";
-		Child("Text_HeaderA", credits.transform).AddComponent<SpriteText>();
-		Child("Text_Body", credits.transform).AddComponent<SpriteText>();
-		menu.windowConfirm = Child("WindowConfirm", manager).AddComponent<UIPanel>();
-		confirmHeader = Child("TextUI_Header", menu.windowConfirm).AddComponent<SpriteText>();
-		menu.panelMenuUpsell = Child("PanelUpsell", manager).AddComponent<UIPanel>();
+		TestHost.Child<SpriteText>("Text_HeaderA", credits.transform);
+		TestHost.Child<SpriteText>("Text_Body", credits.transform);
+		menu.windowConfirm = TestHost.Child<UIPanel>("WindowConfirm", manager);
+		confirmHeader = TestHost.Child<SpriteText>("TextUI_Header", menu.windowConfirm);
+		menu.panelMenuUpsell = TestHost.Child<UIPanel>("PanelUpsell", manager);
 		menu.panelMenuUpsell.transform.localPosition = new Vector3(0, 10, 0);
-		menu.scriptMenuUpsell = Child("WindowUpsell", menu.panelMenuUpsell).AddComponent<ScriptMenuUpsell>();
+		menu.scriptMenuUpsell = TestHost.Child<ScriptMenuUpsell>("WindowUpsell", menu.panelMenuUpsell);
 		foreach (string method in new string[] { "ButtonProfile1", "ButtonProfile2", "ButtonProfile3", "ButtonTrash", "ButtonCredits", "ButtonConfirm", "ButtonCancel", "ButtonBuy", "GotoMoregames", "GotoRateApp" })
 			Button(method);
 		menu.buttonBuy = buttons["ButtonBuy"].gameObject;
-		Child("ButtonToggleMusic", scene.transform).AddComponent<UIStateToggleBtn>();
-		Child("ButtonToggleSound", scene.transform).AddComponent<UIStateToggleBtn>();
+		TestHost.Child<UIStateToggleBtn>("ButtonToggleMusic", scene.transform);
+		TestHost.Child<UIStateToggleBtn>("ButtonToggleSound", scene.transform);
 	}
 
 	// From the start through the intro to the MENU state, then the menu scene comes in.
@@ -171,11 +142,6 @@ public class MainMenuTests : System.IDisposable
 		return loads;
 	}
 
-	static bool Clean()
-	{
-		return !Engine.Log.Exists(l => l.StartsWith("Exception"));
-	}
-
 	void StartsTheGameAt(string level)
 	{
 		Engine.Press("Confirm");
@@ -194,7 +160,7 @@ public class MainMenuTests : System.IDisposable
 		Assert.Equal("New Game", menu.profileCompletionText[1].Text);
 		Assert.Equal("Profile 1(0%)", menu.statusText.Text);
 
-		Tap(buttons["ButtonProfile2"]);
+		TestHost.Tap(buttons["ButtonProfile2"]);
 		Assert.Equal("Profile 2", SaveGameMaster.GetActiveProfile());
 		Assert.Equal("Profile 2(0%)", menu.statusText.Text);
 		Engine.Run(2);
@@ -207,7 +173,7 @@ public class MainMenuTests : System.IDisposable
 		Assert.Empty(main.globals);
 
 		StartsTheGameAt("01");
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -234,7 +200,7 @@ public class MainMenuTests : System.IDisposable
 		StartsTheGameAt("05");
 		Assert.Equal(3, main.currentRoom);
 		Assert.Equal("2", main.Get("SafesCracked"));
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -244,20 +210,20 @@ public class MainMenuTests : System.IDisposable
 		Saved(3, 6, 2, 1600, "SafesCracked", "4");
 		ToMenu();
 		// Profile 3 looked at and left: its globals are the current ones.
-		Tap(buttons["ButtonProfile3"]);
+		TestHost.Tap(buttons["ButtonProfile3"]);
 		Engine.Run(2);
 		Assert.Equal("4", counts["SafesCracked"].Text);
 		Keys("Back");
 		Assert.True(menu.iconsProfile.active);
 
-		Tap(buttons["ButtonTrash"]);
+		TestHost.Tap(buttons["ButtonTrash"]);
 		Engine.Run(2);
 		Assert.True(menu.iconsTrash.active);
-		Tap(buttons["ButtonProfile2"]);
+		TestHost.Tap(buttons["ButtonProfile2"]);
 		Engine.Run(2);
 		Assert.Same(menu.windowConfirm, menu.panelManager.CurrentPanel);
 		Assert.Equal("Erase \"Profile 2\"?", confirmHeader.Text);
-		Tap(buttons["ButtonConfirm"]);
+		TestHost.Tap(buttons["ButtonConfirm"]);
 		Engine.Run(2);
 
 		Assert.Equal(0, main.GetCurrentCompletionAmount(2));
@@ -269,12 +235,12 @@ public class MainMenuTests : System.IDisposable
 		Assert.Null(menu.panelManager.CurrentPanel);
 
 		// The erased profile starts a new game; its fresh save held Profile 3's globals.
-		Tap(buttons["ButtonProfile2"]);
+		TestHost.Tap(buttons["ButtonProfile2"]);
 		Engine.Run(2);
 		Assert.Empty(main.globals);
 		Assert.Equal("0", counts["SafesCracked"].Text);
 		StartsTheGameAt("01");
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 
 	// Back on the erase question, or Confirm with the credits slot picked for erasing: back on the
@@ -286,7 +252,7 @@ public class MainMenuTests : System.IDisposable
 	{
 		Saved(3, 6, 2, 1600, "SafesCracked", "4");
 		ToMenu();
-		Tap(buttons["ButtonTrash"]);
+		TestHost.Tap(buttons["ButtonTrash"]);
 		Engine.Run(2);
 		Keys(keys);
 
@@ -295,17 +261,17 @@ public class MainMenuTests : System.IDisposable
 		Assert.NotSame(menu.windowConfirm, menu.panelManager.CurrentPanel);
 		Assert.Equal(1600, main.GetCurrentCompletionAmount(3));
 		Assert.Equal("50%", menu.profileCompletionText[2].Text);
-		Tap(buttons["ButtonProfile3"]);
+		TestHost.Tap(buttons["ButtonProfile3"]);
 		Engine.Run(2);
 		Assert.Equal("4", counts["SafesCracked"].Text);
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
 	public void CreditsRollFromTheMenuAndBackStopsThem()
 	{
 		ToMenu();
-		Tap(buttons["ButtonCredits"]);
+		TestHost.Tap(buttons["ButtonCredits"]);
 		Engine.Run(2);
 		Assert.Same(menu.panels[3], menu.panelManager.CurrentPanel);
 		Assert.Equal(0f, menu.panels[3].transform.localPosition.y);
@@ -318,7 +284,7 @@ public class MainMenuTests : System.IDisposable
 		Assert.Equal("Credits", menu.statusText.Text);
 		Engine.Run(600);
 		Assert.Empty(GameObject.FindGameObjectsWithTag("Destroy"));
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -332,13 +298,13 @@ public class MainMenuTests : System.IDisposable
 
 		Engine.Press("Confirm");
 		Assert.True(Engine.RunUntil(() => Engine.QuitRequested, 5));
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
 	public void MusicAndSoundTogglesMuteTheAudioAndShowTheirState()
 	{
-		ScriptAudio music = Audio("mainmenu", true);
+		ScriptAudio music = TestHost.Music("mainmenu")[0];
 		ScriptAudio click = main.transform.Find("sfx_button_click").GetComponent<ScriptAudio>();
 		ToMenu();
 		menu.ToggleMusic();
@@ -354,7 +320,7 @@ public class MainMenuTests : System.IDisposable
 		Assert.False(main.managerAudio.musicMute);
 		Assert.False(music.GetComponent<AudioSource>().mute);
 		Assert.True(click.GetComponent<AudioSource>().mute);
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -362,8 +328,8 @@ public class MainMenuTests : System.IDisposable
 	{
 		ToMenu();
 		Assert.False(menu.buttonBuy);
-		Tap(buttons["GotoMoregames"]);
-		Tap(buttons["GotoRateApp"]);
+		TestHost.Tap(buttons["GotoMoregames"]);
+		TestHost.Tap(buttons["GotoRateApp"]);
 		menu.ButtonBuy();
 		List<string> urls = Engine.Log.FindAll(l => l.StartsWith("OpenURL: "));
 		Assert.Equal(3, urls.Count);
@@ -382,15 +348,15 @@ public class MainMenuTests : System.IDisposable
 		Assert.True(Engine.RunUntil(() => Engine.Log.Contains("LoadLevelAdditiveAsync: Upsell_4"), 5));
 		GameObject upsell = new GameObject("Upsell");
 		upsell.tag = "AssetManagerUI";
-		UIButton confirm = Child("ButtonConfirm", upsell.transform).AddComponent<UIButton>();
+		UIButton confirm = TestHost.Child<UIButton>("ButtonConfirm", upsell.transform);
 		confirm.methodToInvoke = "ButtonConfirm";
-		Child("ButtonCancel", upsell.transform).AddComponent<UIButton>().methodToInvoke = "ButtonCancel";
+		TestHost.Child<UIButton>("ButtonCancel", upsell.transform).methodToInvoke = "ButtonCancel";
 		Assert.True(Engine.RunUntil(() => menu.scriptMenuUpsell.WindowShown(), 5));
 		Assert.Same(menu.panelMenuUpsell.transform, upsell.transform.parent);
 		Assert.Equal(0f, menu.panelMenuUpsell.transform.localPosition.y);
 		Assert.Same(menu.scriptMenuUpsell, confirm.scriptWithMethodToInvoke);
 
-		Tap(confirm);
+		TestHost.Tap(confirm);
 		Assert.Contains("OpenURL: " + ScriptMain.BuyURL(), Engine.Log);
 		// Outside the game, cancel ends the program and the menu comes back.
 		Assert.True(Engine.QuitRequested);
@@ -400,7 +366,7 @@ public class MainMenuTests : System.IDisposable
 		Assert.Equal(ScriptMain.GAME_STATE.MENU, main.gameState);
 		Assert.Equal(2, Loads().FindAll(l => l == "MainMenu_4").Count);
 		Assert.False(scene);
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 
 	// In the game the upsell covers the level: cancel returns to the game in room 01_10, to the
@@ -412,21 +378,19 @@ public class MainMenuTests : System.IDisposable
 	{
 		Saved(1, 0, room, 40);
 		ToMenu();
-		Tap(buttons["ButtonProfile1"]);
+		TestHost.Tap(buttons["ButtonProfile1"]);
 		Engine.Run(2);
 		StartsTheGameAt("01");
-		GameObject level = new GameObject("Level");
-		level.tag = "Manager";
-		TestHost.Inactive(string.Format("01_{0:00}", room), level.transform);
+		GameObject level = TestHost.Level(string.Format("01_{0:00}", room));
 		ManagerGame manager = level.AddComponent<ManagerGame>();
-		manager.gameCamera = Child("GameCamera", level.transform).AddComponent<Camera>();
+		manager.gameCamera = TestHost.Child<Camera>("GameCamera", level.transform);
 		GameObject ui = new GameObject("MenuGame");
 		ui.tag = "ManagerUI";
 		ScriptMenuGame game = ui.AddComponent<ScriptMenuGame>();
 		game.enabled = false;
-		game.panelManager = Child("PanelManager", ui.transform).AddComponent<UIPanelManager>();
-		game.panelMenuUpsell = Child("PanelUpsell", game.panelManager).AddComponent<UIPanel>();
-		ScriptMenuUpsell window = Child("WindowUpsell", game.panelMenuUpsell).AddComponent<ScriptMenuUpsell>();
+		game.panelManager = TestHost.Child<UIPanelManager>("PanelManager", ui.transform);
+		game.panelMenuUpsell = TestHost.Child<UIPanel>("PanelUpsell", game.panelManager);
+		ScriptMenuUpsell window = TestHost.Child<ScriptMenuUpsell>("WindowUpsell", game.panelMenuUpsell);
 		game.scriptMenuUpsell = window;
 		Assert.True(Engine.RunUntil(() => manager.IsInitialised() && !manager.IsTransitioning(), 20));
 
@@ -444,6 +408,6 @@ public class MainMenuTests : System.IDisposable
 		Assert.False(upsell);
 		Assert.False(Engine.QuitRequested);
 		if (after == ScriptMain.GAME_STATE.GAME) Assert.True(manager.gameCamera.gameObject.active);
-		Assert.True(Clean());
+		TestHost.NoExceptions();
 	}
 }

@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -41,21 +40,20 @@ public class ManagerGameTests
 	// TriggerOnReset that sets "ResetFired" through an ActionSetVariable.
 	static ManagerGame Level(string reset, params string[] rooms)
 	{
-		GameObject level = new GameObject("Level");
-		level.tag = "Manager";
+		GameObject level = TestHost.Level(rooms);
 		level.AddComponent<HookLevel>();
 		foreach (string name in rooms)
 		{
-			GameObject room = TestHost.Inactive(name, level.transform);
-			TestHost.Inactive("Marker_" + name, room.transform);
+			Transform room = level.transform.Find(name);
+			TestHost.Inactive("Marker_" + name, room);
 			if (name == reset)
 			{
-				ActionSetVariable action = TestHost.Inactive("Action", room.transform).AddComponent<ActionSetVariable>();
+				ActionSetVariable action = TestHost.Inactive("Action", room).AddComponent<ActionSetVariable>();
 				action.actionTypes = new[] { ACTION_TYPE.RESET };
 				action.variable = "ResetFired";
 				action.value = "1";
 				action.nextActions = new ActionBase[0];
-				TestHost.Inactive("Trigger", room.transform).AddComponent<TriggerOnReset>().actions = new ActionBase[] { action };
+				TestHost.Inactive("Trigger", room).AddComponent<TriggerOnReset>().actions = new ActionBase[] { action };
 			}
 		}
 		ManagerGame manager = level.AddComponent<ManagerGame>();

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.IO;
 using System.Threading.Tasks;
 using UnityEngine;
 using Xunit;
@@ -20,8 +19,9 @@ public class PauseMenuTests : System.IDisposable
 		"evidence_title_08", "artbook_title_05", "artbook_title_10", "quest_title_03", "quest_title_06",
 		"quest_body_06", "optional_quest_title_02", "quest_complete_title_01", "inventory_title_02",
 		"inventory_title_04", "inventory_body_02" };
+	static readonly string[] music = { "break_in", "pausemenu", "map" };
 	static readonly string[] sounds = {
-		"break_in", "pausemenu", "map", "sfx_button_click", "sfx_button_flash", "sfx_bag_in", "sfx_bag_out",
+		"sfx_button_click", "sfx_button_flash", "sfx_bag_in", "sfx_bag_out",
 		"sfx_screen_in", "sfx_screen_out", "sfx_journal_open", "sfx_journal_close", "sfx_page_flip_forward",
 		"sfx_page_flip_back", "sfx_paper_join", "sfx_select_item_up", "sfx_select_item_down", "sfx_area_unlock" };
 
@@ -35,18 +35,9 @@ public class PauseMenuTests : System.IDisposable
 	public PauseMenuTests()
 	{
 		main = TestHost.NewGame(true);
-		string data = Path.Combine(Application.persistentDataPath, "data");
-		Directory.CreateDirectory(Path.Combine(data, "Resources"));
-		File.WriteAllLines(Path.Combine(data, "Resources", "GameStringTable.txt"), System.Array.ConvertAll(texts, id => id + "\t[" + id + "]"));
-		Application.dataPath = data;
-		foreach (string name in sounds)
-		{
-			GameObject sound = Make(name, main.gameObject);
-			sound.AddComponent<AudioSource>();
-			sound.AddComponent<Animation>();
-			sound.AddComponent<ScriptAudio>().isMusic = !name.StartsWith("sfx_");
-			sound.SetActiveRecursively(true);
-		}
+		TestHost.WriteTable("GameStringTable", System.Array.ConvertAll(texts, id => id + "\t[" + id + "]"));
+		TestHost.Music(music);
+		TestHost.Sounds(sounds);
 		Assert.True(Engine.RunUntil(() => main.gameState == ScriptMain.GAME_STATE.INTRO, 10));
 		main.ChangeState(ScriptMain.GAME_STATE.GAME);
 		Loads("Loading_4", LoadingScene);
@@ -94,14 +85,6 @@ public class PauseMenuTests : System.IDisposable
 		return root;
 	}
 
-	static void Tap(UIButton button, POINTER_INFO.INPUT_EVENT evt = POINTER_INFO.INPUT_EVENT.TAP)
-	{
-		POINTER_INFO ptr = new POINTER_INFO();
-		ptr.evt = evt;
-		ptr.targetObj = button;
-		button.OnInput(ref ptr);
-	}
-
 	static void Key(string button, int frames = 2)
 	{
 		Engine.Press(button);
@@ -135,11 +118,6 @@ public class PauseMenuTests : System.IDisposable
 		Assert.True(Engine.RunUntil(() => Engine.Log.IndexOf(line, seen) >= 0, 20), line);
 		seen = Engine.Log.IndexOf(line, seen) + 1;
 		build();
-	}
-
-	static void NoErrors()
-	{
-		Assert.DoesNotContain(Engine.Log, line => line.StartsWith("Exception"));
 	}
 
 	// The text at the path under a loaded scene's root, and every text shown under the root.
@@ -210,16 +188,13 @@ public class PauseMenuTests : System.IDisposable
 		probe.AddComponent<BoxCollider>().size = Vector3.one * 0.1f;
 		probe.AddComponent<Rigidbody>();
 		probe.transform.position = new Vector3(0, -100, 0);
-		GameObject go = Make("ObjectPlayer", null);
-		ObjectPlayer player = go.AddComponent<ObjectPlayer>();
-		player.movement = Make<MovementTile>("Movement", go);
-		player.colliderObject = probe.GetComponent<ColliderObject>();
+		ObjectPlayer player = TestHost.Player(probe.GetComponent<ColliderObject>());
 		manager = level.AddComponent<ManagerGame>();
 		manager.player = player;
 		manager.gameCamera = Make<Camera>("GameCamera", level);
 		GameObject table = Make("GameStringTable", null);
 		table.AddComponent<StringTable>();
-		foreach (GameObject root in new[] { level, probe, go, table }) root.SetActiveRecursively(true);
+		foreach (GameObject root in new[] { level, probe, player.gameObject, table }) root.SetActiveRecursively(true);
 	}
 
 	[Fact]
@@ -238,7 +213,7 @@ public class PauseMenuTests : System.IDisposable
 		Assert.Equal("break_in", main.managerAudio.GetCurrentMusic());
 		Assert.True(manager.gameCamera.gameObject.active);
 		Assert.Null(menu.panelManager.CurrentPanel);
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -268,7 +243,7 @@ public class PauseMenuTests : System.IDisposable
 		Assert.True(main.IsPaused());
 		Back();
 		Assert.False(main.IsPaused());
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	// The Achievements scene: 18 icons, each a sprite with an "On" animation and a button.
@@ -307,16 +282,16 @@ public class PauseMenuTests : System.IDisposable
 		Assert.True(icons[17].IsHidden());
 		Assert.Equal("[achievement_unearned_title_01]", Text("Achievements", "Text_Title"));
 
-		Tap(icons[2].GetComponentInChildren<UIButton>());
+		TestHost.Tap(icons[2].GetComponentInChildren<UIButton>());
 		Assert.Equal("[achievement_earned_title_03]", Text("Achievements", "Text_Title"));
 		Assert.Equal("[achievement_earned_body_03]", Text("Achievements", "Text_Body"));
 
-		Tap(GameObject.Find("BackButton").GetComponent<UIButton>());
+		TestHost.Tap(GameObject.Find("BackButton").GetComponent<UIButton>());
 		Engine.Run(3);
 		Assert.Null(GameObject.Find("Achievements"));
 		Assert.True(pause.selector.active);
 		Assert.True(main.IsPaused());
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	// The player has unlocked nothing; entering the level unlocked all but LINK_TO_PAST and
@@ -325,14 +300,14 @@ public class PauseMenuTests : System.IDisposable
 	public async Task MovingTheSelectionSkipsLockedAchievementsWithoutHanging()
 	{
 		PackedSprite[] icons = OpenAchievements();
-		Tap(icons[15].GetComponentInChildren<UIButton>());
+		TestHost.Tap(icons[15].GetComponentInChildren<UIButton>());
 		Assert.Equal("[achievement_unearned_title_16]", Text("Achievements", "Text_Title"));
 
 		Engine.Press("SelectRight");
 		Task run = Task.Run(() => Engine.Run(2));
 		Assert.True(run == await Task.WhenAny(run, Task.Delay(5000)), "the selection loops for ever");
 		Assert.Equal("[achievement_unearned_title_13]", Text("Achievements", "Text_Title"));
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	[Fact]
@@ -347,7 +322,7 @@ public class PauseMenuTests : System.IDisposable
 		Assert.True(pause.selector.active);
 		Back();
 		Assert.False(main.IsPaused());
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	// A marker of the Map scene: its button, the travel data and the links to its neighbours.
@@ -416,7 +391,7 @@ public class PauseMenuTests : System.IDisposable
 		Assert.False(menu.GetMapChangeLevel());
 		Assert.True(map == null);
 		Loads("03", () => { });
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	static GameObject EvidenceImage()
@@ -454,7 +429,7 @@ public class PauseMenuTests : System.IDisposable
 		Assert.Same(pause.scriptEvidence.transform.parent, first.transform.parent);
 		Assert.False(left.controlIsEnabled);
 
-		Tap(right);
+		TestHost.Tap(right);
 		Assert.Equal("[evidence_title_08]", Text("Evidence", "TextUIDynamic_Title"));
 		Loads("Evidence08_4", () => second = EvidenceImage());
 		Key("Back", 3);	// while the image loads: ignored
@@ -466,7 +441,7 @@ public class PauseMenuTests : System.IDisposable
 		Back();
 		Assert.Null(GameObject.Find("Evidence"));
 		Assert.True(second == null);
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	// The Comics scene: loading text, arrows, the info panel and the scroll list with its item.
@@ -531,7 +506,7 @@ public class PauseMenuTests : System.IDisposable
 		Assert.Null(GameObject.Find("Comics"));
 		Assert.True(partial == null);
 		Assert.True(main.IsPaused());
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	// The apartment's art book opens the comics window straight on the art pages held and closes
@@ -560,7 +535,7 @@ public class PauseMenuTests : System.IDisposable
 		Assert.Equal(ScriptMenuGameComics.TYPE.COMICBOOK, ((ScriptMenuGameComics)pause.scriptComics).type);
 		Assert.True(manager.gameCamera.gameObject.active);
 		Assert.Equal("break_in", main.managerAudio.GetCurrentMusic());
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	// The Questlog scene: row templates for quests and items, selectors, the texts, the item's
@@ -622,12 +597,12 @@ public class PauseMenuTests : System.IDisposable
 		Key("SelectLeft");
 		Assert.Equal("[inventory]", Text("Questlog", "Text_Title1"));
 
-		Tap(GameObject.Find("Questlog").transform.Find("BackButton").GetComponent<UIButton>());
+		TestHost.Tap(GameObject.Find("Questlog").transform.Find("BackButton").GetComponent<UIButton>());
 		Engine.Run(3);
 		Assert.False(main.IsPaused());
 		Assert.Null(GameObject.Find("Questlog"));
 		Assert.True(manager.gameCamera.gameObject.active);
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 
 	// A new item opens the book by itself once the player may act, on the items page at that item.
@@ -648,6 +623,6 @@ public class PauseMenuTests : System.IDisposable
 		Back();
 		Assert.False(main.IsPaused());
 		Assert.Equal(ScriptInventory.INVENTORY.TOTAL, menu.GetNewInventory());
-		NoErrors();
+		TestHost.NoExceptions();
 	}
 }

@@ -1,4 +1,3 @@
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -17,7 +16,6 @@ public class ProgressTests : System.IDisposable
 	ObjectPlayer player;
 	SpriteText popup, total;
 	UIScrollList list;
-	string data;
 
 	static readonly string[] sounds = { "sfx_button_click", "sfx_button_flash", "sfx_dialogue_enter", "sfx_dialogue_exit",
 		"sfx_dialog_advance1", "sfx_dialog_advance2", "sfx_dialog_advance3", "sfx_select_item_up", "sfx_select_item_down",
@@ -25,48 +23,41 @@ public class ProgressTests : System.IDisposable
 	static readonly string[] music = { "break_in", "sid_break_in", "apartment", "map", "sid_pausemenu" };
 
 	// The level's own table: the lines these conversations show ("[*]" runs a line's script only).
-	static readonly string rows = "conv_04_harvey_shop_1\t[*]\nconv_04_harvey_shop_2\tWhat'll it be?\n"
-		+ "conv_03_03_playrecordA_1\t[*]\nconv_03_03_playrecordA_2\t[*]\nconv_03_03_playrecordA_3\tNice.\n"
-		+ "conv_03_03_playsid_1\t[*]\nconv_03_03_playsid_2\t[*]\nconv_03_03_playsid_3\tRetro.\n"
-		+ "harvey_shop_furniture_01\tA rug.\nharvey_shop_furniture_02\tA sink.\n"
-		+ "harvey_shop_short_01\tShort 1\nharvey_shop_short_02\tShort 2\nharvey_shop_short_03\tShort 3\n"
-		+ "harvey_shop_short_04\tShort 4\nharvey_shop_short_05\tShort 5\n"
-		+ "conv_03_03_play_shop_record_01\tApartment\nconv_03_03_play_shop_record_03\tBreak in\n"
-		+ "alert_updated_questlog\tQuest log updated\nalert_new_achievement\tNew achievement\n";
+	static readonly string[] rows = { "conv_04_harvey_shop_1\t[*]", "conv_04_harvey_shop_2\tWhat'll it be?",
+		"conv_03_03_playrecordA_1\t[*]", "conv_03_03_playrecordA_2\t[*]", "conv_03_03_playrecordA_3\tNice.",
+		"conv_03_03_playsid_1\t[*]", "conv_03_03_playsid_2\t[*]", "conv_03_03_playsid_3\tRetro.",
+		"harvey_shop_furniture_01\tA rug.", "harvey_shop_furniture_02\tA sink.",
+		"harvey_shop_short_01\tShort 1", "harvey_shop_short_02\tShort 2", "harvey_shop_short_03\tShort 3",
+		"harvey_shop_short_04\tShort 4", "harvey_shop_short_05\tShort 5",
+		"conv_03_03_play_shop_record_01\tApartment", "conv_03_03_play_shop_record_03\tBreak in",
+		"alert_updated_questlog\tQuest log updated", "alert_new_achievement\tNew achievement" };
 
 	public ProgressTests()
 	{
 		main = TestHost.NewGame(true);
-		foreach (string name in sounds) Sound(name).loop = false;
-		foreach (string name in music) Sound(name).GetComponent<ScriptAudio>().isMusic = true;
+		TestHost.Sounds(sounds);
+		// The tracks loop and play as music; marked so after Awake, they are listed (and paused) with the sounds.
+		foreach (ScriptAudio track in TestHost.Sounds(music))
+		{
+			track.GetComponent<AudioSource>().loop = true;
+			track.isMusic = true;
+		}
 		Engine.Step();
 
-		data = Path.Combine(Path.GetTempPath(), "progress-" + System.Guid.NewGuid().ToString("N"));
-		Directory.CreateDirectory(Path.Combine(data, "Resources"));
-		File.WriteAllText(Path.Combine(data, "Resources", "GameStringTable.txt"), rows);
-		Application.dataPath = data;
+		TestHost.WriteTable("GameStringTable", rows);
 		new GameObject("GameStringTable").AddComponent<StringTable>();
 		main.ChangeState(ScriptMain.GAME_STATE.GAME);
 		Engine.Run(3);
 
 		Menu();
-		GameObject sprites = new GameObject("Sprites");
-		sprites.tag = "AssetManagerTemp";
-		foreach (string name in new[] { "ObjectSpriteSafe", "Upper_ObjectSpriteSafe", "LucasSprite", "WolfSprite" })
-			Ui<PackedSprite>(name, sprites.transform);
-		GameObject level = new GameObject("Level");
-		level.tag = "Manager";
-		GameObject room = TestHost.Inactive("01_01", level.transform);
-		ObjectGameSafe safe = TestHost.Inactive("Safe", room.transform).AddComponent<ObjectGameSafe>();
+		TestHost.Sprites("ObjectSpriteSafe", "Upper_ObjectSpriteSafe", "LucasSprite", "WolfSprite");
+		GameObject level = TestHost.Level("01_01");
+		ObjectGameSafe safe = TestHost.Inactive("Safe", level.transform.Find("01_01")).AddComponent<ObjectGameSafe>();
 		safe.objectGameType = OBJECT_GAME_TYPE.SAFE;
 		safe.lootItem = "01_Safe";
 		safe.treasureAmount = 20;
 		safe.triggerRoomCompleteOnLoot = true;
-		GameObject probe = new GameObject("ColliderObject", typeof(ColliderObject), typeof(BoxCollider), typeof(Rigidbody));
-		probe.transform.position = new Vector3(0, -100, 0);
-		player = TestHost.Inactive("ObjectPlayer", null).AddComponent<ObjectPlayer>();
-		player.movement = TestHost.Inactive("Movement", player.transform).AddComponent<MovementTile>();
-		player.colliderObject = probe.GetComponent<ColliderObject>();
+		player = TestHost.Player(TestHost.Probe(1));
 		player.gameObject.SetActiveRecursively(true);
 		ManagerGame manager = level.AddComponent<ManagerGame>();
 		Assert.True(Engine.RunUntil(() => manager.IsInitialised() && !manager.IsTransitioning(), 50));
@@ -77,27 +68,7 @@ public class ProgressTests : System.IDisposable
 	{
 		Application.dataPath = null;
 		SteamLinkHook.initialised = false;
-		Directory.Delete(data, true);
-		NoExceptions();
-	}
-
-	// A sound as the root holds it: a child named after it with ScriptAudio, AudioSource, Animation.
-	AudioSource Sound(string name)
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = main.transform;
-		AudioSource source = go.AddComponent<AudioSource>();
-		source.loop = true;
-		go.AddComponent<Animation>();
-		go.AddComponent<ScriptAudio>();
-		return source;
-	}
-
-	static T Ui<T>(string name, Component parent) where T : Component
-	{
-		GameObject go = new GameObject(name);
-		go.transform.parent = parent.transform;
-		return go.AddComponent<T>();
+		TestHost.NoExceptions();
 	}
 
 	// The in-game menu: HUD buttons, treasure count, progress bar, popup, the conversation panel
@@ -105,38 +76,38 @@ public class ProgressTests : System.IDisposable
 	void Menu()
 	{
 		menu = new GameObject("MenuGame").AddComponent<ScriptMenuGame>();
-		menu.hintButton = Ui<UIButton>("ButtonHint", menu);
-		menu.resetButton = Ui<UIButton>("ButtonReset", menu);
-		menu.commentaryButton = Ui<UIButton>("ButtonCommentary", menu);
-		menu.questlogButton = Ui<UIButton>("ButtonQuestlog", menu);
-		menu.menuButton = Ui<UIButton>("ButtonMenu", menu);
-		menu.treasureCount = Ui<SpriteText>("TextTreasure", menu);
-		menu.iconTreasure = Ui<PackedSprite>("SpriteIconTreasure", menu).gameObject;
-		menu.infoPopup = Ui<PackedSprite>("InfoPopup", menu).gameObject;
-		popup = Ui<SpriteText>("Text", menu.infoPopup.transform);
-		menu.progressBar = Ui<ScriptProgressBar>("ProgressBar", menu);
-		menu.progressBar.barText = Ui<SpriteText>("TextProgress", menu.progressBar);
-		menu.progressBar.barFill = Ui<PackedSprite>("SpriteFill", menu.progressBar);
-		menu.panelManager = Ui<UIPanelManager>("PanelManager", menu);
-		menu.panelConversation = Ui<UIPanel>("PanelConversation", menu.panelManager);
-		menu.scriptMenuGameMain = Ui<ScriptUIWindow>("MenuMain", menu);
-		menu.scriptMenuQuestlog = Ui<ScriptUIWindow>("MenuQuestlog", menu);
+		menu.hintButton = TestHost.Child<UIButton>("ButtonHint", menu);
+		menu.resetButton = TestHost.Child<UIButton>("ButtonReset", menu);
+		menu.commentaryButton = TestHost.Child<UIButton>("ButtonCommentary", menu);
+		menu.questlogButton = TestHost.Child<UIButton>("ButtonQuestlog", menu);
+		menu.menuButton = TestHost.Child<UIButton>("ButtonMenu", menu);
+		menu.treasureCount = TestHost.Child<SpriteText>("TextTreasure", menu);
+		menu.iconTreasure = TestHost.Child<PackedSprite>("SpriteIconTreasure", menu).gameObject;
+		menu.infoPopup = TestHost.Child<PackedSprite>("InfoPopup", menu).gameObject;
+		popup = TestHost.Child<SpriteText>("Text", menu.infoPopup.transform);
+		menu.progressBar = TestHost.Child<ScriptProgressBar>("ProgressBar", menu);
+		menu.progressBar.barText = TestHost.Child<SpriteText>("TextProgress", menu.progressBar);
+		menu.progressBar.barFill = TestHost.Child<PackedSprite>("SpriteFill", menu.progressBar);
+		menu.panelManager = TestHost.Child<UIPanelManager>("PanelManager", menu);
+		menu.panelConversation = TestHost.Child<UIPanel>("PanelConversation", menu.panelManager);
+		menu.scriptMenuGameMain = TestHost.Child<ScriptUIWindow>("MenuMain", menu);
+		menu.scriptMenuQuestlog = TestHost.Child<ScriptUIWindow>("MenuQuestlog", menu);
 
-		conversation = menu.scriptConversation = Ui<ScriptConversation>("Conversation", menu.panelConversation);
+		conversation = menu.scriptConversation = TestHost.Child<ScriptConversation>("Conversation", menu.panelConversation);
 		conversation.panelConversation = menu.panelConversation;
-		conversation.panelManager = Ui<UIPanelManager>("PanelManagerConversation", conversation);
-		conversation.panelDialog = Ui<UIPanel>("PanelDialog", conversation.panelManager);
-		conversation.textDialog = Ui<SpriteTextExt>("TextDialog", conversation.panelDialog);
-		conversation.fadeBackground = Ui<PackedSprite>("FadeBackground", conversation);
-		conversation.iconContinue = Ui<PackedSprite>("IconContinue", conversation).gameObject;
-		conversation.panelNameLeft = Ui<UIInteractivePanel>("PanelNameLeft", conversation);
-		conversation.panelNameRight = Ui<UIInteractivePanel>("PanelNameRight", conversation);
+		conversation.panelManager = TestHost.Child<UIPanelManager>("PanelManagerConversation", conversation);
+		conversation.panelDialog = TestHost.Child<UIPanel>("PanelDialog", conversation.panelManager);
+		conversation.textDialog = TestHost.Child<SpriteTextExt>("TextDialog", conversation.panelDialog);
+		conversation.fadeBackground = TestHost.Child<PackedSprite>("FadeBackground", conversation);
+		conversation.iconContinue = TestHost.Child<PackedSprite>("IconContinue", conversation).gameObject;
+		conversation.panelNameLeft = TestHost.Child<UIInteractivePanel>("PanelNameLeft", conversation);
+		conversation.panelNameRight = TestHost.Child<UIInteractivePanel>("PanelNameRight", conversation);
 		conversation.panelConversationChoices = new UIInteractivePanel[4];
 		for (int i = 0; i < 4; i++)
-			conversation.panelConversationChoices[i] = Ui<UIInteractivePanel>("ConversationChoice" + (i + 1), conversation);
-		conversation.panelManagerDialog = Ui<UIPanelManager>("PanelManagerDialog", conversation);
-		conversation.panelMenuShop = Ui<UIPanel>("PanelMenuShop", conversation.panelManagerDialog);
-		conversation.scriptMenuShop = shop = Ui<ScriptMenuShop>("MenuShop", conversation.panelMenuShop);
+			conversation.panelConversationChoices[i] = TestHost.Child<UIInteractivePanel>("ConversationChoice" + (i + 1), conversation);
+		conversation.panelManagerDialog = TestHost.Child<UIPanelManager>("PanelManagerDialog", conversation);
+		conversation.panelMenuShop = TestHost.Child<UIPanel>("PanelMenuShop", conversation.panelManagerDialog);
+		conversation.scriptMenuShop = shop = TestHost.Child<ScriptMenuShop>("MenuShop", conversation.panelMenuShop);
 	}
 
 	// The shop scene's root (tag AssetManagerUI, name "Shop") that the shop window looks for.
@@ -146,13 +117,13 @@ public class ProgressTests : System.IDisposable
 		root.tag = "AssetManagerUI";
 		GameObject item = TestHost.Inactive("ShopListItem", root.transform);
 		item.AddComponent<UIListItem>();
-		Ui<SpriteText>("TextUIDescription", item.transform);
-		Ui<SpriteText>("TextUIPrice", item.transform);
-		list = Ui<UIScrollList>("ShopList", root.transform);
-		Ui<PackedSprite>("SpriteIconSelectorShop", root.transform);
-		total = Ui<SpriteText>("Text_Total", root.transform);
-		Ui<UIButton>("BackButton", root.transform);
-		Ui<UIButton>("BuyButton", root.transform);
+		TestHost.Child<SpriteText>("TextUIDescription", item.transform);
+		TestHost.Child<SpriteText>("TextUIPrice", item.transform);
+		list = TestHost.Child<UIScrollList>("ShopList", root.transform);
+		TestHost.Child<PackedSprite>("SpriteIconSelectorShop", root.transform);
+		total = TestHost.Child<SpriteText>("Text_Total", root.transform);
+		TestHost.Child<UIButton>("BackButton", root.transform);
+		TestHost.Child<UIButton>("BuyButton", root.transform);
 	}
 
 	// Talks to Harvey (or uses the record or SID player): the conversation's script opens the window.
@@ -180,11 +151,6 @@ public class ProgressTests : System.IDisposable
 
 	string Dialog { get { return conversation.textDialog.Text; } }
 	int Items { get { return list.GetComponentsInChildren<UIListItem>().Length; } }
-
-	void NoExceptions()
-	{
-		Assert.Empty(Engine.Log.FindAll(line => line.StartsWith("Exception")));
-	}
 
 	[Fact]
 	public void QuestsGiveTheirPointsOnceAndFlagTheQuestLog()
@@ -453,7 +419,7 @@ public class ProgressTests : System.IDisposable
 		SaveGameMaster.CreateProfile("Profile 1");
 		SaveGameMaster.SetActiveProfile("Profile 1");
 		main.SaveGame();
-		NoExceptions();
+		TestHost.NoExceptions();
 
 		// The program starts again: the save brings both back, and the one this link lacks is sent
 		// to it when the game reads it.

@@ -5,16 +5,14 @@ using Xunit;
 [Collection("Engine")]
 public class SaveAndTextTests : System.IDisposable
 {
-	string temp, dataPath;
+	string temp;
 	string defaultDataPath = Application.dataPath;
 
 	public SaveAndTextTests()
 	{
 		temp = Path.Combine(Path.GetTempPath(), "saveandtext-" + System.Guid.NewGuid().ToString("N"));
 		Directory.CreateDirectory(Path.Combine(temp, "save"));
-		Directory.CreateDirectory(Path.Combine(temp, "data", "Resources"));
 		Application.persistentDataPath = Path.Combine(temp, "save");
-		dataPath = Path.Combine(temp, "data");
 	}
 
 	public void Dispose()
@@ -121,17 +119,11 @@ public class SaveAndTextTests : System.IDisposable
 		Assert.True(SaveGameMaster.SaveGameExists("Profile 3", 0));
 	}
 
-	void WriteTable(string name, string rows)
-	{
-		File.WriteAllText(Path.Combine(dataPath, "Resources", name + ".txt"), rows);
-		Application.dataPath = dataPath;
-	}
-
 	[Fact]
 	public void TheLevelTableComesBeforeTheGlobalOne()
 	{
-		WriteTable("StringTable", "door\tA door\nkey\tA key\n");
-		WriteTable("GameStringTable", "door\tThe level's door\n");
+		TestHost.WriteTable("StringTable", "door\tA door", "key\tA key");
+		TestHost.WriteTable("GameStringTable", "door\tThe level's door");
 		SteamLinkHook.initialised = true;
 		ScriptMain main = TestHost.Restart();
 		new GameObject("GameStringTable").AddComponent<StringTable>();
@@ -146,7 +138,7 @@ public class SaveAndTextTests : System.IDisposable
 	[Fact]
 	public void SpriteTextExtShowsTheTextOfItsID()
 	{
-		WriteTable("StringTable", "loading_comic\tLoading the comic\n");
+		TestHost.WriteTable("StringTable", "loading_comic\tLoading the comic");
 		TestHost.Restart();
 		Engine.Step();
 		SpriteTextExt text = new GameObject("Text").AddComponent<SpriteTextExt>();

@@ -42,14 +42,6 @@ public class SaveFileAndLinkButtonTests
 		return link;
 	}
 
-	static void Send(UIButton button, POINTER_INFO.INPUT_EVENT evt)
-	{
-		POINTER_INFO ptr = new POINTER_INFO();
-		ptr.evt = evt;
-		ptr.targetObj = button;
-		button.OnInput(ref ptr);
-	}
-
 	[Fact]
 	public void ALinkButtonOpensItsURLAfterItsDelay()
 	{
@@ -60,10 +52,10 @@ public class SaveFileAndLinkButtonTests
 		Object.Destroy(deleted.gameObject);
 		Engine.Step();
 
-		Send(link, POINTER_INFO.INPUT_EVENT.PRESS);
-		Send(link, link.whenToInvoke);
-		Send(disabled, disabled.whenToInvoke);
-		Send(deleted, deleted.whenToInvoke);
+		TestHost.Tap(link, POINTER_INFO.INPUT_EVENT.PRESS);
+		TestHost.Tap(link, link.whenToInvoke);
+		TestHost.Tap(disabled, disabled.whenToInvoke);
+		TestHost.Tap(deleted, deleted.whenToInvoke);
 		Engine.Run(20);
 		Assert.DoesNotContain("OpenURL: http://example.com/a", Engine.Log);
 		Engine.Run(10);
@@ -93,19 +85,19 @@ public class SaveFileAndLinkButtonTests
 		UIManager ui = new GameObject("UIManager").AddComponent<UIManager>();
 		UIActionBtn button = UIActionBtn.Create("Action", Vector3.zero);
 
-		Send(button, button.whenToInvoke);
+		TestHost.Tap(button, button.whenToInvoke);
 		Assert.Equal(UIManager.RAY_ACTIVE_STATE.Momentary, ui.RayActive);
 
 		// A repeating button goes by the state the last event left.
 		button.repeat = true;
-		Send(button, POINTER_INFO.INPUT_EVENT.PRESS);
+		TestHost.Tap(button, POINTER_INFO.INPUT_EVENT.PRESS);
 		Assert.Equal(UIManager.RAY_ACTIVE_STATE.Inactive, ui.RayActive);
-		Send(button, POINTER_INFO.INPUT_EVENT.RELEASE);
+		TestHost.Tap(button, POINTER_INFO.INPUT_EVENT.RELEASE);
 		Assert.Equal(UIManager.RAY_ACTIVE_STATE.Constant, ui.RayActive);
 
 		button.controlIsEnabled = false;
 		ui.RayActive = UIManager.RAY_ACTIVE_STATE.Momentary;
-		Send(button, POINTER_INFO.INPUT_EVENT.PRESS);
+		TestHost.Tap(button, POINTER_INFO.INPUT_EVENT.PRESS);
 		Assert.Equal(UIManager.RAY_ACTIVE_STATE.Momentary, ui.RayActive);
 	}
 }

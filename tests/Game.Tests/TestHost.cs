@@ -18,14 +18,21 @@ public static class TestHost
 		Application.dataPath = null;
 		if (rows.Length > 0)
 		{
-			string resources = Path.Combine(temp, "data", "Resources");
-			Directory.CreateDirectory(resources);
-			string table = Path.Combine(resources, "StringTable.txt");
-			File.Copy(Path.Combine(Application.dataPath, "Resources", "StringTable.txt"), table);
-			File.AppendAllLines(table, rows);
-			Application.dataPath = Path.GetDirectoryName(resources);
+			List<string> table = new List<string>(File.ReadAllLines(Path.Combine(Application.dataPath, "Resources", "StringTable.txt")));
+			table.AddRange(rows);
+			WriteTable("StringTable", table.ToArray());
 		}
 		return Restart(steamRunning);
+	}
+
+	// A string table (StringTable, or a level's GameStringTable) with the given rows, in the data
+	// folder of the test's own under its save folder, where Resources.Load finds it from then on.
+	public static void WriteTable(string name, params string[] rows)
+	{
+		string resources = Path.Combine(Application.persistentDataPath, "data", "Resources");
+		Directory.CreateDirectory(resources);
+		File.WriteAllLines(Path.Combine(resources, name + ".txt"), rows);
+		Application.dataPath = Path.GetDirectoryName(resources);
 	}
 
 	// The program started again on the same save folder and data.
@@ -72,6 +79,125 @@ public static class TestHost
 		if (parent) go.transform.parent = parent;
 		return go;
 	}
+
+	// An object of a scene under its parent, and the same with its component.
+	public static GameObject Child(string name, Component parent)
+	{
+		GameObject go = new GameObject(name);
+		go.transform.parent = parent.transform;
+		return go;
+	}
+
+	public static T Child<T>(string name, Component parent) where T : Component
+	{
+		return Child(name, parent).AddComponent<T>();
+	}
+
+	// The sounds and music tracks a path plays: children of the ScriptMain root, each with an
+	// AudioSource, an Animation and a ScriptAudio, as the first scene holds them.
+	public static ScriptAudio[] Sounds(params string[] names)
+	{
+		return Audio(false, names);
+	}
+
+	public static ScriptAudio[] Music(params string[] names)
+	{
+		return Audio(true, names);
+	}
+
+	static ScriptAudio[] Audio(bool music, string[] names)
+	{
+		ScriptAudio[] audio = new ScriptAudio[names.Length];
+		for (int i = 0; i < names.Length; i++)
+		{
+			GameObject go = Inactive(names[i], ScriptMain.instance.transform);
+			go.AddComponent<AudioSource>();
+			go.AddComponent<Animation>();
+			audio[i] = go.AddComponent<ScriptAudio>();
+			audio[i].isMusic = music;
+			go.active = true;
+		}
+		return audio;
+	}
+
+	// An input event as EZ GUI delivers it to the button: a tap unless another is named.
+	public static void Tap(UIButton button, POINTER_INFO.INPUT_EVENT evt = POINTER_INFO.INPUT_EVENT.TAP)
+	{
+		POINTER_INFO ptr = new POINTER_INFO();
+		ptr.evt = evt;
+		ptr.targetObj = button;
+		button.OnInput(ref ptr);
+	}
+
+	// The game's code threw nothing (the engine logs an exception and goes on).
+	public static void NoExceptions()
+	{
+		string[] thrown = Engine.Log.FindAll(line => line.StartsWith("Exception")).ToArray();
+		Xunit.Assert.True(thrown.Length == 0, string.Join("\n", thrown));
+	}
+
+	// Pushes a stick for one frame, then lets the step finish.
+	public static void Walk(string axis, float value, int frames = 30)
+	{
+		Engine.SetAxis(axis, value);
+		Engine.Step();
+		Engine.SetAxis(axis, 0);
+		Engine.Run(frames);
+	}
+
+	// Pieces of a level scene: its manager object (tagged Manager) with one inactive child per
+	// room "LL_RR", the sprite sheets (tagged AssetManagerTemp) with a PackedSprite per name, the
+	// probe that movables clone for their colliders (a box of the given size, out of the way below
+	// the level), and the player with its movement, inactive until the caller has set the rest.
+	public static GameObject Level(params string[] rooms)
+	{
+		GameObject level = new GameObject("Level");
+		level.tag = "Manager";
+		foreach (string room in rooms) Inactive(room, level.transform);
+		return level;
+	}
+
+	public static GameObject Sprites(params string[] names)
+	{
+		GameObject sheets = new GameObject("Sprites");
+		sheets.tag = "AssetManagerTemp";
+		foreach (string name in names) Child<PackedSprite>(name, sheets.transform);
+		return sheets;
+	}
+
+	public static ColliderObject Probe(float size = 0.1f)
+	{
+		GameObject probe = new GameObject("ColliderObject", typeof(ColliderObject), typeof(BoxCollider), typeof(Rigidbody));
+		probe.transform.position = new Vector3(0, -100, 0);
+		probe.GetComponent<BoxCollider>().size = Vector3.one * size;
+		return probe.GetComponent<ColliderObject>();
+	}
+
+	public static ObjectPlayer Player(ColliderObject probe, Transform parent = null)
+	{
+		GameObject go = Inactive("ObjectPlayer", parent);
+		ObjectPlayer player = go.AddComponent<ObjectPlayer>();
+		player.movement = Inactive("Movement", go.transform).AddComponent<MovementTile>();
+		player.colliderObject = probe;
+		return player;
+	}
+
+	// An object of a room (inactive until the manager clones the room) at a tile, and an action,
+	// reacting to the given types, with no next actions yet.
+	public static GameObject Put(GameObject room, string name, float x, float y)
+	{
+		GameObject go = Inactive(name, room.transform);
+		go.transform.position = new Vector3(x, y, 0);
+		return go;
+	}
+
+	public static T Action<T>(Transform parent, params ACTION_TYPE[] types) where T : ActionBase
+	{
+		T action = Inactive(typeof(T).Name, parent).AddComponent<T>();
+		action.actionTypes = types;
+		action.nextActions = new ActionBase[0];
+		return action;
+	}
 }
 
 // A level scene for the jobs on the grid, built once the game has gone from its intro into the
@@ -106,80 +232,64 @@ public class GridLevel
 	public GridLevel(int levelIndex = 0, int roomNum = 1, PLAYER_FORM form = PLAYER_FORM.HUMAN, System.Type levelScript = null, params string[] rows)
 	{
 		main = TestHost.NewGame(true, rows);
-		foreach (string sound in sounds) Add<ScriptAudio>(main.gameObject, sound, typeof(AudioSource), typeof(Animation));
+		TestHost.Sounds(sounds);
 		Xunit.Assert.True(Engine.RunUntil(() => main.gameState == ScriptMain.GAME_STATE.INTRO, 100));
 		main.currentLevel = levelIndex;
 		main.currentRoom = roomNum;
 		main.ChangeState(ScriptMain.GAME_STATE.GAME);
 
-		GameObject sheets = new GameObject("Sprites");
-		sheets.tag = "AssetManagerTemp";
+		Transform sheets = TestHost.Sprites().transform;
 		foreach (string sprite in sprites)
 		{
-			Add<PackedSprite>(sheets, sprite);
-			Add<PackedSprite>(sheets, "Upper_" + sprite);
+			TestHost.Child<PackedSprite>(sprite, sheets);
+			TestHost.Child<PackedSprite>("Upper_" + sprite, sheets);
 		}
-		probe = new GameObject("ColliderObject", typeof(ColliderObject), typeof(BoxCollider), typeof(Rigidbody)).GetComponent<ColliderObject>();
-		probe.transform.position = new Vector3(0, -100, 0);
-		probe.GetComponent<BoxCollider>().size = Vector3.one * 0.1f;
+		probe = TestHost.Probe();
 		ObjectContainer body = new GameObject("ColliderBody", typeof(BoxCollider)).AddComponent<ObjectContainer>();
 		body.transform.position = new Vector3(0, -200, 0);
 
-		GameObject ui = new GameObject("MenuGame");
-		menu = ui.AddComponent<ScriptMenuGame>();
-		menu.hintButton = Add<UIButton>(ui, "ButtonHint");
-		menu.resetButton = Add<UIButton>(ui, "ButtonReset");
-		menu.commentaryButton = Add<UIButton>(ui, "ButtonCommentary");
-		menu.iconsContext = new GameObject("IconsContext");
-		menu.iconsContext.transform.parent = ui.transform;
+		Transform ui = new GameObject("MenuGame").transform;
+		menu = ui.gameObject.AddComponent<ScriptMenuGame>();
+		menu.hintButton = TestHost.Child<UIButton>("ButtonHint", ui);
+		menu.resetButton = TestHost.Child<UIButton>("ButtonReset", ui);
+		menu.commentaryButton = TestHost.Child<UIButton>("ButtonCommentary", ui);
+		menu.iconsContext = TestHost.Child("IconsContext", ui);
 		foreach (string icon in new string[] { "Change", "Look", "PushPull", "Talk", "Interact", "Interact2", "Dig", "Dive", "TalkWolf" })
-			Add<PackedSprite>(menu.iconsContext, "SpriteIcon" + icon);
-		menu.iconsHealth = Add<Transform>(ui, "IconsHealth").gameObject;
-		for (int i = 0; i < 3; i++) Add<PackedSprite>(menu.iconsHealth, "Heart");
-		menu.infoDialog = Add<PackedSprite>(ui, "InfoDialog").gameObject;
-		Add<SpriteText>(menu.infoDialog, "TextUIDynamic_Title");
-		Add<SpriteText>(menu.infoDialog, "TextUIDynamic_Body");
-		menu.panelManager = Add<UIPanelManager>(ui, "PanelManager");
-		ScriptConversation talk = menu.scriptConversation = Add<ScriptConversation>(ui, "Conversation");
-		talk.panelConversation = menu.panelConversation = Add<UIInteractivePanel>(ui, "PanelConversation");
-		talk.panelManager = Add<UIPanelManager>(ui, "PanelManagerDialog");
-		talk.panelDialog = Add<UIPanel>(ui, "PanelDialog");
-		talk.textDialog = Add<SpriteTextExt>(ui, "TextDialog");
-		talk.panelNameLeft = Add<UIInteractivePanel>(ui, "PanelNameLeft");
-		talk.panelNameRight = Add<UIInteractivePanel>(ui, "PanelNameRight");
+			TestHost.Child<PackedSprite>("SpriteIcon" + icon, menu.iconsContext.transform);
+		menu.iconsHealth = TestHost.Child("IconsHealth", ui);
+		for (int i = 0; i < 3; i++) TestHost.Child<PackedSprite>("Heart", menu.iconsHealth.transform);
+		menu.infoDialog = TestHost.Child<PackedSprite>("InfoDialog", ui).gameObject;
+		TestHost.Child<SpriteText>("TextUIDynamic_Title", menu.infoDialog.transform);
+		TestHost.Child<SpriteText>("TextUIDynamic_Body", menu.infoDialog.transform);
+		menu.panelManager = TestHost.Child<UIPanelManager>("PanelManager", ui);
+		ScriptConversation talk = menu.scriptConversation = TestHost.Child<ScriptConversation>("Conversation", ui);
+		talk.panelConversation = menu.panelConversation = TestHost.Child<UIInteractivePanel>("PanelConversation", ui);
+		talk.panelManager = TestHost.Child<UIPanelManager>("PanelManagerDialog", ui);
+		talk.panelDialog = TestHost.Child<UIPanel>("PanelDialog", ui);
+		talk.textDialog = TestHost.Child<SpriteTextExt>("TextDialog", ui);
+		talk.panelNameLeft = TestHost.Child<UIInteractivePanel>("PanelNameLeft", ui);
+		talk.panelNameRight = TestHost.Child<UIInteractivePanel>("PanelNameRight", ui);
 		talk.panelConversationChoices = new UIInteractivePanel[4];
-		for (int i = 0; i < 4; i++) talk.panelConversationChoices[i] = Add<UIInteractivePanel>(ui, "ConversationChoice" + (i + 1));
-		talk.iconContinue = Add<Transform>(ui, "IconContinue").gameObject;
-		talk.fadeBackground = Add<PackedSprite>(ui, "FadeBackground");
+		for (int i = 0; i < 4; i++) talk.panelConversationChoices[i] = TestHost.Child<UIInteractivePanel>("ConversationChoice" + (i + 1), ui);
+		talk.iconContinue = TestHost.Child("IconContinue", ui);
+		talk.fadeBackground = TestHost.Child<PackedSprite>("FadeBackground", ui);
 		talk.portraitAnimations = new AnimationClip[0];
 
-		level = new GameObject("Level");
-		level.tag = "Manager";
+		string roomName = string.Format("{0}_{1:00}", ScriptMain.levelNames[levelIndex], roomNum);
+		level = TestHost.Level(roomName);
 		if (levelScript != null) level.AddComponent(levelScript);
-		room = TestHost.Inactive(string.Format("{0}_{1:00}", ScriptMain.levelNames[levelIndex], roomNum), level.transform);
-		GameObject go = TestHost.Inactive("ObjectPlayer", null);
-		player = go.AddComponent<ObjectPlayer>();
-		player.movement = TestHost.Inactive("Movement", go.transform).AddComponent<MovementTile>();
-		player.colliderObject = probe;
+		room = level.transform.Find(roomName).gameObject;
+		player = TestHost.Player(probe);
 		player.colliderObjectBody = body;
 		player.form = form;
-		go.SetActiveRecursively(true);
+		player.gameObject.SetActiveRecursively(true);
 		level.AddComponent<ManagerGame>().player = player;
-	}
-
-	public static T Add<T>(GameObject parent, string name, params System.Type[] first) where T : Component
-	{
-		GameObject go = new GameObject(name, first);
-		go.transform.parent = parent.transform;
-		return go.GetComponent<T>() ?? go.AddComponent<T>();
 	}
 
 	// An object of the room (inactive until the manager clones the room) at a tile.
 	public GameObject Put(string name, float x, float y)
 	{
-		GameObject go = TestHost.Inactive(name, room.transform);
-		go.transform.position = new Vector3(x, y, 0);
-		return go;
+		return TestHost.Put(room, name, x, y);
 	}
 
 	public ObjectTile Tile(float x, float y, bool blocking = false, TILE_TYPE type = TILE_TYPE.FLOOR)
@@ -240,7 +350,7 @@ public class GridLevel
 	// An action of the trigger, reacting to the given types.
 	public T Act<T>(TriggerBase trigger, params ACTION_TYPE[] types) where T : ActionBase
 	{
-		T action = Action<T>(trigger.transform, types);
+		T action = TestHost.Action<T>(trigger.transform, types);
 		trigger.actions = Append(trigger.actions, action);
 		return action;
 	}
@@ -248,16 +358,8 @@ public class GridLevel
 	// An action that runs once the given one finishes.
 	public T Next<T>(ActionBase first) where T : ActionBase
 	{
-		T action = Action<T>(first.transform, new ACTION_TYPE[] { ACTION_TYPE.NEXT_ACTION });
+		T action = TestHost.Action<T>(first.transform, ACTION_TYPE.NEXT_ACTION);
 		first.nextActions = Append(first.nextActions, action);
-		return action;
-	}
-
-	static T Action<T>(Transform parent, ACTION_TYPE[] types) where T : ActionBase
-	{
-		T action = TestHost.Inactive(typeof(T).Name, parent).AddComponent<T>();
-		action.actionTypes = types;
-		action.nextActions = new ActionBase[0];
 		return action;
 	}
 
@@ -282,24 +384,9 @@ public class GridLevel
 		return GameObject.Find(name).GetComponent<T>();
 	}
 
-	// Pushes a stick for one frame, then lets the step finish.
-	public static void Walk(string axis, float value, int frames = 30)
-	{
-		Engine.SetAxis(axis, value);
-		Engine.Step();
-		Engine.SetAxis(axis, 0);
-		Engine.Run(frames);
-	}
-
 	public static void Press(string button, int frames = 5)
 	{
 		Engine.Press(button);
 		Engine.Run(frames);
-	}
-
-	public static void NoExceptions()
-	{
-		string[] thrown = Engine.Log.FindAll(line => line.StartsWith("Exception")).ToArray();
-		Xunit.Assert.True(thrown.Length == 0, string.Join("\n", thrown));
 	}
 }
