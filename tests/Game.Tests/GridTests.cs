@@ -333,4 +333,94 @@ public class GridTests : System.IDisposable
 		if (totalHealth > 1) Assert.Equal(ObjectPlayer.MODE.INTERACTIVE, g.player.GetMode());
 		TestHost.NoExceptions();
 	}
+
+	// Room 12_26 on the first entry: the mansion's script turns Alphonse into the wolf, walks the
+	// player to the moonlight, drops Alphonse onto his first jump point (his own waypoint steers
+	// the fall), shuts the door and starts the fight; each round he jumps up out of the room and
+	// down onto the point that 12_26_AlphonseAngry picks.
+	[Fact]
+	public void AlphonseJumpsDownOntoThePointsOfTheMansionFight()
+	{
+		GridLevel g = new GridLevel(11, 26, levelScript: typeof(SceneLevel_12_mansion));
+		TestHost.Sounds("sfx_werewolf_jump", "sfx_werewolf_land", "sfx_button_flash");
+		g.menu.questlogButton = TestHost.Child<UIButton>("ButtonQuestlog", g.menu);
+		g.menu.menuButton = TestHost.Child<UIButton>("ButtonMenu", g.menu);
+		Transform sheets = GameObject.FindWithTag("AssetManagerTemp").transform;
+		TestHost.Child<PackedSprite>("AlphonseSprite", sheets);
+		TestHost.Child<PackedSprite>("AlphonseWolfSprite", sheets);
+		g.Floor(0, 0, 4, 4);
+		g.Game<ObjectGameHandScannerDoor>("ObjectGameHandScannerDoor", OBJECT_GAME_TYPE.HAND_SCANNER_DOOR, 2, 5);
+		ObjectNPCAlphonse al = g.Npc<ObjectNPCAlphonse>("ObjectNPCAlphonse", 2, 4, "AlphonseSprite");
+		TestHost.Inactive("JumpPoint", al.transform).AddComponent<Waypoint>();
+		g.Npc<ObjectNPC>("ObjectNPCAlphonsePuppy", 4, 4, "GuardSprite");
+		string[] points = { "WaypointAlphonse1", "WaypointAlphonse2", "WaypointAlphonse3", "WaypointAlphonse4", "WaypointAlphonse5", "WaypointLucasMoonlight", "WaypointLucasLeave" };
+		for (int i = 0; i < points.Length; i++)
+		{
+			GameObject point = g.Put(points[i], i < 5 ? i : i - 4, i < 5 ? 2 : 0);
+			point.tag = "Waypoint";
+			point.AddComponent<Waypoint>();
+		}
+		g.Enter();
+
+		al = GridLevel.Live<ObjectNPCAlphonse>("ObjectNPCAlphonse");
+		Assert.True(Engine.RunUntil(() => g.main.Get("BossBattle_12_26") == "1", 400));
+		Assert.Equal(At(0, 2), al.transform.position);
+		Assert.Equal(At(1, 0), g.player.transform.position);
+		Assert.Equal((int)ObjectGameHandScannerDoor.STATE.CLOSED, GridLevel.Live<ObjectGame>("ObjectGameHandScannerDoor").GetCurrentState());
+		Assert.Equal("0", g.main.Get("MenuMapEnabled"));
+		Assert.True(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.DEFEAT_ALPHONSE_IN_THRONE_ROOM));
+		Assert.Equal(PLAYER_FORM.WOLF, al.GetForm());
+		PackedSprite[] shown = System.Array.FindAll(al.GetComponentsInChildren<PackedSprite>(), s => !s.IsHidden());
+		Assert.Equal(new[] { "AlphonseWolfSprite(Clone)" }, System.Array.ConvertAll(shown, s => s.name));
+		Assert.Equal(0f, shown[0].transform.localPosition.y);
+
+		g.main.Set("12_26_AlphonseAngry", "3");
+		Assert.True(Engine.RunUntil(() => al.transform.position.Equals(At(3, 2)) && !al.IsJumping(), 800));
+		Assert.Equal(0f, shown[0].transform.localPosition.y);
+		Assert.Equal("1", g.main.Get("BossBattle_12_26"));
+		TestHost.NoExceptions();
+	}
+
+	// Strump waits in his van (the room puts him there on load, hidden); facing him, Action1 gets
+	// him out: his sprite shows, the van door opens, and once the animation is over he stands,
+	// which finishes the action so that its next one runs.
+	[Fact]
+	public void StrumpGetsOutOfHisVanAndTheActionWaitsForIt()
+	{
+		GridLevel g = new GridLevel(6, 13);
+		PackedSprite sheet = TestHost.Child<PackedSprite>("StrumpSprite", GameObject.FindWithTag("AssetManagerTemp").transform);
+		sheet.animations = System.Array.ConvertAll(new[] { "StandS", "GetOutVan", "VanIdle", "VanDoorOpen", "VanDoorOpened", "VanDoorClosed" },
+			name => new UVAnimation { name = name });
+		g.Floor(0, 0, 1, 0);
+		ObjectNPCStrump strump = g.Npc<ObjectNPCStrump>("ObjectNPC", 1, 0, "StrumpSprite");
+		strump.gameObject.AddComponent<BoxCollider>();
+		strump.blocking = true;
+		ActionChangeState inVan = g.Act<ActionChangeState>(g.LoadTrigger(), ACTION_TYPE.LOAD);
+		inVan.NPC = strump;
+		inVan.newState = (int)ObjectNPCStrump.STATE.IN_VAN;
+		inVan.waitStateFinished = false;
+		ActionChangeState getOut = g.Act<ActionChangeState>(g.PlayerTrigger("TriggerStrump", 1, 0), ACTION_TYPE.FACE_ACTION1);
+		getOut.NPC = strump;
+		getOut.newState = (int)ObjectNPCStrump.STATE.GET_OUT_VAN;
+		ActionSetVariable done = g.Next<ActionSetVariable>(getOut);
+		done.variable = "StrumpOut";
+		done.value = "1";
+		g.Enter();
+
+		strump = GridLevel.Live<ObjectNPCStrump>("ObjectNPC");
+		PackedSprite[] sprites = strump.GetComponentsInChildren<PackedSprite>();
+		System.Func<int, string> anim = i => sprites[i].GetCurAnim().name;
+		Assert.Equal((int)ObjectNPCStrump.STATE.IN_VAN, strump.GetCurrentState());
+		Assert.True(sprites[0].IsHidden());
+
+		TestHost.Walk("Horizontal", 1);
+		Assert.Equal(At(0, 0), g.player.transform.position);
+		GridLevel.Press("Fire1");
+		Assert.Equal((int)ObjectNPCStrump.STATE.STAND, strump.GetCurrentState());
+		Assert.False(sprites[0].IsHidden());
+		Assert.Equal("StandS", anim(0));
+		Assert.Equal("VanDoorOpen", anim(1));
+		Assert.Equal("1", g.main.Get("StrumpOut"));
+		TestHost.NoExceptions();
+	}
 }
