@@ -1,7 +1,8 @@
 // The start: does what the engine does when it opens the game's first scene, and no more.
 // It makes the persistent root object and the two table objects, then runs frames until
 // Application.Quit. Each line on standard input names a virtual button held for one frame, or an
-// axis with a value ("Horizontal 1"); when input ends, the program ends.
+// axis with a value ("Horizontal 1"); a line whose value is not a number holds nothing, as an empty
+// line does. When input ends, the program ends.
 using System;
 using UnityEngine;
 
@@ -36,8 +37,11 @@ public static class GameStart
 		while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
 		{
 			string[] words = line.Split(new char[] { ' ', '\t' }, StringSplitOptions.RemoveEmptyEntries);
+			float value = 0f;
+			if (words.Length == 2 && !float.TryParse(words[1], System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+				words = new string[0];
 			if (words.Length == 1) Engine.Press(words[0]);
-			else if (words.Length == 2) Engine.SetAxis(words[0], float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture));
+			else if (words.Length == 2) Engine.SetAxis(words[0], value);
 			Run(scriptMain, 1);
 			if (words.Length == 2) Engine.SetAxis(words[0], 0f);
 			Run(scriptMain, 5);
