@@ -4,7 +4,7 @@ using System.Collections;
 /// <summary>
 /// Profiles and their save slots, kept in the save file through Velvetix.PlayerPrefs.
 /// A slot holds ScriptMain's globals, level and room. The global tier keys hold what all profiles
-/// share: DataGlobal's profile completions and the full screen flag.
+/// share: DataGlobal's profile completions, the full screen flag and ManagerAudio's mutes.
 /// </summary>
 public class SaveGameMaster : MonoBehaviour {
 	const int MAX_SLOTS = 10;
@@ -13,6 +13,8 @@ public class SaveGameMaster : MonoBehaviour {
 	const string KEY_ACTIVE_PROFILE = "SaveGameMaster_ActiveProfile";
 	const string KEY_FULLSCREEN = "SaveGameMaster_Global_FullScreen";
 	const string KEY_COMPLETION = "SaveGameMaster_Global_Completion_";
+	const string KEY_MUSIC_MUTE = "SaveGameMaster_Global_MusicMute";
+	const string KEY_SOUND_MUTE = "SaveGameMaster_Global_SoundMute";
 
 	public static SaveGameMaster instance = null;
 
@@ -55,6 +57,8 @@ public class SaveGameMaster : MonoBehaviour {
 			Velvetix.PlayerPrefs.SetInt(KEY_COMPLETION + p, dataGlobal.profileCompletion[p]);
 		}
 		Velvetix.PlayerPrefs.SetBool(KEY_FULLSCREEN, dataGlobal.fullScreen);
+		Velvetix.PlayerPrefs.SetBool(KEY_MUSIC_MUTE, scriptMain.managerAudio.musicMute);
+		Velvetix.PlayerPrefs.SetBool(KEY_SOUND_MUTE, scriptMain.managerAudio.soundMute);
 
 		Velvetix.PlayerPrefs.Flush();
 	}
@@ -78,6 +82,12 @@ public class SaveGameMaster : MonoBehaviour {
 		}
 		if(Velvetix.PlayerPrefs.HasKey(KEY_FULLSCREEN)) {
 			dataGlobal.fullScreen = Velvetix.PlayerPrefs.GetBool(KEY_FULLSCREEN);
+		}
+		if(Velvetix.PlayerPrefs.HasKey(KEY_MUSIC_MUTE)) {
+			scriptMain.managerAudio.musicMute = Velvetix.PlayerPrefs.GetBool(KEY_MUSIC_MUTE);
+		}
+		if(Velvetix.PlayerPrefs.HasKey(KEY_SOUND_MUTE)) {
+			scriptMain.managerAudio.soundMute = Velvetix.PlayerPrefs.GetBool(KEY_SOUND_MUTE);
 		}
 
 		if(!SaveGameExists(profile, slot)) {
@@ -111,6 +121,8 @@ public class SaveGameMaster : MonoBehaviour {
 			Velvetix.PlayerPrefs.DeleteKey(KEY_COMPLETION + p);
 		}
 		Velvetix.PlayerPrefs.DeleteKey(KEY_FULLSCREEN);
+		Velvetix.PlayerPrefs.DeleteKey(KEY_MUSIC_MUTE);
+		Velvetix.PlayerPrefs.DeleteKey(KEY_SOUND_MUTE);
 	}
 
 	public static void CreateProfile(string profile) {

@@ -70,6 +70,15 @@ public class UIManager : MonoBehaviour
 		set { rayActive = value; }
 	}
 
+	// The invocation fields' call: after the delay where one is set, else at once.
+	internal static void CallByName(MonoBehaviour target, string method, float delay)
+	{
+		if (delay > 0 && target != null && !string.IsNullOrEmpty(method))
+			target.Invoke(method, delay);
+		else
+			CallByName(target, method);
+	}
+
 	// Calls a parameterless method by name, at any access level, as EZ GUI's invocation fields do.
 	internal static void CallByName(MonoBehaviour target, string method)
 	{
@@ -161,12 +170,7 @@ public class UIButton : AutoSpriteControlBase
 			m_ctrlState = CONTROL_STATE.NORMAL;
 
 		if (repeat ? m_ctrlState == CONTROL_STATE.ACTIVE : ptr.evt == whenToInvoke)
-		{
-			if (delay > 0 && scriptWithMethodToInvoke != null && !string.IsNullOrEmpty(methodToInvoke))
-				scriptWithMethodToInvoke.Invoke(methodToInvoke, delay);
-			else
-				UIManager.CallByName(scriptWithMethodToInvoke, methodToInvoke);
-		}
+			UIManager.CallByName(scriptWithMethodToInvoke, methodToInvoke, delay);
 		base.OnInput(ref ptr);
 	}
 
@@ -218,8 +222,14 @@ public class UISlider : AutoSpriteControlBase
 	}
 }
 
+// The game's toggles have two states, "Unchecked" and "Checked": the event named by whenToInvoke
+// switches to the other one, then calls the method by name.
 public class UIStateToggleBtn : AutoSpriteControlBase
 {
+	public MonoBehaviour scriptWithMethodToInvoke;
+	public string methodToInvoke = "";
+	public POINTER_INFO.INPUT_EVENT whenToInvoke = POINTER_INFO.INPUT_EVENT.TAP;
+	public float delay;
 	protected string stateName = "";
 
 	public string StateName
@@ -230,5 +240,15 @@ public class UIStateToggleBtn : AutoSpriteControlBase
 	public void SetToggleState(string name)
 	{
 		stateName = name;
+	}
+
+	public override void OnInput(ref POINTER_INFO ptr)
+	{
+		if (!deleted && m_controlIsEnabled && !IsHidden() && ptr.evt == whenToInvoke)
+		{
+			SetToggleState(stateName == "Checked" ? "Unchecked" : "Checked");
+			UIManager.CallByName(scriptWithMethodToInvoke, methodToInvoke, delay);
+		}
+		base.OnInput(ref ptr);
 	}
 }

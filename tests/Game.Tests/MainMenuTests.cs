@@ -109,8 +109,12 @@ public class MainMenuTests : System.IDisposable
 		foreach (string method in new string[] { "ButtonProfile1", "ButtonProfile2", "ButtonProfile3", "ButtonTrash", "ButtonCredits", "ButtonConfirm", "ButtonCancel", "ButtonBuy", "GotoMoregames", "GotoRateApp" })
 			Button(method);
 		menu.buttonBuy = buttons["ButtonBuy"].gameObject;
-		TestHost.Child<UIStateToggleBtn>("ButtonToggleMusic", scene.transform);
-		TestHost.Child<UIStateToggleBtn>("ButtonToggleSound", scene.transform);
+		foreach (string method in new string[] { "ToggleMusic", "ToggleSound" })
+		{
+			UIStateToggleBtn toggle = TestHost.Child<UIStateToggleBtn>("Button" + method, scene.transform);
+			toggle.scriptWithMethodToInvoke = menu;
+			toggle.methodToInvoke = method;
+		}
 	}
 
 	// From the start through the intro to the MENU state, then the menu scene comes in.
@@ -301,25 +305,43 @@ public class MainMenuTests : System.IDisposable
 		TestHost.NoExceptions();
 	}
 
+	static UIStateToggleBtn Toggle(string name)
+	{
+		return GameObject.Find(name).GetComponent<UIStateToggleBtn>();
+	}
+
+	// Taps on the toggles mute and unmute; the mutes and the toggles' states outlive a restart.
 	[Fact]
 	public void MusicAndSoundTogglesMuteTheAudioAndShowTheirState()
 	{
 		ScriptAudio music = TestHost.Music("mainmenu")[0];
 		ScriptAudio click = main.transform.Find("sfx_button_click").GetComponent<ScriptAudio>();
 		ToMenu();
-		menu.ToggleMusic();
+		Engine.Run(50);
+		Assert.Equal("Unchecked", Toggle("ButtonToggleMusic").StateName);
+		TestHost.Tap(Toggle("ButtonToggleMusic"));
 		Assert.True(music.GetComponent<AudioSource>().mute);
 		Assert.False(click.GetComponent<AudioSource>().mute);
-		menu.ToggleSound();
+		Assert.Equal("Checked", Toggle("ButtonToggleMusic").StateName);
+		TestHost.Tap(Toggle("ButtonToggleSound"));
 		Assert.True(click.GetComponent<AudioSource>().mute);
-
-		Engine.Run(50);
-		Assert.Equal("Checked", GameObject.Find("ButtonToggleMusic").GetComponent<UIStateToggleBtn>().StateName);
-		Assert.Equal("Checked", GameObject.Find("ButtonToggleSound").GetComponent<UIStateToggleBtn>().StateName);
-		menu.ToggleMusic();
+		TestHost.Tap(Toggle("ButtonToggleMusic"));
 		Assert.False(main.managerAudio.musicMute);
 		Assert.False(music.GetComponent<AudioSource>().mute);
-		Assert.True(click.GetComponent<AudioSource>().mute);
+		Assert.Equal("Unchecked", Toggle("ButtonToggleMusic").StateName);
+		TestHost.Tap(Toggle("ButtonToggleMusic"));
+		main.SaveGame();
+
+		main = TestHost.Restart(true);
+		music = TestHost.Music("mainmenu")[0];
+		TestHost.Sounds("sfx_button_click");
+		ToMenu();
+		Engine.Run(50);
+		Assert.True(main.managerAudio.musicMute);
+		Assert.True(main.managerAudio.soundMute);
+		Assert.True(music.GetComponent<AudioSource>().mute);
+		Assert.Equal("Checked", Toggle("ButtonToggleMusic").StateName);
+		Assert.Equal("Checked", Toggle("ButtonToggleSound").StateName);
 		TestHost.NoExceptions();
 	}
 

@@ -162,6 +162,8 @@ public class PauseMenuTests : System.IDisposable
 		options.sliderMusic = Make<UISlider>("SliderMusic", panelOptions);
 		options.sliderSound = Make<UISlider>("SliderSound", panelOptions);
 		options.buttonFullscreen = Make<UIStateToggleBtn>("ButtonFullscreen", panelOptions);
+		options.buttonFullscreen.scriptWithMethodToInvoke = options;
+		options.buttonFullscreen.methodToInvoke = "ToggleFullscreen";
 		pause.scriptOptions = options;
 		pause.scriptAchievements = Panel("PanelAchievements", sub).AddComponent<ScriptMenuGameAchievements>();
 		pause.scriptMap = Panel("PanelMap", sub).AddComponent<ScriptMenuGameMap>();
@@ -237,6 +239,9 @@ public class PauseMenuTests : System.IDisposable
 		Key("SelectRight", 1);
 		Assert.True(Screen.fullScreen);
 		Assert.True(main.dataGlobal.fullScreen);
+		TestHost.Tap(options.buttonFullscreen);
+		Assert.False(Screen.fullScreen);
+		Assert.Equal("Unchecked", options.buttonFullscreen.StateName);
 
 		Back();
 		Assert.Null(pause.subMenuManager.CurrentPanel);

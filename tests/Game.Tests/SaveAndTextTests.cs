@@ -42,6 +42,7 @@ public class SaveAndTextTests : System.IDisposable
 		main.currentLevel = 3;
 		main.currentRoom = 4;
 		main.SetCurrentCompletionAmount(40);
+		main.managerAudio.musicMute = true;
 		main.SaveGame();
 
 		main = TestHost.Restart();
@@ -55,6 +56,8 @@ public class SaveAndTextTests : System.IDisposable
 		Assert.Equal(3, main.currentLevel);
 		Assert.Equal(4, main.currentRoom);
 		Assert.Equal(40, main.GetCurrentCompletionAmount(2));
+		Assert.True(main.managerAudio.musicMute);
+		Assert.False(main.managerAudio.soundMute);
 	}
 
 	[Fact]

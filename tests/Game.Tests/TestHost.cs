@@ -120,8 +120,8 @@ public static class TestHost
 		return audio;
 	}
 
-	// An input event as EZ GUI delivers it to the button: a tap unless another is named.
-	public static void Tap(UIButton button, POINTER_INFO.INPUT_EVENT evt = POINTER_INFO.INPUT_EVENT.TAP)
+	// An input event as EZ GUI delivers it to the control: a tap unless another is named.
+	public static void Tap(AutoSpriteControlBase button, POINTER_INFO.INPUT_EVENT evt = POINTER_INFO.INPUT_EVENT.TAP)
 	{
 		POINTER_INFO ptr = new POINTER_INFO();
 		ptr.evt = evt;
