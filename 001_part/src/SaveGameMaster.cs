@@ -83,10 +83,12 @@ public class SaveGameMaster : MonoBehaviour {
 		if(Velvetix.PlayerPrefs.HasKey(KEY_FULLSCREEN)) {
 			dataGlobal.fullScreen = Velvetix.PlayerPrefs.GetBool(KEY_FULLSCREEN);
 		}
-		if(Velvetix.PlayerPrefs.HasKey(KEY_MUSIC_MUTE)) {
+		// The saved mutes are read at the start alone (DoneLoading); later loads keep the live ones.
+		bool starting = scriptMain.gameState == ScriptMain.GAME_STATE.NONE;
+		if(starting && Velvetix.PlayerPrefs.HasKey(KEY_MUSIC_MUTE)) {
 			scriptMain.managerAudio.musicMute = Velvetix.PlayerPrefs.GetBool(KEY_MUSIC_MUTE);
 		}
-		if(Velvetix.PlayerPrefs.HasKey(KEY_SOUND_MUTE)) {
+		if(starting && Velvetix.PlayerPrefs.HasKey(KEY_SOUND_MUTE)) {
 			scriptMain.managerAudio.soundMute = Velvetix.PlayerPrefs.GetBool(KEY_SOUND_MUTE);
 		}
 

@@ -330,6 +330,12 @@ public class MainMenuTests : System.IDisposable
 		Assert.False(music.GetComponent<AudioSource>().mute);
 		Assert.Equal("Unchecked", Toggle("ButtonToggleMusic").StateName);
 		TestHost.Tap(Toggle("ButtonToggleMusic"));
+		// Choosing a profile loads it; the mutes set on the menu stay.
+		Keys("Confirm");
+		Assert.Same(menu.panels[1], menu.panelManager.CurrentPanel);
+		Assert.True(main.managerAudio.musicMute);
+		Assert.True(music.GetComponent<AudioSource>().mute);
+		Assert.Equal("Checked", Toggle("ButtonToggleMusic").StateName);
 		main.SaveGame();
 
 		main = TestHost.Restart(true);
