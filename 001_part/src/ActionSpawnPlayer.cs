@@ -31,7 +31,7 @@ public class ActionSpawnPlayer : ActionBase
 		if(spawnPoint)
 		{
 			// Get player object and starts actions related to teleporting the player
-			ObjectPlayer player = ManagerGame.instance.player;
+			player = ManagerGame.instance.player;
 			
 			// Check if player and spawn point are both valid
 			if(player )
