@@ -210,7 +210,7 @@ public partial class CompiledScriptsGame : CompiledScriptsBase
 		ClearChoices(); On ("choice_10_comptonA_10"); 
 		if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.LATE_FEES)){On("choice_10_comptonA_07");}
 		else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.EARLY_EDITION)){On("choice_10_comptonA_08");}
-		else if(Get("choice_10_comptonA_1")=="OFF"){On ("choice_10_comptonA_05");}
+		else if(Get("choice_10_comptonA_01")=="OFF"){On ("choice_10_comptonA_05");}
 		else{On ("choice_10_comptonA_01");} 
 		// Choice 02 shows until the EnteredRestrictedSection flag is "1", then 03 shows in its
 		// place. Choice 04, which leads on to menu B, always shows.
