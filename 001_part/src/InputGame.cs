@@ -172,7 +172,7 @@ public class InputGame : MonoBehaviour {
 		// The first connected controller with a recognised name wins. If none match, joystick
 		// stays NONE and only keyboard bindings are used.
 		foreach(string str in Input.GetJoystickNames()) {
-			for(int i = 0; i < joystickStrings.Length; i++) {
+			for(int i = 1; i < joystickStrings.Length; i++) {
 				if(str == joystickStrings[i]) {
 					joystick = (JOYSTICK)i;
 					stringFound = true;
