@@ -91,7 +91,8 @@ public class ManagerAudio : MonoBehaviour {
 	}
 	
 	public void PauseCurrentMusic() {
-		currentMusic.Pause();
+		if(currentMusic)
+			currentMusic.Pause();
 	}
 	
 	public void UnpauseAllSFX() {
@@ -101,7 +102,8 @@ public class ManagerAudio : MonoBehaviour {
 	}
 	
 	public void UnpauseCurrentMusic() {
-		currentMusic.Unpause();
+		if(currentMusic)
+			currentMusic.Unpause();
 	}
 	
 	public void StopCurrentMusic () {
