@@ -447,16 +447,16 @@ public class ObjectBase : MonoBehaviour {
 			if (spriteLower != null)
 				spriteLower.Hide(true);
 			// sprite refers to the lower or upper sprite, so it is hidden or shown twice; unhiding
-			// shows both sprites together.
+			// shows only the active sprite.
 			if (sprite != null)
 				sprite.Hide(true);
 		}
 		else
 		{
 			if (spriteUpper != null)
-				spriteUpper.Hide(false);
+				spriteUpper.Hide(sprite != spriteUpper);
 			if (spriteLower != null)
-				spriteLower.Hide(false);
+				spriteLower.Hide(sprite != spriteLower);
 			if (sprite != null)
 				sprite.Hide(false);
 		}
