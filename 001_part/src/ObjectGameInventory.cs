@@ -133,9 +133,9 @@ public class ObjectGameInventory : ObjectGame
             sprite.PlayAnim("Inventory", (int)type);
 			sprite.PauseAnim();
 			
-			// originalPos is only set when OFF moved the parent, so this restore relies on that
-			// having happened in this session.
-			if(lastState == STATE.OFF){
+			// originalPos is only set when OFF moved the parent, so only such a parent is put
+			// back.
+			if(lastState == STATE.OFF && transform.parent.name == "Inventory"){
 				transform.parent.position = originalPos; 
 			}
         }
