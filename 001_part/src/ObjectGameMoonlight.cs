@@ -113,6 +113,7 @@ public class ObjectGameMoonlight : ObjectGame
 		// Both sprites start hidden after enabling; the ACTIVE handler shows them again.
 		spriteLower.Hide(true);
 		spriteUpper.Hide(true);
+		lastState = STATE.NONE;
 	}
     void UpdateState()
     {
