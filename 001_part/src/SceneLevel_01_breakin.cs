@@ -28,6 +28,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 		ExposeScript("WaterTutorialWolf", new SceneScriptDelegate(WaterTutorialWolf));
 
 		ExposeScript("UseArchivesDoor", new SceneScriptDelegate(UseArchivesDoor));
+		ExposeScript("ArchivesDoorTransition", new SceneScriptDelegate(ArchivesDoorTransition));
 		// Exposes the parameterless Credits overload, which supplies this level's arguments.
 		ExposeScript("Credits", new SceneScriptDelegate(Credits));
 		ExposeScript("LootSafe_01_14", new SceneScriptDelegate(LootSafe_01_14));
