@@ -1051,8 +1051,8 @@ public class ScriptConversation : MonoBehaviour {
 				// the game also uses this data so proceed with caution
 				if (ScriptMain.instance.Get(ID[b]) != "OFF") {
 					choiceIDs[a] = ID[b];
-					a++;
 				}
+				a = 0;
 				b++;
 			} else if (choiceIDs[a] == ID[b]) {
 				// something here, see if its the same as the new one we want to insert
