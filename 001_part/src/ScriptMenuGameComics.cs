@@ -157,9 +157,8 @@ public class ScriptMenuGameComics : ScriptUIWindow
 		
 		if (selection >= comicCount)
 		{
-			// This clamps to comicCount, not comicCount - 1, so when the list is empty the
-			// selection is 0.
-			selection = comicCount;
+			// This clamps to the last filled slot, and to 0 when the list is empty.
+			selection = Mathf.Max(0, comicCount - 1);
 		}
 		
 		// when showing a cutscene comic or a newly added comic, open directly to it
