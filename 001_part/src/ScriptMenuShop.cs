@@ -423,8 +423,8 @@ public class ScriptMenuShop : ScriptUIWindow
             //Force the shop list to update
             shopList.SetSelectedItem(shopSelection);
             // Scroll position is a 0..1 fraction of the list, e.g. selection 3 of 7 items scrolls
-            // to 3/6 = 0.5. With exactly one item the divisor is zero.
-            shopList.ScrollListTo((float)shopSelection/(float)(shopItemCount-1));
+            // to 3/6 = 0.5. With one item or none the list scrolls to the top.
+            shopList.ScrollListTo(shopItemCount > 1 ? (float)shopSelection/(float)(shopItemCount-1) : 0f);
 
             HighlightButton();
         }
@@ -741,8 +741,8 @@ public class ScriptMenuShop : ScriptUIWindow
             else
             {
                 total.Text = treasure;
-                // short.Parse throws on text that is not a number or is outside -32768..32767.
-                totalTreasure = short.Parse(treasure);
+                // int.Parse throws on text that is not a number or is outside the int range.
+                totalTreasure = int.Parse(treasure);
             }
         }
 
