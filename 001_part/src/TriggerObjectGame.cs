@@ -135,11 +135,16 @@ public class TriggerObjectGame : TriggerBase
 	#endregion
 
 	/// <summary>
-	/// Enter and exit fire on every enable or disable, even when objectGame is null.
+	/// Enter and exit fire on every enable or disable while an objectGame is on the tile.
 	/// </summary>
 	public override void SetEnabled(bool enabled)
 	{
 		base.SetEnabled(enabled);
+
+		if(objectGame == null)
+		{
+			return;
+		}
 
 		if(isEnabled)
 		{
