@@ -146,13 +146,14 @@ public class TriggerObjectPlayer : TriggerBase
 				{
 					// Exit mirrors enter: it needs the flag set, so each enter is matched by at
 					// most one exit.
-					if(isEnabled && playerDir == DIRECTION.NONE && playerOnTrigger)
+					if(cObj.direction == DIRECTION.NONE && playerOnTrigger)
 					{
 						playerOnTrigger		= false;
 
 						ObjectPlayer oPlayer	= colliderT.parent.GetComponent<ObjectPlayer>();
 
-						if( (triggerMode == ObjectPlayer.MODE.NONE || oPlayer.GetMode() == triggerMode) &&
+						if( isEnabled &&
+							(triggerMode == ObjectPlayer.MODE.NONE || oPlayer.GetMode() == triggerMode) &&
 							(triggerForm == PLAYER_FORM.NONE || oPlayer.GetForm() == triggerForm))
 						{
 							OnPlayerExit();
