@@ -64,12 +64,14 @@ public class TriggerOnReset : TriggerBase
 	{
 		foreach(ActionBase act in actions)
 		{
-			act.Trigger(this, null, ACTION_TYPE.RESET);
+			if(act != null)
+				act.Trigger(this, null, ACTION_TYPE.RESET);
 		}
 
 		foreach(ActionBase act in actions)
 		{
-			act.TriggerPost(this, null, ACTION_TYPE.RESET);
+			if(act != null)
+				act.TriggerPost(this, null, ACTION_TYPE.RESET);
 		}
 	}
 	#endregion
