@@ -1349,9 +1349,8 @@ public class ScriptMenuGame : ScriptBase
 			}
 			else
 			{
-				// The treasure count is stored as a string. Parsing it as a short caps the
-				// readable value at 32767, and a larger or non-numeric value throws.
-				int count = short.Parse( treasureCountString );
+				// The treasure count is stored as a string; a non-numeric value throws.
+				int count = int.Parse( treasureCountString );
 				ScriptMain.instance.Set( "TreasureCount", "" + (count + amount) );
 			}
 
@@ -1367,7 +1366,7 @@ public class ScriptMenuGame : ScriptBase
 			if( treasureCountString != null
 			&& treasureCountString.Length > 0 )
 			{
-				int count = short.Parse( treasureCountString );
+				int count = int.Parse( treasureCountString );
 				// The count is clamped at zero. When no count is stored, nothing is written, and
 				// the display shows 0.
 				count = Math.Max( 0, count - amount );

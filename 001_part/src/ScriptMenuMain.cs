@@ -236,7 +236,7 @@ public class ScriptMenuMain : ScriptBase
                         string treasureStr = ScriptMain.instance.Get("TreasureCount");
                         if (treasureStr != null && treasureStr.Length > 0)
                         {
-                            count = System.Int16.Parse(treasureStr);
+                            count = int.Parse(treasureStr);
                         }
                         text.Text = "" + count;
                     }
