@@ -110,12 +110,14 @@ public class TriggerObjectGame : TriggerBase
 	{
 		foreach(ActionBase act in actions)
 		{
-			act.Trigger(this, objectGame, ACTION_TYPE.OBJECT_GAME_ENTER);
+			if(act != null)
+				act.Trigger(this, objectGame, ACTION_TYPE.OBJECT_GAME_ENTER);
 		}
 
 		foreach(ActionBase act in actions)
 		{
-			act.TriggerPost(this, objectGame, ACTION_TYPE.OBJECT_GAME_ENTER);
+			if(act != null)
+				act.TriggerPost(this, objectGame, ACTION_TYPE.OBJECT_GAME_ENTER);
 		}
 	}
 
@@ -123,12 +125,14 @@ public class TriggerObjectGame : TriggerBase
 	{
 		foreach(ActionBase act in actions)
 		{
-			act.Trigger(this, objectGame, ACTION_TYPE.OBJECT_GAME_EXIT);
+			if(act != null)
+				act.Trigger(this, objectGame, ACTION_TYPE.OBJECT_GAME_EXIT);
 		}
 
 		foreach(ActionBase act in actions)
 		{
-			act.TriggerPost(this, objectGame, ACTION_TYPE.OBJECT_GAME_EXIT);
+			if(act != null)
+				act.TriggerPost(this, objectGame, ACTION_TYPE.OBJECT_GAME_EXIT);
 		}
 	}
 
