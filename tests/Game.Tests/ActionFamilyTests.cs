@@ -345,6 +345,10 @@ public class ActionFamilyTests : System.IDisposable
 		slot = GridLevel.Live<ObjectGameBatterySlot>("Slot");
 		door = GridLevel.Live<ObjectGameHandScannerDoor>("Door");
 		Assert.Equal(ObjectGameHandScannerDoor.STATE.INACTIVE, door.currentState);
+		// Switching the trigger off and on with its tile empty fires nothing.
+		trigger = GridLevel.Live<TriggerObjectGame>("TriggerSlot");
+		trigger.SetEnabled(false);
+		trigger.SetEnabled(true);
 
 		Engine.Hold("Fire2", true);
 		TestHost.Walk("Horizontal", 1);

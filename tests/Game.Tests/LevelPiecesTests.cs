@@ -82,6 +82,16 @@ public class LevelPiecesTests : System.IDisposable
 		TestHost.Walk("Horizontal", 1);
 		Assert.Equal(new Vector3(1, 0, 0), player.transform.position);
 		Assert.Equal(enabled ? "1" : null, main.Get("01_TriggerFlag"));
+		if (!enabled) return;
+
+		// Walking off while it is disabled ends the player's stay, so it fires on his return.
+		main.Set("01_TriggerFlag", "0");
+		trigger = (TriggerObjectPlayer)Object.FindObjectOfType(typeof(TriggerObjectPlayer));
+		trigger.SetEnabled(false);
+		TestHost.Walk("Horizontal", -1);
+		trigger.SetEnabled(true);
+		TestHost.Walk("Horizontal", 1);
+		Assert.Equal("1", main.Get("01_TriggerFlag"));
 	}
 
 	[Fact]
