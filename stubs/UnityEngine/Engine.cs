@@ -379,7 +379,7 @@ namespace UnityEngine {
 		public static bool isEditor { get { return false; } }
 		public static int targetFrameRate { get; set; } = -1;
 
-		// The repo's 001_part folder (found from the program's folder or the current one), or GAME_DATA_PATH.
+		// The repo's root, the folder of Game.csproj (found from the program's folder or the current one), or GAME_DATA_PATH.
 		public static string dataPath {
 			get {
 				if (m_dataPath != null) return m_dataPath;
@@ -387,7 +387,7 @@ namespace UnityEngine {
 				if (!string.IsNullOrEmpty(env)) return env;
 				foreach (string start in new[] { AppContext.BaseDirectory, Environment.CurrentDirectory })
 					for (System.IO.DirectoryInfo d = new System.IO.DirectoryInfo(start); d != null; d = d.Parent)
-						if (System.IO.Directory.Exists(System.IO.Path.Combine(d.FullName, "001_part", "src"))) return System.IO.Path.Combine(d.FullName, "001_part");
+						if (System.IO.File.Exists(System.IO.Path.Combine(d.FullName, "Game.csproj"))) return d.FullName;
 				return Environment.CurrentDirectory;
 			}
 			set { m_dataPath = value; }
