@@ -5,7 +5,7 @@ using Xunit;
 // players, music, treasure and safes, completion and map unlocks, achievements. Each test plays
 // with Steam running: the game state, the level (its manager with room 01_01, where a safe stands)
 // and the loading scene's in-game menu with its conversation and shop panels, as the scenes hold
-// them. The pause menu and quest log windows are issue 14's; here they are plain windows.
+// them. The pause menu and quest log windows are PauseMenuTests'; here they are plain windows.
 [Collection("Engine")]
 public class ProgressTests : System.IDisposable
 {
