@@ -55,13 +55,13 @@ public class ActionDisplayInfoDialog : ActionBase
 					}
 					break;
 				case DISMISS_METHOD.PLAYER_PUSHPULL:
-					if (player.GetCurrentState() == 2 || player.GetCurrentState() == 5)
+					if (player.GetCurrentState() == (int)PLAYER_STATE.PUSH || player.GetCurrentState() == (int)PLAYER_STATE.PULL)
 					{
 						HideDialog();
 					}
 					break;
 				case DISMISS_METHOD.PLAYER_TRANSFORM:
-					if (player.GetCurrentState() == 4 || player.GetCurrentState() == 3)
+					if (player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_HUMAN || player.GetCurrentState() == (int)PLAYER_STATE.TRANSFORM_WOLF)
 					{
 						HideDialog();
 					}

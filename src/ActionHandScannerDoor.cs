@@ -41,7 +41,7 @@ public class ActionHandScannerDoor : ActionConversation
 			{
 				if ((bool)handScannerDoor)
 				{
-					handScannerDoor.ChangeState(1);
+					handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPEN);
 				}
 				transitioning = true;
 			}
@@ -54,23 +54,23 @@ public class ActionHandScannerDoor : ActionConversation
 		{
 			// If the player leaves the scan states 17/18 early, the door is forced to 1 and the
 			// flow moves on to opening.
-			if (player.GetCurrentState() != 17 && player.GetCurrentState() != 18)
+			if (player.GetCurrentState() != (int)PLAYER_STATE.SCAN_BEGIN && player.GetCurrentState() != (int)PLAYER_STATE.SCAN_LOOP)
 			{
-				handScannerDoor.ChangeState(1);
+				handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPEN);
 				scanning = false;
 				opening = true;
 			}
-			if (player.GetCurrentState() == 18)
+			if (player.GetCurrentState() == (int)PLAYER_STATE.SCAN_LOOP)
 			{
 				// In door states 4 or 8 the door is pushed to 6 first; state 19 is only entered
 				// once the door reports 1.
-				if (handScannerDoor.GetCurrentState() == 4 || handScannerDoor.GetCurrentState() == 8)
+				if (handScannerDoor.GetCurrentState() == (int)ObjectGameHandScannerDoor.STATE.CLOSED || handScannerDoor.GetCurrentState() == (int)ObjectGameHandScannerDoor.STATE.LOCKED)
 				{
-					handScannerDoor.ChangeState(6);
+					handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.SCAN_SUCCESS);
 				}
-				else if (handScannerDoor.GetCurrentState() == 1)
+				else if (handScannerDoor.GetCurrentState() == (int)ObjectGameHandScannerDoor.STATE.OPEN)
 				{
-					player.ChangeState(19);
+					player.ChangeState((int)PLAYER_STATE.SCAN_END);
 					scanning = false;
 					opening = true;
 				}
@@ -78,39 +78,39 @@ public class ActionHandScannerDoor : ActionConversation
 		}
 		// The failure branch waits until the door reaches 8 while the player is in 18 before it
 		// advances.
-		if (scanningFailBegin && player.GetCurrentState() == 18 && handScannerDoor.GetCurrentState() == 8)
+		if (scanningFailBegin && player.GetCurrentState() == (int)PLAYER_STATE.SCAN_LOOP && handScannerDoor.GetCurrentState() == (int)ObjectGameHandScannerDoor.STATE.LOCKED)
 		{
-			handScannerDoor.ChangeState(7);
+			handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.SCAN_FAIL);
 			scanningFailBegin = false;
 			scanningFailEnd = true;
 		}
 		if (scanningFailEnd)
 		{
-			if (player.GetCurrentState() != 17 && player.GetCurrentState() != 18)
+			if (player.GetCurrentState() != (int)PLAYER_STATE.SCAN_BEGIN && player.GetCurrentState() != (int)PLAYER_STATE.SCAN_LOOP)
 			{
-				handScannerDoor.ChangeState(8);
+				handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 				scanningFailEnd = false;
 				scanningFailTriggered = true;
 			}
-			if (player.GetCurrentState() == 18 && handScannerDoor.GetCurrentState() == 8)
+			if (player.GetCurrentState() == (int)PLAYER_STATE.SCAN_LOOP && handScannerDoor.GetCurrentState() == (int)ObjectGameHandScannerDoor.STATE.LOCKED)
 			{
-				player.ChangeState(19);
+				player.ChangeState((int)PLAYER_STATE.SCAN_END);
 				scanningFailEnd = false;
 				scanningFailTriggered = true;
 			}
 		}
 		// The celebration state 28 plays only on the first unlock; otherwise successdance ends on
 		// the next step.
-		if (opening && player.GetCurrentState() != 19)
+		if (opening && player.GetCurrentState() != (int)PLAYER_STATE.SCAN_END)
 		{
 			opening = false;
 			successdance = true;
 			if (handScannerDoor.IsFirstUnlock())
 			{
-				player.ChangeState(28);
+				player.ChangeState((int)PLAYER_STATE.SUCCESS_DANCE);
 			}
 		}
-		if (successdance && player.GetCurrentState() != 28)
+		if (successdance && player.GetCurrentState() != (int)PLAYER_STATE.SUCCESS_DANCE)
 		{
 			if ((bool)roomTransition)
 			{
@@ -129,9 +129,9 @@ public class ActionHandScannerDoor : ActionConversation
 		// the door (1 or 2 becomes 3) and releasing the action.
 		if (transitioning && !ManagerGame.instance.IsTransitioning() && (bool)player && player.GetMode() == ObjectPlayer.MODE.INTERACTIVE)
 		{
-			if (handScannerDoor.GetCurrentState() == 1 || handScannerDoor.GetCurrentState() == 2)
+			if (handScannerDoor.GetCurrentState() == (int)ObjectGameHandScannerDoor.STATE.OPEN || handScannerDoor.GetCurrentState() == (int)ObjectGameHandScannerDoor.STATE.OPENED)
 			{
-				handScannerDoor.ChangeState(3);
+				handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSE);
 			}
 			player = null;
 			transitioning = false;
@@ -143,7 +143,7 @@ public class ActionHandScannerDoor : ActionConversation
 			// conversation plays.
 			if ((int)player.GetForm() == 0)
 			{
-				if (player.GetCurrentState() != 15 && player.GetCurrentState() != 16)
+				if (player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL_BEGIN && player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL_END)
 				{
 					failTriggering = false;
 					string value = ScriptMain.instance.Get("FirstTimeUsedHandScannerDoor");
@@ -156,7 +156,7 @@ public class ActionHandScannerDoor : ActionConversation
 					}
 				}
 			}
-			else if (player.GetCurrentState() != 22)
+			else if (player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL)
 			{
 				failTriggering = false;
 				string value2 = ScriptMain.instance.Get("FirstTimeFailedHandScannerDoor");
@@ -171,7 +171,7 @@ public class ActionHandScannerDoor : ActionConversation
 				}
 			}
 		}
-		if (scanFailTriggering && player.GetCurrentState() != 22)
+		if (scanFailTriggering && player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL)
 		{
 			scanFailTriggering = false;
 			string value3 = ScriptMain.instance.Get("FirstTimeScanFailedHandScannerDoor");
@@ -181,7 +181,7 @@ public class ActionHandScannerDoor : ActionConversation
 				ScriptMain.instance.Set("FirstTimeScanFailedHandScannerDoor", "1");
 			}
 		}
-		if (scanningFailTriggered && player.GetCurrentState() != 19)
+		if (scanningFailTriggered && player.GetCurrentState() != (int)PLAYER_STATE.SCAN_END)
 		{
 			scanningFailTriggered = false;
 			// Only null is filtered here, so an empty failConversation string still reaches
@@ -206,12 +206,12 @@ public class ActionHandScannerDoor : ActionConversation
 				{
 					StartAction();
 					scanning = true;
-					player.ChangeState(17);
+					player.ChangeState((int)PLAYER_STATE.SCAN_BEGIN);
 				}
 				else
 				{
 					scanFailTriggering = true;
-					player.ChangeState(22);
+					player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL);
 				}
 				break;
 			case ObjectGameHandScannerDoor.STATE.OPEN:
@@ -219,11 +219,11 @@ public class ActionHandScannerDoor : ActionConversation
 			case ObjectGameHandScannerDoor.STATE.INACTIVE:
 				if ((int)player.GetForm() == 0)
 				{
-					player.ChangeState(15);
+					player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 				}
 				else
 				{
-					player.ChangeState(22);
+					player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL);
 				}
 				failTriggering = true;
 				break;
@@ -236,18 +236,18 @@ public class ActionHandScannerDoor : ActionConversation
 					{
 						StartAction();
 						scanning = true;
-						player.ChangeState(17);
+						player.ChangeState((int)PLAYER_STATE.SCAN_BEGIN);
 					}
 					else
 					{
 						StartAction();
 						scanningFailBegin = true;
-						player.ChangeState(17);
+						player.ChangeState((int)PLAYER_STATE.SCAN_BEGIN);
 					}
 				}
 				else
 				{
-					player.ChangeState(22);
+					player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL);
 					failTriggering = true;
 				}
 				break;

@@ -21,7 +21,7 @@ public class ActionJunkPile : ActionConversation
 	private void FixedUpdate()
 	{
 		// Player state 10 covers the swipe; the pile breaks only after it ends.
-		if (destroyingPile && player.GetCurrentState() != 10)
+		if (destroyingPile && player.GetCurrentState() != (int)PLAYER_STATE.SWIPE_BEGIN)
 		{
 			junkPile.ChangeState(ObjectGameJunkPile.STATE.BEING_DESTROYED);
 			destroyingPile = false;
@@ -60,7 +60,7 @@ public class ActionJunkPile : ActionConversation
 
 	protected override void OnUpdateActionContext(TriggerBase trigger, GameObject triggerObject, ACTION_TYPE type)
 	{
-		if ((bool)junkPile && junkPile.GetCurrentState() == 0)
+		if ((bool)junkPile && junkPile.GetCurrentState() == (int)ObjectGameJunkPile.STATE.NOT_DESTROYED)
 		{
 			ScriptMenuGame.instance.ShowContextIcon(ScriptMenuGame.CONTEXT_ICONS.INTERACT);
 		}

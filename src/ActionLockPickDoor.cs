@@ -33,7 +33,7 @@ public class ActionLockPickDoor : ActionConversation
 			{
 				if ((bool)lockPickDoor)
 				{
-					lockPickDoor.ChangeState(0);
+					lockPickDoor.ChangeState((int)ObjectGameLockPickDoor.STATE.OPEN);
 				}
 				transitioning = true;
 			}
@@ -44,11 +44,11 @@ public class ActionLockPickDoor : ActionConversation
 	{
 		if (ActionRunning())
 		{
-			if (openingDoor && player.GetCurrentState() != 11 && player.GetCurrentState() != 13)
+			if (openingDoor && player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_BEGIN && player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_SHORT_BEGIN)
 			{
 				// State 26 is the dial step; the sound is latched so it plays once rather than
 				// every physics step.
-				if (player.GetCurrentState() == 26)
+				if (player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_MID)
 				{
 					if (!startedSound)
 					{
@@ -61,17 +61,16 @@ public class ActionLockPickDoor : ActionConversation
 					startedSound = false;
 					openingDoor = false;
 					enteringDoor = true;
-					// The unlock sound plays only when the door was unlocked (state 1) beforehand,
-					// not when it was locked.
-					if (lockPickDoor.GetCurrentState() == 1)
+					// The unlock sound plays only when the door was locked beforehand.
+					if (lockPickDoor.GetCurrentState() == (int)ObjectGameLockPickDoor.STATE.LOCKED)
 					{
 						ScriptMain.instance.managerAudio.PlaySFX("sfx_mechanical_unlock");
 					}
 					ScriptMain.instance.managerAudio.PlaySFX("sfx_metal_door_open");
-					lockPickDoor.ChangeState(0);
+					lockPickDoor.ChangeState((int)ObjectGameLockPickDoor.STATE.OPEN);
 				}
 			}
-			if (enteringDoor && player.GetCurrentState() != 12 && player.GetCurrentState() != 14)
+			if (enteringDoor && player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_END && player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_SHORT_END)
 			{
 				print(player.GetCurrentState());
 				enteringDoor = false;
@@ -90,7 +89,7 @@ public class ActionLockPickDoor : ActionConversation
 		if (transitioning && !ManagerGame.instance.IsTransitioning() && (bool)player && player.GetMode() == ObjectPlayer.MODE.INTERACTIVE)
 		{
 			ScriptMain.instance.managerAudio.PlaySFX("sfx_metal_door_close");
-			lockPickDoor.ChangeState(2);
+			lockPickDoor.ChangeState((int)ObjectGameLockPickDoor.STATE.UNLOCKED);
 			player = null;
 			transitioning = false;
 			FinishAction();
@@ -101,7 +100,7 @@ public class ActionLockPickDoor : ActionConversation
 			// names are skipped.
 			if ((int)player.GetForm() == 0)
 			{
-				if (player.GetCurrentState() != 15 && player.GetCurrentState() != 16)
+				if (player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL_BEGIN && player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL_END)
 				{
 					openFail = false;
 					if (lockedConversation != null && lockedConversation.Length > 0)
@@ -110,7 +109,7 @@ public class ActionLockPickDoor : ActionConversation
 					}
 				}
 			}
-			else if (player.GetCurrentState() != 22)
+			else if (player.GetCurrentState() != (int)PLAYER_STATE.INTERACT_FAIL)
 			{
 				openFail = false;
 				if (ScriptInventory.HasInventory(ScriptInventory.INVENTORY.PRO_THIEF_KIT))
@@ -142,18 +141,18 @@ public class ActionLockPickDoor : ActionConversation
 					{
 						StartAction();
 						openingDoor = true;
-						player.ChangeState(11);
+						player.ChangeState((int)PLAYER_STATE.INTERACT_BEGIN);
 					}
 					else
 					{
 						openFail = true;
-						player.ChangeState(15);
+						player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL_BEGIN);
 					}
 				}
 				else
 				{
 					openFail = true;
-					player.ChangeState(22);
+					player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL);
 				}
 				break;
 			case ObjectGameLockPickDoor.STATE.UNLOCKED:
@@ -161,12 +160,12 @@ public class ActionLockPickDoor : ActionConversation
 				{
 					StartAction();
 					openingDoor = true;
-					player.ChangeState(13);
+					player.ChangeState((int)PLAYER_STATE.INTERACT_SHORT_BEGIN);
 				}
 				else
 				{
 					openFail = true;
-					player.ChangeState(22);
+					player.ChangeState((int)PLAYER_STATE.INTERACT_FAIL);
 				}
 				break;
 			case ObjectGameLockPickDoor.STATE.OPEN:
@@ -178,7 +177,7 @@ public class ActionLockPickDoor : ActionConversation
 	protected override void OnUpdateActionContext(TriggerBase trigger, GameObject triggerObject)
 	{
 		// No icon shows once the door is open (state 0), since interacting does nothing then.
-		if ((bool)lockPickDoor && lockPickDoor.GetCurrentState() != 0)
+		if ((bool)lockPickDoor && lockPickDoor.GetCurrentState() != (int)ObjectGameLockPickDoor.STATE.OPEN)
 		{
 			ScriptMenuGame.instance.ShowContextIcon(ScriptMenuGame.CONTEXT_ICONS.INTERACT);
 		}

@@ -177,7 +177,7 @@ public class SceneLevel : SceneBase {
 		ObjectPlayer player = ManagerGame.instance.player;
 		if(player){
 			if(player.GetCurrentState() == (int)PLAYER_STATE.WALK){
-				player.ChangeState(0);
+				player.ChangeState((int)PLAYER_STATE.STAND);
 				if(!player.WalkingToPoint()){
 					player.SetMode(ObjectPlayer.MODE.INTERACTIVE);
 				}

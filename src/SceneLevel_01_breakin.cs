@@ -132,7 +132,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 		Waypoint grimWaypointIntro = GetWaypoint("GrimWaypoint_Intro");
 		
 		ManagerGame.instance.CutsceneStart();
-		handScannerDoorStreets.ChangeState(1);
+		handScannerDoorStreets.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPEN);
 		ScriptMain.instance.managerAudio.SwitchMusic("junkyard");
 		grim.WalkTo(grimWaypointIntro.gameObject, true);
 		yield return StartCoroutine(WaitWalkTo(grim));
@@ -180,7 +180,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 		ScriptMenuGame.instance.BeginCutscene();
 		
 		grim.SetMindset(ObjectNPC.MINDSET.IDLE_WOLF);
-		grim.ChangeState(2);
+		grim.ChangeState((int)ObjectNPCGrim.STATE.IDLE);
 		if(moonlight){
 			TriggerObjectPlayer moonlightTrigger = moonlight.GetComponentInChildren<TriggerObjectPlayer>();
 			if(moonlightTrigger){
@@ -190,7 +190,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 		grim.ChangeState(ObjectNPC.STATE_GRIM_WOLF_DIE_SLIDE);
 		// Waits through both the slide state and state 9 before the thud sound plays.
 		while(grim.GetCurrentState() == ObjectNPC.STATE_GRIM_WOLF_DIE_SLIDE ||
-		      grim.GetCurrentState() == 9){
+		      grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.WINDUP){
 			yield return true;
 		}
 		ScriptMain.instance.managerAudio.PlaySFX("sfx_wall_thud");
@@ -217,7 +217,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 		else{
 			yield return new WaitForSeconds(3.5f);
 
-			handScannerDoor.ChangeState(4);
+			handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 
 			yield return StartCoroutine(ManagerGame.instance.FadeScreenIn(5.0f));
 			
@@ -345,7 +345,7 @@ public class SceneLevel_01_breakin : SceneLevel {
 					ScriptMain.instance.managerAudio.PlaySFX("sfx_safe_dial");
 					// After the tiny-use animation ends, waits for the player to return to state 0
 					// before opening the door.
-					while(player.GetCurrentState() != 0){
+					while(player.GetCurrentState() != (int)PLAYER_STATE.STAND){
 						yield return true;
 					}
 					lockpickDoor.ChangeState((int)ObjectGameLockPickDoor.STATE.OPEN);

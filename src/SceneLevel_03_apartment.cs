@@ -229,7 +229,7 @@ public class SceneLevel_03_apartment : SceneLevel
 		ObjectGame handscannerDoor = GetObjectGame("ObjectGameHandScannerDoor");
 		// Each door lookup is null-checked so the sequence still runs in a scene without the door.
 		if(handscannerDoor)
-			handscannerDoor.ChangeState(1);
+			handscannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPEN);
 
 		// The cutscene starts only after the transition, so the player regains control once the
 		// wait is over.
@@ -247,7 +247,7 @@ public class SceneLevel_03_apartment : SceneLevel
 
 		// Close Door (Occludes action after character enters Credit room)
 		if(handscannerDoor)
-			handscannerDoor.ChangeState(3);
+			handscannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSE);
 
 		ManagerGame.instance.FinishCreditsMusic();
 
@@ -336,48 +336,48 @@ public class SceneLevel_03_apartment : SceneLevel
 		{
 			if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.AN_APPLE_A_DAY))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(Get("07_FirstTalkTriplets") == "1" && !ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.GRANDMAS_GIFTS))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(Get("PostGame") == "0")
 			{
 				if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CENSUS_TAKER))
 					if(Get("CensusSigned_Gran") == "0")		
-						bubble.ChangeState(0);
+						bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 					else
-						bubble.ChangeState(2);
+						bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 				else
-					bubble.ChangeState(2);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if(!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.SEE_HARVEY_AGAIN))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CENSUS_TAKER) && Get("CensusSigned_Gran") == "0")		
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.APARTMENT_DEMOLITION))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.SUDDEN_ILLNESS))
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_CURE))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CENSUS_TAKER) && Get("CensusSigned_Gran") == "1")		
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 		}
 		yield return false;
 	}
@@ -392,30 +392,30 @@ public class SceneLevel_03_apartment : SceneLevel
 		{
 			if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.WAXING_LYRICAL))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTMAIN.SEARCH_EVIDENCE_JUDY) && !ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.LITTLE_DOLL_LOST))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.LITTLE_DOLL_LOST))
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_LOST_DOLL))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(Get("PostGame") == "0")
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if(!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.RUBYS_LIBRARY_BOOK ))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 		}
 		yield return false;
 	}

@@ -111,42 +111,42 @@ public class SceneLevel_04_pawnshop : SceneLevel
 		{
 			if(!ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTMAIN.HEAD_HOME))
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if(!ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTMAIN.RENT_IS_DUE))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.BUY_WARDROBE_PAWN_SHOP))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RUG_UP))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.SEE_HARVEY_AGAIN))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_STATUES_HARVEY))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_GEMS_HARVEY))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.ASK_HARVEY_ABOUT_JOB))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_TREASURY_TREASURE))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 		}
 		yield return false;
 	}

@@ -346,12 +346,12 @@ public class SceneLevel_05_citystreets : SceneLevel
 
 			if (handscannerdoor)
 			{
-				handscannerdoor.ChangeState(1);
+				handscannerdoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPEN);
 			}
 
 			if (jacket)
 			{
-				jacket.GetComponent<ObjectGameInventory>().ChangeState(1);
+				jacket.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.ON);
 			}
 
 			// Without the leave waypoint the biker stays in place and the door never reaches state
@@ -365,7 +365,7 @@ public class SceneLevel_05_citystreets : SceneLevel
 				
 				if (handscannerdoor)
 				{
-					handscannerdoor.ChangeState(4);
+					handscannerdoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 				}
 			}
 
@@ -445,53 +445,53 @@ public class SceneLevel_05_citystreets : SceneLevel
 			// here only. State 0 goes with an active quest, 1 and 2 with the other Rena cases.
 			if (Get("MenuMapEnabled") != "1")
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if (Get("UsedMapToTravel") != "1") 
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.ASK_GYPSY_ABOUT_CURSE))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.SUDDEN_ILLNESS))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (Get("PostGame") == "1" && !ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.GUARDS_LUCK))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if (Get("PostGame") == "1" && !ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTOPTIONAL.GUARDS_LUCK))
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CENSUS_TAKER) && Get("CensusSigned_Rena") == "0")
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_LOST_WATCH))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_GYPSY_BOOK))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.FIND_GYPSY_LOST_WATCH))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if (
 				ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTOPTIONAL.RETURN_LOST_WATCH) &&
 				!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.HAVE_FORTUNE_READ))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else 
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 		yield return false;
@@ -504,23 +504,23 @@ public class SceneLevel_05_citystreets : SceneLevel
 		{
 				if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_PURSE)) 
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			} 
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.GIVE_A_HANKIE)) 
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			} 
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CENSUS_TAKER) && Get("CensusSigned_Jane") == "0")
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.BIN_SCAB)) 
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			} 
 			else 
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 		yield return false;
@@ -535,11 +535,11 @@ public class SceneLevel_05_citystreets : SceneLevel
 			// 2, matching whether the biker stays in the scene.
 			if (Get("05_ScaredBikerA") != "1" && ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.COWARDLY_CROWS))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else 
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 		yield return false;
@@ -552,11 +552,11 @@ public class SceneLevel_05_citystreets : SceneLevel
 		{
 			if (Get("05_ScaredBikerB") != "1" && ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.COWARDLY_CROWS))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else 
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}	
 		yield return false;
@@ -571,10 +571,10 @@ public class SceneLevel_05_citystreets : SceneLevel
 			ObjectGame handScannerDoorStreets = GetObjectGame("ObjectGameHandScannerDoorStreets");
 			ObjectGame handScannerDoor = GetObjectGame("ObjectGameHandScannerDoor");
 	
-			handScannerDoor.ChangeState(8);
+			handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 			// Waiting here keeps the two doors from changing state in the same frame.
 			yield return StartCoroutine(WaitTransition());
-			handScannerDoorStreets.ChangeState(8);
+			handScannerDoorStreets.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 		}
 	}
 }

@@ -237,7 +237,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 		ScriptMain.instance.managerAudio.SwitchMusic("boss");
 
-		handScannerDoor.ChangeState(0);
+		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.INACTIVE);
 		grim.SetMindset(3);
 		// Setting "1" here means any later entry or reset goes through CutsceneGrimContinue or
 		// GrimReset instead of this intro.
@@ -287,7 +287,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 		ScriptMain.instance.managerAudio.SwitchMusic("boss");
 
-		handScannerDoor.ChangeState(0);
+		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.INACTIVE);
 		grim.SetMindset(3);
 
 		yield return false;
@@ -316,7 +316,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 		grim.FaceDirection(DIRECTION.LEFT);
 		yield return StartCoroutine (WaitTransition());	
-		handScannerDoor.ChangeState(0);
+		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.INACTIVE);
 		grim.SetMindset(3);
 
 		yield return false;
@@ -437,36 +437,36 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 		// Fly down below
 		grim.FaceDirection(DIRECTION.DOWN);
-		grim.ChangeState(11);
+		grim.ChangeState((int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN);
 		// This waits out state 11 and then state 12, in that order. If state 12 comes after 11, a
 		// single loop would return while Grim is still moving.
-		while (grim.GetCurrentState() == 11)
+		while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN)
 		{
 			yield return true;	
 		}
-		while (grim.GetCurrentState() == 12)
+		while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_END)
 		{
 			yield return true;	
 		}
 
 		// Power through the door
 		grim.speed = 12;
-		grim.ChangeState (4);
+		grim.ChangeState ((int)ObjectNPCGrim.STATE.FLYBACK);
 		grim.FaceDirection (DIRECTION.UP);
 		ObjectBase.SendToLimbo (grimDoor.gameObject);
 
 		// Fly up above towards the room
-		grim.ChangeState (7);
+		grim.ChangeState ((int)ObjectNPCGrim.STATE.HIT_WALL);
 		// The wait gives state 7 a second to run before the loop starts polling for states 7 and
 		// 14.
 		yield return new WaitForSeconds(1);
 		grim.speed = 4;
-		while (grim.GetCurrentState() == 7 || grim.GetCurrentState() == 14)
+		while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.HIT_WALL || grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.GET_UP)
 		{
 			yield return true;	
 		}
-		grim.ChangeState (13);
-		while (grim.GetCurrentState() == 13)
+		grim.ChangeState ((int)ObjectNPCGrim.STATE.EXIT_POSE);
+		while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.EXIT_POSE)
 		{
 			yield return true;	
 		}
@@ -498,8 +498,8 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			ObjectGame crate = GetObjectGame("ObjectGameCrate1");
 
 			// Smash a crate
-			grim.ChangeState(5);
-			while (grim.GetCurrentState() == 5)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.SWIPE_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_BEGIN)
 			{
 				yield return true;	
 			}
@@ -548,12 +548,12 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			ParticleEmitter explosion2 = SpawnParticleEffect("ParticleJunk", grimDoor.transform.position);
 
 			// Fly down below
-			grim.ChangeState(11);
-			while (grim.GetCurrentState() == 11)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN)
 			{
 				yield return true;	
 			}
-			while (grim.GetCurrentState() == 12)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_END)
 			{
 				yield return true;	
 			}
@@ -566,7 +566,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			// Player control is taken away here and handed back only after the second crate push,
 			// near the end of this sequence.
 			ManagerGame.instance.player.SetMode(ObjectPlayer.MODE.CUTSCENE);
-			grim.ChangeState (4);
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.FLYBACK);
 			// The waypoint is moved to one step right of Grim, then to two steps right after the
 			// door, so he advances in short hops.
 			waypointGrim.transform.position = grim.transform.position + MovementBase.GetDirectionOffset(DIRECTION.RIGHT);
@@ -588,21 +588,21 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			}
 			
 			// Go up to the top
-			grim.ChangeState (7);
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.HIT_WALL);
 			ManagerGame.instance.ScreenShake(0.25f, 0.15f, 0.1f);
 			ScriptMain.instance.managerAudio.PlaySFX("sfx_break_junk");
 			// Grim is slowed from 8 to 3 after one second in state 7.
 			yield return new WaitForSeconds(1);
 			grim.ChangeSpeed (3);
-			while (grim.GetCurrentState() == 7 || grim.GetCurrentState() == 14)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.HIT_WALL || grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.GET_UP)
 			{
 				yield return true;	
 			}
 
 			// Face towards bot
 			grim.FaceDirection(DIRECTION.UP);
-			grim.ChangeState(5);
-			while (grim.GetCurrentState() == 5)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.SWIPE_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_BEGIN)
 			{
 				yield return true;	
 			}
@@ -619,7 +619,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 				// Grim does not start walking the path until he leaves state 6. The crate keeps
 				// moving meanwhile.
-				while (grim.GetCurrentState() == 6)
+				while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_END)
 				{
 					yield return true;	
 				}
@@ -647,8 +647,8 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 			// Face towards bot
 			grim.FaceDirection(DIRECTION.DOWN);
-			grim.ChangeState(5);
-			while (grim.GetCurrentState() == 5)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.SWIPE_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_BEGIN)
 			{
 				yield return true;	
 			}
@@ -698,12 +698,12 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			ParticleEmitter explosion2 = SpawnParticleEffect("ParticleJunk", grimDoor.transform.position);
 
 			// Fly down below
-			grim.ChangeState(11);
-			while (grim.GetCurrentState() == 11)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN)
 			{
 				yield return true;	
 			}
-			while (grim.GetCurrentState() == 12)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_END)
 			{
 				yield return true;	
 			}
@@ -715,22 +715,22 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 			// Begin to attack!
 			ManagerGame.instance.player.SetMode(ObjectPlayer.MODE.CUTSCENE);
-			grim.ChangeState (4);
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.FLYBACK);
 			grim.FaceDirection(DIRECTION.UP);
 			ObjectBase.SendToLimbo (grimDoor.gameObject);
 			explosion2.Emit();
 			ScriptMain.instance.managerAudio.PlaySFX("sfx_break_junk");
 			
 			// Go up to the top
-			grim.ChangeState (7);
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.HIT_WALL);
 			ManagerGame.instance.ScreenShake(0.25f, 0.1f, 0.15f);
 			yield return new WaitForSeconds(1);
-			while (grim.GetCurrentState() == 7 || grim.GetCurrentState() == 14)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.HIT_WALL || grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.GET_UP)
 			{
 				yield return true;	
 			}
-			grim.ChangeState (13);
-			while (grim.GetCurrentState() == 13)
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.EXIT_POSE);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.EXIT_POSE)
 			{
 				yield return true;	
 			}
@@ -789,8 +789,8 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 			// Face towards bot
 			grim.FaceDirection(DIRECTION.DOWN);
-			grim.ChangeState(5);
-			while (grim.GetCurrentState() == 5)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.SWIPE_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_BEGIN)
 			{
 				yield return true;	
 			}
@@ -821,8 +821,8 @@ public class SceneLevel_06_junkyard : SceneLevel {
 				yield return true;	
 			}
 
-			grim.ChangeState(5);
-			while (grim.GetCurrentState() == 5)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.SWIPE_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_BEGIN)
 			{
 				yield return true;	
 			}
@@ -840,13 +840,13 @@ public class SceneLevel_06_junkyard : SceneLevel {
 				crateMovement.MoveToPosition(crate2.transform.position + MovementBase.GetDirectionOffset(DIRECTION.LEFT) * 2);
 			}
 			
-			while (grim.GetCurrentState() == 6)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_END)
 			{
 				yield return true;	
 			}
 			grim.FaceDirection(DIRECTION.DOWN);
-			grim.ChangeState(5);
-			while (grim.GetCurrentState() == 5)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.SWIPE_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_BEGIN)
 			{
 				yield return true;	
 			}
@@ -907,12 +907,12 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			ParticleEmitter explosion2 = SpawnParticleEffect("ParticleJunk", grimDoor.transform.position);
 
 			// Fly down below
-			grim.ChangeState(11);
-			while (grim.GetCurrentState() == 11)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN)
 			{
 				yield return true;	
 			}
-			while (grim.GetCurrentState() == 12)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_END)
 			{
 				yield return true;	
 			}
@@ -922,22 +922,22 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			ScriptMain.instance.managerAudio.PlaySFX("sfx_break_junk");
 			explosion1.Emit();
 			ManagerGame.instance.player.SetMode(ObjectPlayer.MODE.CUTSCENE);
-			grim.ChangeState (4);
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.FLYBACK);
 			grim.FaceDirection(DIRECTION.UP);
 			ObjectBase.SendToLimbo (grimDoor.gameObject);
 			ScriptMain.instance.managerAudio.PlaySFX("sfx_break_junk");
 			explosion2.Emit();
 			
 			// Go up to the top
-			grim.ChangeState (7);
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.HIT_WALL);
 			ManagerGame.instance.ScreenShake(0.25f, 0.1f, 0.15f);
 			yield return new WaitForSeconds(1);
-			while (grim.GetCurrentState() == 7 || grim.GetCurrentState() == 14)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.HIT_WALL || grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.GET_UP)
 			{
 				yield return true;	
 			}
-			grim.ChangeState (13);
-			while (grim.GetCurrentState() == 13)
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.EXIT_POSE);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.EXIT_POSE)
 			{
 				yield return true;	
 			}
@@ -992,8 +992,8 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 			ObjectGame crate = GetObjectGame("ObjectGameCrateHeavy");
 
-			grim.ChangeState(5);
-			while (grim.GetCurrentState() == 5)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.SWIPE_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.SWIPE_BEGIN)
 			{
 				yield return true;	
 			}
@@ -1043,12 +1043,12 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			ParticleEmitter explosion1 = SpawnParticleEffect("ParticleJunk", crate.transform.position);
 
 			// Fly down below
-			grim.ChangeState(11);
-			while (grim.GetCurrentState() == 11)
+			grim.ChangeState((int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN);
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_BEGIN)
 			{
 				yield return true;	
 			}
-			while (grim.GetCurrentState() == 12)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.STRONG_HIT_END)
 			{
 				yield return true;	
 			}
@@ -1060,7 +1060,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 			// Begin to attack!
 			grim.ChangeSpeed(8);
-			grim.ChangeState (4);
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.FLYBACK);
 			waypointGrim.transform.position = grim.transform.position + MovementBase.GetDirectionOffset(DIRECTION.UP) * 2;
 			grim.WalkTo(waypointGrim.gameObject, true);
 			while (grim.WalkingToPoint())
@@ -1069,7 +1069,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			}
 			
 			// Go up to the top
-			grim.ChangeState (7);
+			grim.ChangeState ((int)ObjectNPCGrim.STATE.HIT_WALL);
 			ScriptMain.instance.managerAudio.PlaySFX("sfx_break_junk");
 			ManagerGame.instance.ScreenShake(0.25f, 0.1f, 0.15f);
 			// The player is walked to Grim while he flies up. The later loop waits for that walk
@@ -1077,7 +1077,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			ManagerGame.instance.player.WalkTo(waypointWalkToGrim.gameObject, true);
 			yield return new WaitForSeconds(1);
 			grim.ChangeSpeed(3);
-			while (grim.GetCurrentState() == 7 || grim.GetCurrentState() == 14)
+			while (grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.HIT_WALL || grim.GetCurrentState() == (int)ObjectNPCGrim.STATE.GET_UP)
 			{
 				yield return true;	
 			}
@@ -1127,7 +1127,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 					yield return true;	
 				}
 				
-				evidence.GetComponent<ObjectGameInventory>().ChangeState(0);
+				evidence.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.OFF);
 
 				yield return StartCoroutine(RunConversation("conv_06_get_evidence"));
 				
@@ -1203,7 +1203,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			}
 			if(handscannerdoor)
 			{
-				handscannerdoor.ChangeState(1);
+				handscannerdoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPEN);
 			}
 			if(bikerLeave)
 			{
@@ -1215,7 +1215,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 				
 				if(handscannerdoor)
 				{
-					handscannerdoor.ChangeState(4);
+					handscannerdoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 				}
 
 			}
@@ -1334,11 +1334,11 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			// shows state 2.
 			if(Get ("01_06_ScaredBiker") != "1")
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else
 			{
-				bubble.ChangeState(2);				
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);				
 			}
 		}
 		yield return false;
@@ -1352,11 +1352,11 @@ public class SceneLevel_06_junkyard : SceneLevel {
 		{
 			if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.DELIVER_DONUTS))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else
 			{
-				bubble.ChangeState(2);				
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);				
 			}
 		}
 		yield return false;
@@ -1372,15 +1372,15 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			// the conversation that would play.
 			if(ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTMAIN.SEARCH_GRIM_LAIR) && !ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.FIND_GRIMS_BADGE))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}		
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_MOTORBIKE_BADGE))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else
 			{
-				bubble.ChangeState(2);				
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);				
 			}
 		}
 		yield return false;
@@ -1396,27 +1396,27 @@ public class SceneLevel_06_junkyard : SceneLevel {
 			// a later optional quest is active.
 			if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.GET_MEMOIRS_GRIM))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(!ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.COWARDLY_CROWS))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.FINE_LEATHER_JACKETS))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.VISIT_GRIM))
 			{
-				bubble.ChangeState(0);	
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);	
 			}
 			else if(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_LIST_GRIM))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else
 			{
-				bubble.ChangeState(2);				
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);				
 			}
 		}
 		yield return false;

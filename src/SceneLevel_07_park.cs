@@ -34,7 +34,7 @@ public class SceneLevel_07_park : SceneLevel
 			// whatever state it already has.
 			if (watch && ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.FIND_GYPSY_LOST_WATCH))
 			{
-				watch.GetComponent<ObjectGameInventory>().ChangeState(1);
+				watch.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.ON);
 			}
 			// Dirt mound and moonlight are only reset before the post-game; once "PostGame" is "1"
 			// they keep their current states.
@@ -44,11 +44,11 @@ public class SceneLevel_07_park : SceneLevel
 				ObjectGame moonlight = GetObjectGame("ObjectGameMoonlight");
 				if (dirtmound)
 				{
-					dirtmound.GetComponent<ObjectGameDirtMound>().ChangeState(0);
+					dirtmound.GetComponent<ObjectGameDirtMound>().ChangeState((int)ObjectGameDirtMound.STATE.OFF);
 				}
 				if (moonlight)
 				{
-					moonlight.GetComponent<ObjectGameMoonlight>().ChangeState(1);
+					moonlight.GetComponent<ObjectGameMoonlight>().ChangeState((int)ObjectGameMoonlight.STATE.INACTIVE);
 				}
 			}
 			// Started, not awaited, so OnEnterScene finishes at once while the Strump conversation
@@ -60,7 +60,7 @@ public class SceneLevel_07_park : SceneLevel
 			ObjectGame doll = GetObjectGame("WolfDoll");
 			if (doll && ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.LITTLE_DOLL_LOST))
 			{
-				doll.GetComponent<ObjectGameInventory>().ChangeState(1);
+				doll.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.ON);
 			}
 		}
 
@@ -133,7 +133,7 @@ public class SceneLevel_07_park : SceneLevel
 			}
 			// The evidence is hidden before the conversation so it is gone while the dialogue
 			// plays.
-			evidence.GetComponent<ObjectGameInventory>().ChangeState(0);
+			evidence.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.OFF);
 			yield return StartCoroutine(RunConversation("conv_07_get_evidence"));
 
 			// Quest and inventory changes happen only after the conversation returns.
@@ -159,7 +159,7 @@ public class SceneLevel_07_park : SceneLevel
 			// itself.
 			player.SetMode(ObjectPlayer.MODE.CUTSCENE);
 
-			watch.GetComponent<ObjectGameInventory>().ChangeState(0);
+			watch.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.OFF);
 			yield return StartCoroutine(RunConversation("conv_07_get_watch"));
 
 			ScriptQuestlog.CompleteQuest(ScriptQuestlog.QUESTOPTIONAL.FIND_GYPSY_LOST_WATCH);
@@ -180,7 +180,7 @@ public class SceneLevel_07_park : SceneLevel
 			ObjectPlayer player = ManagerGame.instance.player;
 			player.SetMode(ObjectPlayer.MODE.CUTSCENE);
 
-			doll.GetComponent<ObjectGameInventory>().ChangeState(0);
+			doll.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.OFF);
 			yield return StartCoroutine(RunConversation("conv_07_get_doll"));
 
 			ScriptQuestlog.CompleteQuest(ScriptQuestlog.QUESTOPTIONAL.LITTLE_DOLL_LOST);
@@ -209,7 +209,7 @@ public class SceneLevel_07_park : SceneLevel
 			{
 				yield return true;
 			}
-			evidence.GetComponent<ObjectGameInventory>().ChangeState(0);
+			evidence.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.OFF);
 			yield return StartCoroutine(RunConversation("conv_07_get_strump_profile"));
 
 			ManagerGame.instance.CutsceneEnd();
@@ -280,23 +280,23 @@ public class SceneLevel_07_park : SceneLevel
 			if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.FIND_GRIMS_BADGE)
 				&& !ScriptQuestlog.QuestAdded(ScriptQuestlog.QUESTOPTIONAL.GIVE_GIRL_A_STORYBOOK))
 			{
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CHEERFUL_FLOWERS))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_STORYBOOK))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.GRANDMAS_GIFTS))
 			{
-				bubble.ChangeState(0);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 			}
 			else
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 		yield return false;
@@ -312,16 +312,16 @@ public class SceneLevel_07_park : SceneLevel
 			{
 				if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTMAIN.GIVE_EVIDENCE_TO_STRUMP))
 				{
-					bubble.ChangeState(0);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
 				}
 				else
 				{
-					bubble.ChangeState(2);
+					bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 				}
 			}
 			else
 			{
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 		yield return false;

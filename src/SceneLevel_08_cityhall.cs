@@ -90,7 +90,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 				ObjectGame handScannerDoor = this.GetObjectGame("ObjectGameHandScannerDoorAlphonse");
 				ObjectPlayer player = ManagerGame.instance.player;
 				Waypoint alWaypoint = GetWaypoint("WaypointAlphonse1");
-				handScannerDoor.ChangeState(2);
+				handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.OPENED);
 				al.FaceDirection(DIRECTION.RIGHT);
 				yield return StartCoroutine (WaitTransition());
 				
@@ -105,7 +105,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 				// The NPC is removed before the door changes state again, so it is gone when
 				// control returns to the player.
 				ObjectBase.SendToLimbo(al.gameObject);
-				handScannerDoor.ChangeState(3);
+				handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSE);
 				
 				player.SetMode(ObjectPlayer.MODE.INTERACTIVE);	
 			}
@@ -152,7 +152,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 
         ScriptMain.instance.managerAudio.SwitchMusic("boss");
 
-		handScannerDoor1.ChangeState(8);
+		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 		al.SetMindset(2);
 		// Setting the flag to "1" here, before the intro conversation, means that leaving or
 		// resetting mid-intro resumes through CutsceneAlContinue or AlReset and never replays the
@@ -206,7 +206,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 
         ScriptMain.instance.managerAudio.SwitchMusic("boss");
 
-		handScannerDoor1.ChangeState(8);
+		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 		al.SetMindset(2);
 		// JumpTo places the NPC straight at the end waypoint and skips the walk played in the
 		// intro.
@@ -234,7 +234,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 		al.JumpTo(alphonseWalkTo.gameObject);
 		
 		yield return StartCoroutine (WaitTransition());
-		handScannerDoor1.ChangeState(8);
+		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
 
         yield return false;
 	}
@@ -323,21 +323,21 @@ public class SceneLevel_08_cityhall : SceneLevel
 			player.FaceDirection(DIRECTION.UP);
 			yield return StartCoroutine(RunConversation("conv_alphonse_08_10_moonlightD", true));
 			
-			al.ChangeState(9);
+			al.ChangeState((int)ObjectNPCAlphonse.STATE.STOMP);
             ScriptMain.instance.managerAudio.PlayAudio("sfx_foot_stomp");
 			yield return new WaitForSeconds(0.45f);
 			ManagerGame.instance.ScreenShake(0.1f, 0.05f, 0.05f);
 			
 			// Each state change below is awaited until the NPC leaves that state, so the stomp,
 			// charge, impact and recoil play in order and never overlap.
-			while(al.GetCurrentState() == 9)
+			while(al.GetCurrentState() == (int)ObjectNPCAlphonse.STATE.STOMP)
 			{
 				yield return true;
 			}
 			
-			al.ChangeState(3);
+			al.ChangeState((int)ObjectNPCAlphonse.STATE.START_DASH);
 			
-			while(al.GetCurrentState() == 3)
+			while(al.GetCurrentState() == (int)ObjectNPCAlphonse.STATE.START_DASH)
 			{
 				yield return true;
 			}
@@ -361,12 +361,12 @@ public class SceneLevel_08_cityhall : SceneLevel
 				yield return true;
 			}
 			
-			al.ChangeState(5);
+			al.ChangeState((int)ObjectNPCAlphonse.STATE.IMPACT_BEGIN);
 			ScriptMain.instance.managerAudio.PlayAudio("sfx_wall_thud");
 			yield return new WaitForSeconds(0.2f);
 			ManagerGame.instance.ScreenShake(0.25f, 0.1f, 0.15f);
 			
-			while(al.GetCurrentState() == 5)
+			while(al.GetCurrentState() == (int)ObjectNPCAlphonse.STATE.IMPACT_BEGIN)
 			{
 				yield return true;
 			}
@@ -408,7 +408,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 			lightUp.HideSprite(true);
 			lightDown.HideSprite(false);
 			al.HideSprite(true);
-			handScannerDoor1.ChangeState(4);
+			handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 			
 			yield return StartCoroutine(RunConversation("conv_08_10_alphonse_crushed", true));
 			player.WalkTo(waypointLucasChandelier.gameObject, true);
@@ -421,9 +421,9 @@ public class SceneLevel_08_cityhall : SceneLevel
 			player.FaceDirection(DIRECTION.UP);
 			yield return new WaitForSeconds(0.5f);
 			
-			al.ChangeState(11);
+			al.ChangeState((int)ObjectNPCAlphonse.STATE.CHANDELIER);
 			
-			while(al.GetCurrentState() == 11)
+			while(al.GetCurrentState() == (int)ObjectNPCAlphonse.STATE.CHANDELIER)
 			{
 				yield return true;
 			}
@@ -439,7 +439,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 			// The boss-specific component is fetched to switch its form to wolf while the player
 			// is set back to human.
 			ObjectNPCAlphonse alComponent = al.GetComponent<ObjectNPCAlphonse>();
-			alComponent.ChangeState(0);
+			alComponent.ChangeState((int)ObjectNPCAlphonse.STATE.STAND);
 			alComponent.SetForm(PLAYER_FORM.WOLF);
 			player.SetForm(PLAYER_FORM.HUMAN);
 			
@@ -494,7 +494,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 			
 			BossFightBegin();
 			yield return StartCoroutine(RunConversation("conv_08_10_alphonse_see_transform"));
-			handScannerDoor1.ChangeState(4);
+			handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.CLOSED);
 			
 			ManagerGame.instance.CutsceneEnd();
 		}
@@ -614,7 +614,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 		{
 			// State 0 on the inventory object presumably hides or collects the evidence. The quest
 			// swap and inventory grant follow the conversation.
-			evidence.GetComponent<ObjectGameInventory>().ChangeState(0);
+			evidence.GetComponent<ObjectGameInventory>().ChangeState((int)ObjectGameInventory.STATE.OFF);
 			yield return StartCoroutine(RunConversation("conv_08_get_evidence"));
 			ScriptQuestlog.CompleteQuest(ScriptQuestlog.QUESTMAIN.SEARCH_CITY_HALL_EVIDENCE);
 			ScriptQuestlog.AddQuest(ScriptQuestlog.QUESTMAIN.RETURN_CITY_HALL_EVIDENCE);
@@ -651,7 +651,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 				ObjectNPC al = GetObjectNPC("ObjectNPCAlphonse");
 				if(al)
 				{
-					al.ChangeState(10);	
+					al.ChangeState((int)ObjectNPCAlphonse.STATE.TAUNT);	
 				}
 			}
 			else
@@ -661,7 +661,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 				ObjectNPC al = GetObjectNPC("ObjectNPCAlphonse");
 				if(al)
 				{
-					al.ChangeState(2);	
+					al.ChangeState((int)ObjectNPCAlphonse.STATE.IDLE);	
 				}
 			}
 			
@@ -776,23 +776,23 @@ public class SceneLevel_08_cityhall : SceneLevel
         {
             if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.APARTMENT_DEMOLITION))
             {
-                bubble.ChangeState(1);
+                bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
             }
             else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CENSUS_TAKER))
             {
-                bubble.ChangeState(2);
+                bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
             }
             else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.RETURN_CENSUS_FORM))
             {
-                bubble.ChangeState(0);
+                bubble.ChangeState((int)ObjectGameBubble.STATE.COMPLETE);
             }
             else if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.CHEER_MUSEUM_GUARD))
             {
-                bubble.ChangeState(1);
+                bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
             }
             else
             {
-                bubble.ChangeState(2);
+                bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
             }
         }
 
@@ -810,11 +810,11 @@ public class SceneLevel_08_cityhall : SceneLevel
         {
             if (alphonseFightRunning)
             {
-                bubble.ChangeState(1);
+                bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
             }
             else
             {
-                bubble.ChangeState(2);
+                bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
             }
         }
 

@@ -493,7 +493,7 @@ public class SceneLevel_12_mansion : SceneLevel {
 			}
 
 			if(knight) {
-				knight.ChangeState(1);
+				knight.ChangeState((int)ObjectGameInventory.STATE.ON);
 				ScriptMain.instance.managerAudio.PlayAudio("sfx_stone_place");
 			}
 
@@ -780,9 +780,9 @@ public class SceneLevel_12_mansion : SceneLevel {
 
 		if(bubble) {
 			if(!ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTMAIN.ASK_GYPSY_ABOUT_CURSE)) {
-				bubble.ChangeState(1);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.INCOMPLETE);
 			} else {
-				bubble.ChangeState(2);
+				bubble.ChangeState((int)ObjectGameBubble.STATE.OFF);
 			}
 		}
 

@@ -223,13 +223,13 @@ public class SceneLevel_13_treasury : SceneLevel {
 		yield return StartCoroutine( RunConversation( "conv_13_pre_swipe_amulet" ) );
 		// State 13 starts the reaction; the amulet vanishes when it moves on, and the script waits
 		// out state 14 before continuing.
-		player.ChangeState( 13 );
+		player.ChangeState( (int)PLAYER_STATE.INTERACT_SHORT_BEGIN );
 		
 		// Wait for reaction
-		while( player.GetCurrentState() == 13 ) { yield return true; }
+		while( player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_SHORT_BEGIN ) { yield return true; }
 		// Null check lets the sequence finish even if the display tile is absent.
 		if( amulet ) { amulet.HideSprite( true ); }
-		while( player.GetCurrentState() == 14 ) { yield return true; }
+		while( player.GetCurrentState() == (int)PLAYER_STATE.INTERACT_SHORT_END ) { yield return true; }
 		
 		yield return StartCoroutine( RunConversation( "conv_13_post_swipe_amulet" ) );
 
