@@ -238,7 +238,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 		ScriptMain.instance.managerAudio.SwitchMusic("boss");
 
 		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.INACTIVE);
-		grim.SetMindset(3);
+		grim.SetMindset((int)ObjectNPCGrim.MINDSET.BOSS_FIGHT2);
 		// Setting "1" here means any later entry or reset goes through CutsceneGrimContinue or
 		// GrimReset instead of this intro.
 		Set ("BossBattle_06_09", "1");
@@ -288,7 +288,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 		ScriptMain.instance.managerAudio.SwitchMusic("boss");
 
 		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.INACTIVE);
-		grim.SetMindset(3);
+		grim.SetMindset((int)ObjectNPCGrim.MINDSET.BOSS_FIGHT2);
 
 		yield return false;
 	}
@@ -317,7 +317,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 		grim.FaceDirection(DIRECTION.LEFT);
 		yield return StartCoroutine (WaitTransition());	
 		handScannerDoor.ChangeState((int)ObjectGameHandScannerDoor.STATE.INACTIVE);
-		grim.SetMindset(3);
+		grim.SetMindset((int)ObjectNPCGrim.MINDSET.BOSS_FIGHT2);
 
 		yield return false;
 	}
@@ -333,7 +333,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 		ManagerGame.instance.CutsceneStart();
 		ObjectNPC grim = GetObjectNPC("ObjectNPCGrim");
 		ScriptMain.instance.managerAudio.SwitchMusic("boss");
-		grim.SetMindset(3);
+		grim.SetMindset((int)ObjectNPCGrim.MINDSET.BOSS_FIGHT2);
 		Set ("BossBattle_06_11", "1");
 		BossFightBegin ();
 		ManagerGame.instance.CutsceneEnd();
@@ -373,7 +373,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 		
 		yield return StartCoroutine (WaitTransition());	
 		
-		grim.SetMindset(3);
+		grim.SetMindset((int)ObjectNPCGrim.MINDSET.BOSS_FIGHT2);
 		
 		yield return false;
 	}
@@ -384,7 +384,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 		ManagerGame.instance.CutsceneStart();
 		ObjectNPC grim = GetObjectNPC("ObjectNPCGrim");
 		ScriptMain.instance.managerAudio.SwitchMusic("boss");
-		grim.SetMindset(3);
+		grim.SetMindset((int)ObjectNPCGrim.MINDSET.BOSS_FIGHT2);
 		Set ("BossBattle_06_12", "1");
 		BossFightBegin ();
 		ManagerGame.instance.CutsceneEnd();
@@ -424,7 +424,7 @@ public class SceneLevel_06_junkyard : SceneLevel {
 
 		yield return StartCoroutine (WaitTransition());	
 		
-		grim.SetMindset(3);
+		grim.SetMindset((int)ObjectNPCGrim.MINDSET.BOSS_FIGHT2);
 		
 		yield return false;
 	}

@@ -153,7 +153,7 @@ public class SceneLevel_08_cityhall : SceneLevel
         ScriptMain.instance.managerAudio.SwitchMusic("boss");
 
 		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
-		al.SetMindset(2);
+		al.SetMindset((int)ObjectNPCAlphonse.MINDSET.BOSS_FIGHT1);
 		// Setting the flag to "1" here, before the intro conversation, means that leaving or
 		// resetting mid-intro resumes through CutsceneAlContinue or AlReset and never replays the
 		// intro.
@@ -207,7 +207,7 @@ public class SceneLevel_08_cityhall : SceneLevel
         ScriptMain.instance.managerAudio.SwitchMusic("boss");
 
 		handScannerDoor1.ChangeState((int)ObjectGameHandScannerDoor.STATE.LOCKED);
-		al.SetMindset(2);
+		al.SetMindset((int)ObjectNPCAlphonse.MINDSET.BOSS_FIGHT1);
 		// JumpTo places the NPC straight at the end waypoint and skips the walk played in the
 		// intro.
 		al.JumpTo(alphonseWalkTo.gameObject);
@@ -230,7 +230,7 @@ public class SceneLevel_08_cityhall : SceneLevel
 		BossFightBegin();
 		
 		al.FaceDirection(DIRECTION.DOWN);
-		al.SetMindset(2);
+		al.SetMindset((int)ObjectNPCAlphonse.MINDSET.BOSS_FIGHT1);
 		al.JumpTo(alphonseWalkTo.gameObject);
 		
 		yield return StartCoroutine (WaitTransition());
