@@ -48,6 +48,8 @@ public class ComicPage : MonoBehaviour
 		int count = 0;
 		if ( UIManager.SCREEN_HEIGHT == UIManager.SCREEN_HEIGHT_320 )
 			yScreenOffset = 4.571429f;
+		else if ( UIManager.SCREEN_HEIGHT == UIManager.SCREEN_HEIGHT_600 )
+			yScreenOffset = 4.6875f;
 		else if ( UIManager.SCREEN_HEIGHT == UIManager.SCREEN_HEIGHT_640 )
 			yScreenOffset = 4.571429f;
 		else if ( UIManager.SCREEN_HEIGHT == UIManager.SCREEN_HEIGHT_1536 )

@@ -934,13 +934,13 @@ public partial class CompiledScriptsGame : CompiledScriptsBase
 
 		if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.FINE_LEATHER_JACKETS))
 		{
-			On("");
+			On("choice_06_12_human_grimA_06");
 			OffForever("choice_06_12_human_grimA_05");
 			OffForever("choice_06_12_wolf_grimA_05");
 		}
 
 		if (Get("choice_06_12_human_grimA_03") == "OFF")
-			On("");
+			On("choice_06_12_human_grimA_05");
 
 		GotoChoices();
 
@@ -1133,13 +1133,13 @@ public partial class CompiledScriptsGame : CompiledScriptsBase
 
 		if (ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.FINE_LEATHER_JACKETS))
 		{
-			On("");
+			On("choice_06_12_wolf_grimA_06");
 			OffForever("choice_06_12_human_grimA_05");
 			OffForever("choice_06_12_wolf_grimA_05");
 		}
 
 		if (Get("choice_06_12_wolf_grimA_03") == "OFF")
-			On("");
+			On("choice_06_12_wolf_grimA_05");
 
 		GotoChoices();
 

@@ -25,7 +25,7 @@ public partial class CompiledScriptsGame : CompiledScriptsBase
 	{
 		OffForever("choice_06_12_wolf_grimA_03");
 		OffForever("choice_06_12_human_grimA_03");
-		On("");
+		On("choice_06_12_wolf_grimA_05");
 		yield return true;
 	}
 	public IEnumerator conv_06_12_wolf_crows_quest_5()  

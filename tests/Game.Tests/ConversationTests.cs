@@ -246,6 +246,61 @@ public class ConversationTests : System.IDisposable
 		TestHost.NoExceptions();
 	}
 
+	// Grim's menu in the junkyard office, in either form: with the crows quest taken it offers the
+	// crows hint; while the leather jackets quest runs it offers the hand-in instead, which
+	// completes that quest.
+	[Theory]
+	[InlineData("human")]
+	[InlineData("wolf")]
+	public void GrimOffersTheCrowsHintThenTakesTheLeatherJackets(string form)
+	{
+		string id = "06_12_" + form + "_grim";
+		TestHost.Sounds("sfx_werewolf_roar", "sfx_button_flash");
+		main.Set("choice_" + id + "A_03", "OFF");
+		string solve = string.Join("\n", System.Array.ConvertAll(new[] { 1, 2, 3, 4, 5, 6 }, i => Row("conv_06_12_" + form + "_crows_solve_" + i, "Thanks.")));
+		Enter("conv_" + id + "A_choices", Row("conv_" + id + "A_choices", "[*]"), Row("choice_" + id + "A_01", "Yard"),
+			Row("choice_" + id + "A_02", "Feelings"), Row("choice_" + id + "A_05", "Hint"), Row("choice_" + id + "A_06", "Jackets"),
+			Row("choice_" + id + "A_20", "Leave", "", "EXIT"), Row("conv_" + id + "_leave_1", "Bye."), solve);
+		Assert.True(Engine.RunUntil(() => choices[2].Text == "Hint", 20));
+		Assert.Equal(new[] { "Yard", "Feelings", "Hint", "Leave" }, System.Array.ConvertAll(choices, c => c.Text));
+		Press("Back");
+		Press("Confirm");
+		Assert.True(Ended());
+
+		ScriptQuestlog.AddQuest(ScriptQuestlog.QUESTOPTIONAL.FINE_LEATHER_JACKETS);
+		menu.StartConversation("conv_" + id + "A_choices", null);
+		Assert.True(Engine.RunUntil(() => choices[2].Text == "Jackets", 20));
+		Assert.Equal(new[] { "Yard", "Feelings", "Jackets", "Leave" }, System.Array.ConvertAll(choices, c => c.Text));
+		Press("SelectDown");
+		Press("SelectDown");
+		for (int i = 0; i < 8 && choices[2].Text != "Leave"; i++) Press("Confirm");
+		Assert.Equal(new[] { "Yard", "Feelings", "Leave" }, new[] { choices[0].Text, choices[1].Text, choices[2].Text });
+		Assert.True(ScriptQuestlog.QuestComplete(ScriptQuestlog.QUESTOPTIONAL.FINE_LEATHER_JACKETS));
+		Assert.Equal("OFF", main.Get("choice_" + id + "A_06"));
+		TestHost.NoExceptions();
+	}
+
+	// The wolf's crows quest turns Grim's crows choice into the crows hint at once.
+	[Fact]
+	public void TheWolfTakingGrimsCrowsQuestGetsTheHintChoice()
+	{
+		TestHost.Sounds("sfx_werewolf_growl", "sfx_button_flash");
+		Enter("conv_06_12_wolf_grimA_choices", Row("conv_06_12_wolf_grimA_choices", "[*]"), Row("choice_06_12_wolf_grimA_01", "Yard"),
+			Row("choice_06_12_wolf_grimA_02", "Feelings"), Row("choice_06_12_wolf_grimA_03", "Crows"),
+			Row("choice_06_12_wolf_grimA_05", "Hint"), Row("choice_06_12_wolf_grimA_20", "Leave", "", "EXIT"),
+			Row("conv_06_12_wolf_crows_quest_1", "Crows?"), Row("conv_06_12_wolf_crows_quest_2", "Grr."),
+			Row("conv_06_12_wolf_crows_quest_3", "Scare them."), Row("conv_06_12_wolf_crows_quest_4", "Go."),
+			Row("conv_06_12_wolf_crows_quest_5", "[*]"));
+		Assert.True(Engine.RunUntil(() => choices[2].Text == "Crows", 20));
+		Press("SelectDown");
+		Press("SelectDown");
+		Press("Confirm");
+		for (int i = 0; i < 6 && choices[2].Text != "Hint"; i++) Press("Confirm");
+		Assert.Equal(new[] { "Yard", "Feelings", "Hint", "Leave" }, System.Array.ConvertAll(choices, c => c.Text));
+		Assert.True(ScriptQuestlog.QuestActive(ScriptQuestlog.QUESTOPTIONAL.COWARDLY_CROWS));
+		TestHost.NoExceptions();
+	}
+
 	[Fact]
 	public void TheResetButtonRunsTheRoomsReset()
 	{

@@ -514,6 +514,26 @@ public class PauseMenuTests : System.IDisposable
 		TestHost.NoExceptions();
 	}
 
+	// On a 600-pixel screen a one-screen page spans just the view that CameraFixer gives the camera.
+	[Fact]
+	public void AOneScreenPageMatchesTheCameraAtA600PixelScreen()
+	{
+		Screen.height = 600;
+		try
+		{
+			Camera camera = new GameObject("UICamera").AddComponent<Camera>();
+			camera.gameObject.AddComponent<CameraFixer>();
+			ComicPage page = Page(0, ScriptComic.COMIC.TOTAL);
+			page.singleScreen = true;
+			page.SetupPosition();
+			Assert.Equal(-camera.orthographicSize, page.transform.localPosition.y);
+		}
+		finally
+		{
+			Screen.height = 768;
+		}
+	}
+
 	// The apartment's art book opens the comics window straight on the art pages held and closes
 	// back into the game.
 	[Fact]
